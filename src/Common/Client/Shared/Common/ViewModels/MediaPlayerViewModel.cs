@@ -1,0 +1,28 @@
+using Alsaren.IUS.Common.Client.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.DTO.Task;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Common.ViewModels
+{
+    internal class MediaPlayerViewModel : ViewModel
+    {
+        #region Properties
+
+        private int _soundVolume;
+        public int SoundVolume
+        {
+            get { return _soundVolume; }
+            set
+            {
+                // Raises a change notification only when the value differs, so bindings that write
+                // the same volume back do not loop.
+                if (_soundVolume != value)
+                {
+                    _soundVolume = value;
+                    OnPropertyChanged(() => SoundVolume);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,36 @@
+using Alsaren.IUS.Common.Transfer;
+
+namespace Alsaren.miviVel.Protocol.Messages.Client.AddressBook
+{
+    /// <summary>
+    /// Searches user addresses by keyword. It is a plain DictionaryMessage rather than a
+    /// ClientRequestMessage.
+    /// </summary>
+    internal class FindUserAddressesRequest : DictionaryMessage
+    {
+        public string Keyword { get; }
+
+        public FindUserAddressesRequest(string keyword) : base(AddressBookTags.FindUserAddresses)
+        {
+            Keyword = keyword;
+
+			AddMessage(AddressBookTags.AddressKeyword, new StringElement(keyword));
+        }
+
+        private FindUserAddressesRequest(Message message) : base(message)
+        {
+            Keyword = GetElement<StringElement>(AddressBookTags.AddressKeyword).Value;
+        }
+
+        /// <summary>
+        /// Returns null unless the tag is FindUserAddresses.
+        /// </summary>
+        public new static FindUserAddressesRequest Convert(Message message)
+        {
+            if (message.Tag != AddressBookTags.FindUserAddresses)
+                return null;
+
+            return new FindUserAddressesRequest(message);
+        }
+    }
+}

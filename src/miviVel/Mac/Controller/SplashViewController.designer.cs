@@ -1,0 +1,12 @@
+using Foundation;
+
+namespace miviVel.Mac.Controller
+{
+	[Register("SplashViewController")]
+	partial class SplashViewController
+	{
+		void ReleaseDesignerOutlets()
+		{
+		}
+	}
+}
