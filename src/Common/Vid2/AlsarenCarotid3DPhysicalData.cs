@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.miviVel.Common.Vid2.Visuals;
+using CarotidType = Alsaren.miviVel.Protocol.Infrastructures.CarotidScanType;
 
 namespace Alsaren.miviVel.Common.Vid2
 {

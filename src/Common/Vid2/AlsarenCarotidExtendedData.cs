@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using CarotidDirection = Alsaren.miviVel.Protocol.Infrastructures.CarotidScanDirection;
+using CarotidType = Alsaren.miviVel.Protocol.Infrastructures.CarotidScanType;
 
 namespace Alsaren.miviVel.Common.Vid2
 {

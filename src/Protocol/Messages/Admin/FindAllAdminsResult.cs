@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
+using AdminInfoMessage = Alsaren.miviVel.Protocol.Messages.Admin.Remedical.AdminNameMessage;
 
 namespace Alsaren.miviVel.Protocol.Messages.Admin
 {

@@ -3,21 +3,6 @@ using System;
 namespace Alsaren.miviVel.Report.Shared.Models
 {
     /// <summary>
-    /// Untyped access to an element value so values of different types can be handled uniformly.
-    /// </summary>
-    public interface IElementValue
-    {
-        object GetValue();
-
-        void SetValue(object value);
-
-        ValueType ValueType { get; }
-
-        IElementValue Clone();
-
-    }
-
-    /// <summary>
     ///     元素赋值类
     /// </summary>
     public abstract class ElementValue<T> : IElementValue

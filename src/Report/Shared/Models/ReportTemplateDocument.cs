@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Alsaren.miviVel.Report.Shared.Interfaces;
-using Alsaren.miviVel.Report.Shared.Views;
-using Alsaren.miviVel.Report.Shared.Services;
 using Alsaren.IUS.Common;
 using Alsaren.IUS.Common.Args;
 using Alsaren.IUS.Common.Log;

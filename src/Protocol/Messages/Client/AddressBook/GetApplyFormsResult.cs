@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Signalling.Message;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.AddressBook
 {

@@ -1,5 +1,4 @@
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Signalling.Message;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.AddressBook
 {

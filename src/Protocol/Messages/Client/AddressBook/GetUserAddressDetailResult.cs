@@ -1,7 +1,6 @@
 using Alsaren.IUS.Common.IO;
 using Alsaren.IUS.Common.Transfer;
 using Alsaren.miviVel.Protocol.Infrastructures;
-using Alsaren.miviVel.Protocol.Signalling.Message;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.AddressBook
 {

@@ -1,6 +1,5 @@
 using Alsaren.IUS.Common.IO;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Signalling.Message;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.AddressBook
 {

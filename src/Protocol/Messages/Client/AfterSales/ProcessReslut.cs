@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Alsaren.IUS.Common.Transfer;
 using Alsaren.miviVel.Protocol.Infrastructures;
+using TaskStatus = Alsaren.miviVel.Protocol.Infrastructures.TaskStatus;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.AfterSales
 {

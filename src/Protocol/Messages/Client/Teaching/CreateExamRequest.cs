@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Messages.Server.Teaching;
 
 #pragma warning disable 1591
 

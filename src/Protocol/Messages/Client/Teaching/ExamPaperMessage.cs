@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Messages.Server.Teaching;
-using Alsaren.miviVel.Protocol.Messages.Shared;
 
 #pragma warning disable 1591
 

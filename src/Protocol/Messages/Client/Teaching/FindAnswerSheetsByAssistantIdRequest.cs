@@ -1,5 +1,4 @@
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Messages.Server.Teaching;
 
 #pragma warning disable 1591
 

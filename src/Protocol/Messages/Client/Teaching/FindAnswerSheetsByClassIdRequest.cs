@@ -1,5 +1,4 @@
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Messages.Server.Teaching;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Teaching
 {

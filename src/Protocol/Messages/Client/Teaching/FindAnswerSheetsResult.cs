@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Messages.Server.Teaching;
 
 #pragma warning disable 1591
 

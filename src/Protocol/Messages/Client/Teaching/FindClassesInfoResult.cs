@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.IUS.Teaching.Common;
-using Alsaren.miviVel.Protocol.Messages.Server.Teaching;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Teaching
 {

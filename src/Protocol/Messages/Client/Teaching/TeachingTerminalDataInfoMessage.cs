@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
 using Alsaren.miviVel.Protocol.Infrastructures;
-using Alsaren.miviVel.Protocol.Teaching;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Teaching
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Messages.Client.Examination;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Teaching
 {

@@ -65,13 +65,13 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Training
             : base(message)
         {
             CourseId = GetElement<StringElement>(TrainingTags.CourseId).Value;
-            // A channel whose Description is neither MainChannel nor TerminalChannel is skipped.
+            // A channel whose Description is neither DeskChannel nor TerminalChannel is skipped.
             // If no channel matches, that property stays null.
             foreach (var channel in GetElement<ListElement>(TrainingTags.Channels).Value.Select(ChannelMessage.Convert).ToList())
             {
                 // When two channels share a description, the later one in the list replaces the
                 // earlier one.
-                if (channel.Description == ChannelDescription.MainChannel)
+                if (channel.Description == ChannelDescription.DeskChannel)
                     MainChannel = channel;
                 if (channel.Description == ChannelDescription.TerminalChannel)
                     DeputyChannel = channel;

@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using ZENVIVIA.Common.Logging;
 using Alsaren.IUS.Common.Args;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
-using Alsaren.miviVel.Report.Shared.Utils;
 using Alsaren.miviVel.ReportTemplate.ViewModel.Shared.Interfaces;
 
 namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels

@@ -12,7 +12,7 @@ namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels
     /// Wraps one template element and writes every edit straight through to it, setting IsChanged
     /// so the editor knows the template needs saving.
     /// </summary>
-    public class ElementViewModel<T> : ViewModel, IElementViewModel where T : class, IElement
+    public class ElementViewModel<T> : Alsaren.IUS.Common.Client.ViewModels.ViewModel, IElementViewModel where T : class, IElement
     {
         public string Id => Element.Id;
 

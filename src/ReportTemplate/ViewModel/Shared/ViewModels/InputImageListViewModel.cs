@@ -13,7 +13,7 @@ namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels
     /// One image in the list, with its bytes and name. ImageBytes compares array references, so
     /// replacing it with a new array holding the same bytes still raises a change.
     /// </summary>
-    public class ImageItemViewModel : ViewModel
+    public class ImageItemViewModel : Alsaren.IUS.Common.Client.ViewModels.ViewModel
     {
         private byte[] _imageBytes;
 

@@ -1,7 +1,6 @@
 namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels
 {
     using Alsaren.miviVel.Report.Shared.Interfaces;
-    using Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels.ToolboxViewModels;
 
     /// <summary>
     /// Exposes the static text of an element; edits go straight to the wrapped element.

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
-using Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels.ToolboxViewModels;
 
 namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels
 {

@@ -1,6 +1,5 @@
 using Alsaren.IUS.Common.Transfer;
 using Alsaren.miviVel.Protocol.Infrastructures;
-using Alsaren.miviVel.Protocol.Infrastructures.Transfer;
 using Alsaren.miviVel.Protocol.Messages.Client.Teaching;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Training.Video

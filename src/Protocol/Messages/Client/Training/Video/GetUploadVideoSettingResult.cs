@@ -1,6 +1,5 @@
 using System;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Configurations.Setting;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Training.Video
 {

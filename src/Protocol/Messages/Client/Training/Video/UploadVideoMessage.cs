@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.I18n;
 using Alsaren.miviVel.Protocol.Infrastructures;
-using Alsaren.miviVel.Protocol.Infrastructures.Transfer;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Training.Video
 {

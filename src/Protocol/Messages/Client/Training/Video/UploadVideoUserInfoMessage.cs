@@ -1,7 +1,6 @@
 using System;
 using Alsaren.IUS.Common.Log;
 using Alsaren.IUS.Common.Transfer;
-using Alsaren.miviVel.Protocol.Infrastructures.Transfer;
 
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Training.Video

@@ -1,0 +1,10 @@
+namespace Alsaren.IUS.Common.Log
+{
+    public enum LogLevel
+    {
+        Debug,
+        Info,
+        Warn,
+        Error
+    }
+}

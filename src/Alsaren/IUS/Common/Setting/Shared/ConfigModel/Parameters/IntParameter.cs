@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Alsaren.IUS.Common.Setting.Shared.ConfigModel.Parameters
+{
+    [DataContract]
+    public class IntParameter : ParameterBase<int>
+    {
+    }
+}

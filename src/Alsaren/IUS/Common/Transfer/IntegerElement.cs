@@ -1,0 +1,12 @@
+namespace Alsaren.IUS.Common.Transfer
+{
+    public class IntegerElement : MessageElement
+    {
+        public int Value { get; }
+
+        public IntegerElement(int value)
+        {
+            Value = value;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Alsaren.IUS.Common.Transfer
+{
+    /// <summary>
+    /// The value that a message carries under its tag.
+    /// </summary>
+    public abstract class MessageElement
+    {
+    }
+}

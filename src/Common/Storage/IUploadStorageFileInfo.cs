@@ -1,0 +1,6 @@
+namespace Alsaren.miviVel.Common.Storage
+{
+    public interface IUploadStorageFileInfo
+    {
+    }
+}

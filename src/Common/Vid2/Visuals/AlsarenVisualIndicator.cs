@@ -1,0 +1,7 @@
+namespace Alsaren.miviVel.Common.Vid2.Visuals
+{
+    public enum AlsarenVisualIndicator
+    {
+        A
+    }
+}

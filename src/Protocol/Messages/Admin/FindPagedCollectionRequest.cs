@@ -1,0 +1,33 @@
+using Alsaren.IUS.Common.Transfer;
+
+namespace Alsaren.miviVel.Protocol.Messages.Admin
+{
+    /// <summary>
+    /// Base of the requests that ask for one page of a collection, filtered by a keyword.
+    /// </summary>
+    internal class FindPagedCollectionRequest : ClientRequestMessage
+    {
+        public int PageIndex { get; }
+        public int PageSize { get; }
+        public string Keyword { get; }
+
+        public FindPagedCollectionRequest(MessageTag tag, int pageIndex, int pageSize, string keyword)
+            : base(tag)
+        {
+            PageIndex = pageIndex;
+            PageSize = pageSize;
+            Keyword = keyword;
+            AddMessage(AdminTags.PageIndex, new IntegerElement(pageIndex));
+            AddMessage(AdminTags.PageSize, new IntegerElement(pageSize));
+            AddMessage(AdminTags.Keyword, new StringElement(keyword));
+        }
+
+        public FindPagedCollectionRequest(Message message)
+            : base(message)
+        {
+            PageIndex = GetElement<IntegerElement>(AdminTags.PageIndex).Value;
+            PageSize = GetElement<IntegerElement>(AdminTags.PageSize).Value;
+            Keyword = GetElement<StringElement>(AdminTags.Keyword).Value;
+        }
+    }
+}

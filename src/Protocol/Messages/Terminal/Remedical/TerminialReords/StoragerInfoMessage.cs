@@ -1,0 +1,31 @@
+using Alsaren.IUS.Common.Transfer;
+
+namespace Alsaren.miviVel.Protocol.Messages.Terminal.Remedical.TerminialReords
+{
+    /// <summary>
+    /// The storage server that a terminal uploads the files of a new record to.
+    /// </summary>
+    class StoragerInfoMessage : DictionaryMessage
+    {
+        public string Url { get; }
+
+        public StoragerInfoMessage(string url) : base(TerminalTags.StoragerInfo)
+        {
+            Url = url;
+            AddMessage(TerminalTags.StorageServerUrl, new StringElement(url));
+        }
+
+        private StoragerInfoMessage(Message message) : base(message)
+        {
+            Url = GetElement<StringElement>(TerminalTags.StorageServerUrl).Value;
+        }
+
+        /// <summary>
+        /// Returns null unless the tag is StoragerInfo.
+        /// </summary>
+        public static StoragerInfoMessage Convert(Message message)
+        {
+            return message.Tag != TerminalTags.StoragerInfo ? null : new StoragerInfoMessage(message);
+        }
+    }
+}

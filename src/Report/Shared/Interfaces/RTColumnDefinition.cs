@@ -1,0 +1,10 @@
+namespace Alsaren.miviVel.Report.Shared.Interfaces
+{
+    /// <summary>
+    /// One column of a grid. NaN is an automatic width.
+    /// </summary>
+    public class RTColumnDefinition
+    {
+        public double Width { get; set; } = double.NaN;
+    }
+}
