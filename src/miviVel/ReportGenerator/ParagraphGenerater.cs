@@ -4,13 +4,9 @@ using System.Linq;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.Drawing;
-using Alsaren.miviVel.Report.Shared.Enums;
 using Alsaren.miviVel.Report.Shared.Interfaces;
-using Alsaren.miviVel.Report.Shared.Mappping;
 using Alsaren.miviVel.Report.Shared.Models;
 using Alsaren.miviVel.ReportTemplate.ViewModel.Shared.Utilities;
-using miviVel.Report.Shared.Models;
-using miviVel.WindowsMobile.Language.Shared.Strings;
 
 namespace miviVel.ReportGenerator
 {
@@ -83,7 +79,7 @@ namespace miviVel.ReportGenerator
             if (singleSelected != null)
             {
                 // Selection elements can print their value as plain text instead of check boxes.
-                if (singleSelected.DisplayStyle == ContentDisplayStyle.InputText)
+                if (singleSelected.DisplayStyle == SelectorDisplayStyle.OnlyShowSelectedItem)
                 {
                     AddInputTextRange(wordparagraph, reportInfo, singleSelected, textBody);
                 }
@@ -107,7 +103,7 @@ namespace miviVel.ReportGenerator
             var multiSelected = element as MultiSelected;
             if (multiSelected != null)
             {
-                if (multiSelected.DisplayStyle == ContentDisplayStyle.InputText)
+                if (multiSelected.DisplayStyle == SelectorDisplayStyle.OnlyShowSelectedItem)
                 {
                     AddInputTextRange(wordparagraph, reportInfo, multiSelected, textBody);
                 }
@@ -195,7 +191,7 @@ namespace miviVel.ReportGenerator
                 // Page fields are evaluated by Word, so the printed numbers follow the final
                 // layout.
                 SetCharacterFormat(wordparagraph.AppendField("PG", FieldType.FieldPage), pageNumberElement);
-                if (pageNumberElement.PageNumberStyle == PageNumberStyle.NumberAndTotalNumber)
+                if (pageNumberElement.PageNumberStyle == Alsaren.miviVel.Report.Shared.Interfaces.PageNumberStyle.NumberAndTotalNumber)
                 {
                     SetCharacterFormat(wordparagraph.AppendText("/"), pageNumberElement);
                     SetCharacterFormat(wordparagraph.AppendField("NP", FieldType.FieldNumPages), pageNumberElement);

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Alsaren.miviVel.Report.Shared.Enums;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
-using miviVel.WindowsMobile.Language.Shared.Strings;
 
 namespace miviVel.ReportGenerator
 {

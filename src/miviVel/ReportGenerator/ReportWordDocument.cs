@@ -1,9 +1,7 @@
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Alsaren.miviVel.Report.Shared.Interfaces;
-using Alsaren.miviVel.Report.Shared.Mappping;
 using Alsaren.miviVel.Report.Shared.Models;
-using miviVel.Report.Shared.Models;
 
 namespace miviVel.ReportGenerator
 {

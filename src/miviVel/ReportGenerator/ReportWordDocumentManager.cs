@@ -1,27 +1,13 @@
 using System;
 using System.Xml.Serialization;
 using Syncfusion.DocIO.DLS;
-using Alsaren.miviVel.Report.Shared.Models.Tables;
-using Alsaren.miviVel.Report.Shared.Models.Paragraphs;
-using Alsaren.miviVel.Report.Shared.Models.Common.Text;
-using Alsaren.miviVel.Report.Shared.Models.Common.Style;
-using Alsaren.miviVel.Report.Shared.Models.Lists;
-using Alsaren.miviVel.Report.Shared.Models.Charts;
-using Alsaren.miviVel.Report.Shared.Interfaces.SPEC;
-using Alsaren.miviVel.Report.Shared.Models.Components;
-using Alsaren.miviVel.Report.Shared.Models.Images;
-using Alsaren.miviVel.Report.Shared.Meta;
 using miviVel.ReportGenerator.Shared;
 using Alsaren.miviVel.Report.Shared.Models;
 using miviVel.ReportGenerator;
 using System.Linq;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.IUS.Common.Log;
-using Alsaren.miviVel.Report.Shared.Interfaces.TrendChartContent;
 using Syncfusion.Drawing;
-using Alsaren.miviVel.Report.Shared.Models.InputImageComponents;
-using Alsaren.miviVel.Report.Shared.Models.DicomerComponent;
-using Alsaren.miviVel.Report.Shared.Models.DcmClientHistory;
 
 namespace miviVel.ReportGenerator
 {
@@ -118,7 +104,7 @@ namespace miviVel.ReportGenerator
                 {
                     wSection.PageSetup.RestartPageNumbering = true;
                     wSection.PageSetup.PageStartingNumber = 1;
-                    wSection.PageSetup.PageNumberStyle = PageNumberStyle.Arabic;
+                    wSection.PageSetup.PageNumberStyle = Syncfusion.DocIO.DLS.PageNumberStyle.Arabic;
                 }
                 foreach (WSection section in reportWordDocument.Sections)
                 {

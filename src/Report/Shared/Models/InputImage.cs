@@ -7,7 +7,7 @@ namespace Alsaren.miviVel.Report.Shared.Models
     /// Image element that takes a user-supplied picture; column, gap and image-border settings are
     /// fixed or derived so it fits the same interface as image lists.
     /// </summary>
-    public class InputImage : RTImage, IInputImage
+    public class InputImage : RTImage, IInputImage, IInputImageListElement
     {
         public static readonly RTColor ImageBorderColor = RTColor.DimGray;
 

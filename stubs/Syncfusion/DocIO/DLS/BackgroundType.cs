@@ -1,0 +1,9 @@
+// Stand-in for Syncfusion.DocIO.DLS.BackgroundType of the paid Syncfusion DocIO package: NoBackground is the default.
+namespace Syncfusion.DocIO.DLS
+{
+    public enum BackgroundType
+    {
+        NoBackground,
+        Color
+    }
+}
