@@ -1,0 +1,13 @@
+// Stands in for AppKit.NSTableViewDataSource (Xamarin.Mac): tells a table how many rows it has.
+using Foundation;
+
+namespace AppKit
+{
+    public class NSTableViewDataSource : NSObject
+    {
+        public virtual nint GetRowCount(NSTableView tableView)
+        {
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stands in for System.DrawingCore.Rectangle (System.DrawingCore package, not served here).
+namespace System.DrawingCore
+{
+    public struct Rectangle
+    {
+        public Rectangle(int x, int y, int width, int height)
+        {
+            X = x;
+            Y = y;
+            Width = width;
+            Height = height;
+        }
+
+        public int X { get; set; }
+
+        public int Y { get; set; }
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+    }
+}
