@@ -98,6 +98,16 @@ namespace Alsaren.miviVel.Protocol
         TerminalDataComments = 160091,
         PreviewImage = 160092,
         PreviewImageData = 160093,
-        UserId = 160094
+        UserId = 160094,
+        GetTerminalDataTargetUrl = 160095,
+        GetTerminalDataTargetUrlResult = 160096,
+        GetDisplayServerUrl = 160097,
+        GetDisplayServerUrlResult = 160098,
+        ServerUrl = 160099,
+        AddTerminalDataComment = 160100,
+        AddTerminalDataCommentSuccess = 160101,
+        UpdateTerminalDataComment = 160102,
+        UpdateTerminalDataCommentSuccess = 160103,
+        DeleteTerminalDataComment = 160104
     }
 }

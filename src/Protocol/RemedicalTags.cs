@@ -104,6 +104,16 @@ namespace Alsaren.miviVel.Protocol
         public static MessageTag PreviewImage { get; private set; }
         public static MessageTag PreviewImageData { get; private set; }
         public static MessageTag UserId { get; private set; }
+        public static MessageTag GetTerminalDataTargetUrl { get; private set; }
+        public static MessageTag GetTerminalDataTargetUrlResult { get; private set; }
+        public static MessageTag GetDisplayServerUrl { get; private set; }
+        public static MessageTag GetDisplayServerUrlResult { get; private set; }
+        public static MessageTag ServerUrl { get; private set; }
+        public static MessageTag AddTerminalDataComment { get; private set; }
+        public static MessageTag AddTerminalDataCommentSuccess { get; private set; }
+        public static MessageTag UpdateTerminalDataComment { get; private set; }
+        public static MessageTag UpdateTerminalDataCommentSuccess { get; private set; }
+        public static MessageTag DeleteTerminalDataComment { get; private set; }
 
         internal static void InitializeTags()
         {
@@ -203,6 +213,16 @@ namespace Alsaren.miviVel.Protocol
                 PreviewImage = new RemedicalTag(RemedicalTagId.PreviewImage, TransferType.Dictionary);
                 PreviewImageData = new RemedicalTag(RemedicalTagId.PreviewImageData, TransferType.Binary);
                 UserId = new RemedicalTag(RemedicalTagId.UserId, TransferType.String);
+                GetTerminalDataTargetUrl = new RemedicalTag(RemedicalTagId.GetTerminalDataTargetUrl, TransferType.Dictionary);
+                GetTerminalDataTargetUrlResult = new RemedicalTag(RemedicalTagId.GetTerminalDataTargetUrlResult, TransferType.Dictionary);
+                GetDisplayServerUrl = new RemedicalTag(RemedicalTagId.GetDisplayServerUrl, TransferType.Dictionary);
+                GetDisplayServerUrlResult = new RemedicalTag(RemedicalTagId.GetDisplayServerUrlResult, TransferType.Dictionary);
+                ServerUrl = new RemedicalTag(RemedicalTagId.ServerUrl, TransferType.String);
+                AddTerminalDataComment = new RemedicalTag(RemedicalTagId.AddTerminalDataComment, TransferType.Dictionary);
+                AddTerminalDataCommentSuccess = new RemedicalTag(RemedicalTagId.AddTerminalDataCommentSuccess, TransferType.Dictionary);
+                UpdateTerminalDataComment = new RemedicalTag(RemedicalTagId.UpdateTerminalDataComment, TransferType.Dictionary);
+                UpdateTerminalDataCommentSuccess = new RemedicalTag(RemedicalTagId.UpdateTerminalDataCommentSuccess, TransferType.Dictionary);
+                DeleteTerminalDataComment = new RemedicalTag(RemedicalTagId.DeleteTerminalDataComment, TransferType.Dictionary);
                 _initialized = true;
             }
         }

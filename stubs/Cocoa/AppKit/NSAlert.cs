@@ -22,6 +22,11 @@ namespace AppKit
         public string MessageText { get; set; } = string.Empty;
 
         /// <summary>
+        /// Warning, as in AppKit, unless set; the driver shows a warning as "warning:", others as "alert:".
+        /// </summary>
+        public NSAlertStyle AlertStyle { get; set; } = NSAlertStyle.Warning;
+
+        /// <summary>
         /// An alert given no button has an OK button.
         /// </summary>
         private IReadOnlyList<string> ButtonTitles => _buttons.Count == 0 ? new[] { "OK" } : _buttons;
@@ -58,7 +63,7 @@ namespace AppKit
 
         public override string ToString()
         {
-            return $"alert: {MessageText}  " + string.Join("  ", ButtonTitles.Select((title, i) => $"[{i + 1}] {title}"));
+            return $"{(AlertStyle == NSAlertStyle.Warning ? "warning" : "alert")}: {MessageText}  " + string.Join("  ", ButtonTitles.Select((title, i) => $"[{i + 1}] {title}"));
         }
     }
 }

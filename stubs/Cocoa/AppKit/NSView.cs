@@ -83,7 +83,15 @@ namespace AppKit
             aView.Superview = this;
         }
 
-        public void SetFrameSize(CGSize newSize)
+        /// <summary>
+        /// A click on the view (the driver's "act W mouseDown: C"); a plain view takes no notice.
+        /// </summary>
+        [Export("mouseDown:")]
+        public virtual void MouseDown(NSEvent theEvent)
+        {
+        }
+
+                public void SetFrameSize(CGSize newSize)
         {
             Frame = new CGRect(Frame.X, Frame.Y, newSize.Width, newSize.Height);
         }

@@ -8,6 +8,9 @@
 //   act W SELECTOR [C]    send the action SELECTOR (its [Action]/[Export] selector, e.g. LoginButtonOnClick:,
 //                         or its method name) to W's controller, from control C, as a click on C does;
 //                         W = app sends it to the application delegate, as a menu item does
+//                         when W's controller has no such method, C itself gets it (e.g. mouseDown:,
+//                         a click on a view); else, when SELECTOR names a segue of W in the storyboard
+//                         (e.g. act LoginController ShowServerSetting ServerButton), its destination opens
 //   select W.C ROWS       select rows of table C: 0, 2,5 or none (the table's delegate hears of it)
 //   scroll W.C FRACTION   scroll table C to FRACTION (0 to 1) of its height
 //   close W               close window W, as its close button does
@@ -322,13 +325,27 @@ namespace AppKit
             {
                 return;
             }
-            if (!new Selector(words[0]).Send(target, sender))
+            if (!new Selector(words[0]).Send(target, sender) && (sender == null || !new Selector(words[0]).Send(sender, (object)null))
+                && !(target is NSViewController controller && PerformSegue(controller, words[0])))
             {
                 Console.WriteLine($"? {windowName} has no action {words[0]}");
             }
         }
 
-        private static void Select(string path, string rows)
+        /// <summary>
+        /// Opens the destination of the controller's segue of that name in a window of its own; false without one.
+        /// </summary>
+        private static bool PerformSegue(NSViewController source, string segueIdentifier)
+        {
+            if (!(NSStoryboard.MainStoryboard.InstantiateSegueDestination(WindowName(source.View.Window), segueIdentifier) is NSViewController destination))
+            {
+                return false;
+            }
+            NSWindow.GetWindowWithContentViewController(destination).MakeKeyAndOrderFront(null);
+            return true;
+        }
+
+                private static void Select(string path, string rows)
         {
             var table = FindTable(path);
             if (table == null)

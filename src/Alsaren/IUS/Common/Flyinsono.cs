@@ -633,7 +633,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers
         DiagnosisTerm,
         AfterSales,
         CoursesReplay,
-        PatchManager
+        PatchManager,
+        None
     }
 
     public enum TerminalStatus

@@ -11,7 +11,7 @@ namespace Alsaren.IUS.Common
     /// LockOnCollectionChanged the changes are gathered and reported once when the scope ends.
     /// Enumeration walks a copy, so the list may change while a caller is enumerating it.
     /// </summary>
-    public class NotificationList<T> : IEnumerable<T>
+    public class NotificationList<T> : IList<T>
     {
         private readonly object _syncRoot = new object();
         private readonly List<T> _items;
@@ -49,6 +49,8 @@ namespace Alsaren.IUS.Common
             }
         }
 
+        public bool IsReadOnly => false;
+
         public T this[int index]
         {
             get
@@ -57,6 +59,16 @@ namespace Alsaren.IUS.Common
                 {
                     return _items[index];
                 }
+            }
+            set
+            {
+                T old;
+                lock (_syncRoot)
+                {
+                    old = _items[index];
+                    _items[index] = value;
+                }
+                Notify(new[] { old }, new[] { value });
             }
         }
 
@@ -140,6 +152,14 @@ namespace Alsaren.IUS.Common
             lock (_syncRoot)
             {
                 return _items.IndexOf(item);
+            }
+        }
+
+        public void CopyTo(T[] array, int arrayIndex)
+        {
+            lock (_syncRoot)
+            {
+                _items.CopyTo(array, arrayIndex);
             }
         }
 

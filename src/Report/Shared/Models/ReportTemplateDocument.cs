@@ -11,7 +11,7 @@ using Alsaren.IUS.Common.Utilities;
 
 namespace Alsaren.miviVel.Report.Shared.Models
 {
-    public class ReportTemplateDocument : IReportTemplateDocument
+    public class ReportTemplateDocument : IReportTemplateDocument, Alsaren.IUS.Common.Interfaces.IFileStorage
     {
         public string Id { get; set; }
 

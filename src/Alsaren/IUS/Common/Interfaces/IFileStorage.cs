@@ -3,7 +3,7 @@ namespace Alsaren.IUS.Common.Interfaces
     /// <summary>
     /// Marks a model that is kept in a file store under its Id.
     /// </summary>
-    public interface IFileStorage
+    public interface IFileStorage : IStorage
     {
     }
 }

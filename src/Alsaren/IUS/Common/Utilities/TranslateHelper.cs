@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 
 namespace Alsaren.IUS.Common.Utilities
@@ -11,7 +12,38 @@ namespace Alsaren.IUS.Common.Utilities
     {
         private static readonly Dictionary<string, Dictionary<string, string>> _resources = new Dictionary<string, Dictionary<string, string>>();
 
+        private static string _defaultSystemLanguage = "English";
+
         public static string CurrentLanguage { get; set; } = "English";
+
+        public static IReadOnlyList<string> SupportedLanguages { get; } = new[] { "Chinese", "English", "Portuguese", "Romanian" };
+
+        /// <summary>
+        /// Takes the language of the operating system as the default and current language.
+        /// </summary>
+        public static void Initialize(string systemLanguage)
+        {
+            _defaultSystemLanguage = systemLanguage;
+            CurrentLanguage = systemLanguage;
+        }
+
+        public static string GetDefaultSystemLanguage()
+        {
+            return _defaultSystemLanguage;
+        }
+
+        /// <summary>
+        /// The region of the current UI culture: Chinese for zh, Romania for ro, else English.
+        /// </summary>
+        public static LanguageEnum IsChineseCultureInfo()
+        {
+            var name = CultureInfo.CurrentUICulture.Name;
+            if (name.StartsWith("zh"))
+            {
+                return LanguageEnum.Chinese;
+            }
+            return name.StartsWith("ro") ? LanguageEnum.Romania : LanguageEnum.English;
+        }
 
         public static void AddLanguageResource(string language, string json)
         {
@@ -22,7 +54,7 @@ namespace Alsaren.IUS.Common.Utilities
             }
         }
 
-        public static string Translate(string key)
+        public static string Translate(this string key)
         {
             lock (_resources)
             {

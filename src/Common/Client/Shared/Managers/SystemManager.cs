@@ -15,7 +15,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Parameter;
 using Alsaren.IUS.Common.Setting.Shared.ConfigModel.Serializable.Interface;
 using Alsaren.IUS.Common.Setting.Shared.ConfigModel;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Local;
-using Alsaren.miviVel.Common.Setting.Shared.Common.Entities.Enum;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Account.Interfaces;
 namespace Alsaren.miviVel.Common.Client.Shared.Managers
@@ -77,7 +76,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers
                     var result = ServerConfig.AddServerAddress(address.Trim());
 
                     //地址已经存在，将地址设为默认
-                    if (result == AddServerResult.Exist || result == AddServerResult.Successful)
+                    if (result == AddServerResult.Exist || result == AddServerResult.Success)
                     {
                         ServerConfig.DedaultServerUrl = ServerConfig.ServerUrls.FirstOrDefault(x => x.ServerAddress == address.Trim());
                         SaveUserCommonSetting();

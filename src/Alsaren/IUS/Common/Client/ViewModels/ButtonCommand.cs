@@ -7,26 +7,12 @@ namespace Alsaren.IUS.Common.Client.ViewModels
     /// A command for a button: Description names it, IsEnabled and IsVisible are for the view, and
     /// the optional canExecute decides CanExecute.
     /// </summary>
-    public class ButtonCommand : ViewModel, ICommand
+    public class ButtonCommand : Command
     {
         private readonly Action<object> _execute;
         private readonly Func<object, bool> _canExecute;
-        private bool _isEnabled = true;
 
-        public event EventHandler CanExecuteChanged;
-
-        public bool IsEnabled
-        {
-            get { return _isEnabled; }
-            set
-            {
-                if (_isEnabled != value)
-                {
-                    _isEnabled = value;
-                    OnPropertyChanged();
-                }
-            }
-        }
+        public override event EventHandler CanExecuteChanged;
 
         public ButtonCommand(Action<object> execute, string description = "", Func<object, bool> canExecute = null)
         {
@@ -35,12 +21,12 @@ namespace Alsaren.IUS.Common.Client.ViewModels
             Description = description;
         }
 
-        public bool CanExecute(object parameter)
+        public override bool CanExecute(object parameter)
         {
             return _canExecute == null || _canExecute(parameter);
         }
 
-        public void Execute(object parameter)
+        public override void Execute(object parameter)
         {
             _execute(parameter);
         }

@@ -7,13 +7,14 @@ using Alsaren.IUS.Common.Client.Interfaces;
 namespace Alsaren.IUS.Common.Client.ViewModels
 {
     /// <summary>
-    /// Base of the view models: change notification, a description, visibility (shown by default)
-    /// and disposal, which runs DoDispose once.
+    /// Base of the view models: change notification, a description, visibility and enabled state
+    /// (both on by default) and disposal, which runs DoDispose once.
     /// </summary>
     public class ViewModel : IViewModel, INotifyPropertyChanged, IDisposable
     {
         private string _description;
         private bool _isVisible = true;
+        private bool _isEnabled = true;
         private bool _disposed;
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -40,6 +41,19 @@ namespace Alsaren.IUS.Common.Client.ViewModels
                 {
                     _isVisible = value;
                     OnIsVisible();
+                    OnPropertyChanged();
+                }
+            }
+        }
+
+        public bool IsEnabled
+        {
+            get { return _isEnabled; }
+            set
+            {
+                if (_isEnabled != value)
+                {
+                    _isEnabled = value;
                     OnPropertyChanged();
                 }
             }

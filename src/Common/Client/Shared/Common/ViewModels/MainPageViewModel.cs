@@ -28,7 +28,6 @@ using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.DiagnosisTerm.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Guide.ViewModels;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.System.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
 using Alsaren.miviVel.Protocol.Infrastructures;
 

@@ -1,5 +1,4 @@
 using Alsaren.IUS.Common.Client.ViewModels;
-using Alsaren.miviVel.Common.Client.Shared.DTO.Task;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Common.ViewModels
 {

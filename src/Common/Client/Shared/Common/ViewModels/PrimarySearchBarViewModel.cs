@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Common.Commands;
-using Alsaren.miviVel.Common.Client.Shared.Common.Resources;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Common.ViewModels
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using Alsaren.IUS.Common.Client.Interfaces;
 using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.IUS.Common.Utilities;
-using Alsaren.miviVel.Common.Client.Shared.DTO.Others;
-using Alsaren.miviVel.Common.Client.Shared.DTO.Task;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Common.ViewModels
 {

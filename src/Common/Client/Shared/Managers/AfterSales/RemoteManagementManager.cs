@@ -12,9 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Alsaren.miviVel.Common.Client.Shared.Foundation.Helpers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSales.RemoteControl;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.LiveUS;
 using Alsaren.IUS.Common.Log;
 using TaskStatus = Alsaren.miviVel.Protocol.Infrastructures.TaskStatus;
 

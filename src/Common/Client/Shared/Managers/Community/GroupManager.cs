@@ -232,6 +232,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
                     {
                         var member = new LocalTableMember
                         {
+                            Id = $"{applyJoinGroupInfo.GroupId}|{applyJoinGroupInfo.SenderId}",
                             TableId = applyJoinGroupInfo.GroupId,
                             MemberId = applyJoinGroupInfo.SenderId,
                             SmallAvatar = applyJoinGroupInfo.SmallAvatar
@@ -428,6 +429,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
                                                            m =>
                                                            new LocalTableMember
                                                            {
+                                                               Id = $"{groupId}|{m.Id}",
                                                                MemberId = m.Id,
                                                                SmallAvatar = m.SmallAvatar,
                                                                MemberName = m.DisplayName,

@@ -9,7 +9,6 @@ using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Community;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.UIInteraction;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
 using Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient;
 using Alsaren.miviVel.Protocol.Infrastructures;
@@ -127,7 +126,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
             var isFromSelf = senderId == _accountManager.CurrentAccountDetail.Id;
             string information;
             var prefix = isFromSelf ? "SENDLIVETALKING:" : "LIVETALKING:";
-            if (CurrentLiveTalking.State == LiveTalkingState.HasCancelled)
+            if (CurrentLiveTalking.State == LiveTalkingState.Cancelled)
             {
                 information = $"{prefix}{CurrentLiveTalking.LiveTalkingMode}:HasCancelled";
             }
@@ -234,8 +233,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
                 }
                 CurrentLiveTalking.StartedTime = DateTime.UtcNow;
                 CurrentLiveTalking.IsStarted = true;
-                // Any mode other than Audio is pushed as video.
-                var pushMode = CurrentLiveTalking.LiveTalkingMode == LiveTalkingMode.Audio ? PushMode.Audio : PushMode.Video;
+                // Any mode other than Speech is pushed as video.
+                var pushMode = CurrentLiveTalking.LiveTalkingMode == LiveTalkingMode.Speech ? PushMode.Audio : PushMode.Video;
                 if (_pushConfiguration != null)
                 {
                     _pushConfiguration.PushMode = pushMode;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Alsaren.IUS.Common.Network.Leaf;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Remote;
 using Alsaren.miviVel.Protocol.Infrastructures;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces {

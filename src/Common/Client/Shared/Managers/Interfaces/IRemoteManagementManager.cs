@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Alsaren.IUS.Common.Client;
-using Alsaren.IUS.Common.Concurrent;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSales;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSales.Enum;
 using Alsaren.miviVel.Protocol.Infrastructures;

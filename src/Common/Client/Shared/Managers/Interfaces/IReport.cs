@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces {
+	using Report = Alsaren.miviVel.Report;
 	/// <summary>
 	/// 检查报告的工具
 	/// </summary>

@@ -46,7 +46,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces {
 		/// <param name="startIndex">分页开始坐标</param>
 		/// <param name="pageSize">查询数量</param>
 		/// <param name="keyWord">关键字</param>
-		Task GetClasses(int startIndex, int pageSize = 0, string keyWord = null);
+		Task GetClasses(int startIndex = 0, int pageSize = 0, string keyWord = null);
 		#endregion
 
 		#region 考卷
@@ -60,7 +60,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces {
 		/// </summary>
 		/// <param name="startIndex">分页开始坐标</param>
 		/// <param name="keyWord">关键字</param>
-		Task GetExamPapers(int startIndex, string keyWord = null);
+		Task GetExamPapers(int startIndex = 0, string keyWord = null);
 
 		/// <summary>
 		/// 创建考卷教师专属

@@ -99,6 +99,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces {
 		Task<CourseStartedInfo> StartCourseAsync(string courseId, ChannelDescription courseLiveMode);
 
 		/// <summary>
+		/// Lets the account into the class of a course it signed up for.
+		/// </summary>
+		Task<CourseInfo> EnterClassAsync(string courseId);
+
+		/// <summary>
 		/// 终止课程
 		/// </summary>
 		/// <param name="courseId">课程Id</param>

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report;
+using ReportInfo = Alsaren.miviVel.Report.Shared.Models.ReportInfo;
 
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Local

@@ -8,7 +8,6 @@ using System.IO;
 using Alsaren.IUS.Common.Interfaces;
 using Alsaren.IUS.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Business;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.Models;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Alsaren.IUS.Common.Interfaces.Logger;
 using Alsaren.IUS.Common.Setting.Shared.ConfigHelper;
 using Alsaren.IUS.Common.Setting.Shared.ConfigModel.Serializable.Interface;
 using Alsaren.miviVel.Common.Client.Shared.Common;

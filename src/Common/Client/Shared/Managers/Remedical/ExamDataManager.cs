@@ -441,7 +441,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical
             var accountDetail = accountManager.CurrentAccountDetail;
             // Only High permission sees the full value; a missing account detail falls through to
             // masking.
-            if (accountDetail != null && accountDetail.UserPermission == UserPermission.High)
+            if (accountDetail != null && accountDetail.UserPermission == UserPermissions.High)
             {
                 return patientValue;
             }

@@ -14,7 +14,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
     using Alsaren.miviVel.Report.Shared.Models;
     using Alsaren.IUS.Common.Setting.Shared.ConfigModel.Parameters;
     using Alsaren.IUS.Common.IO;
-    using Alsaren.IUS.Common.Mathes;
     using Alsaren.IUS.Common.Interfaces;
     using Alsaren.IUS.Common.Log;
 
@@ -262,9 +261,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
 
             if (imagePriorParameter != null)
             {
-                // Only the exact value "Quality" selects Good. Any other value, or a missing
+                // Only the exact value "Quality" selects High. Any other value, or a missing
                 // parameter, falls back to Low.
-                imageQuality = imagePriorParameter.Value == "Quality" ? ImageQuality.Good : ImageQuality.Low;
+                imageQuality = imagePriorParameter.Value == "Quality" ? ImageQuality.High : ImageQuality.Low;
             }
 
             return imageQuality;

@@ -14,7 +14,7 @@ using Alsaren.IUS.Common.Log;
 using Alsaren.IUS.Common.Utilities;
 using Alsaren.IUS.Common.Utilities.Executors;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Account.Interfaces;
+using ReportInfo = Alsaren.miviVel.Report.Shared.Models.ReportInfo;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report;

@@ -11,6 +11,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
+using ReportInfo = Alsaren.miviVel.Report.Shared.Models.ReportInfo;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
 {

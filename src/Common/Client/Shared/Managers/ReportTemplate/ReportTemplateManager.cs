@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
+using Alsaren.IUS.Common;
 using Alsaren.IUS.Common.Args;
 using Alsaren.IUS.Common.Client;
 using Alsaren.IUS.Common.Log;

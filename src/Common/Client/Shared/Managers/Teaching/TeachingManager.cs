@@ -1,20 +1,16 @@
 using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using Alsaren.IUS.Common.Certification;
 using Alsaren.IUS.Common.Client;
 using Alsaren.IUS.Common.Log;
 using Alsaren.IUS.Common.Utilities.Executors;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using System.Linq;
-using Alsaren.IUS.Common.Utilities.Timer;
 using Alsaren.IUS.Common.Network.Tcp;
 using Alsaren.miviVel.Common.Storage;
 using Alsaren.IUS.Common.IO;
 using Alsaren.IUS.Common.Args;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Vod;
-using Alsaren.miviVel.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.IUS.Common;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 

@@ -6,7 +6,6 @@ using Alsaren.IUS.Common.Log;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training;
-using Alsaren.miviVel.Common.Client.Shared.Mvvm;
 using Alsaren.miviVel.Protocol.Infrastructures;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
@@ -43,7 +42,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
 
                 var ids = _needRemindCourses.Select(c => c.Id);
                 //未开始的课程
-                var needAddColses = newCourses.Where(c => !ids.Contains(c.Id) && (c.State == CourseState.Scheduled || c.State == CourseState.Started)).ToList();
+                var needAddColses = newCourses.Where(c => !ids.Contains(c.Id) && (c.State == CourseState.NotStarted || c.State == CourseState.Started)).ToList();
                 if (needAddColses.Any())
                 {
                     _needRemindCourses.AddRange(needAddColses);

@@ -12,8 +12,6 @@ using Alsaren.IUS.Common.Utilities.Executors;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Models;
-using Alsaren.miviVel.Common.Client.Shared.Service;
 using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
 using Alsaren.miviVel.Common.Storage;
 

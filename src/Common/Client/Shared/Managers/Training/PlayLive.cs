@@ -15,7 +15,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
 
         protected ILivePusher _pusher;
 
-        private PlayType _playType = PlayType.Realtime;
+        private PlayType _playType = PlayType.Video;
 
         private bool _isMute;
 
@@ -180,7 +180,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
     }
 
     /// <summary>
-    /// Chat playback. Audio-only uses the RealTimeAudio play type with a 400 buffer; with video it
+    /// Chat playback. Audio-only uses the Audio play type with a 400 buffer; with video it
     /// uses 600.
     /// </summary>
     public class ChatPlayLive : PlayLive
@@ -199,7 +199,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
 
                     // The new play type only takes effect at the next start, because
                     // Player.PlayType is set in OnIsLiveChanged.
-                    SetPlayType(_containsVideo ? PlayType.Realtime : PlayType.RealTimeAudio);
+                    SetPlayType(_containsVideo ? PlayType.Video : PlayType.Audio);
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         /// </summary>
         public string VideoDeviceId => PushMode == PushMode.Audio ? string.Empty : _cameraParameter?.Value;
 
-        public SmartDevicePushConfiguration(PushSourceModule pushSourceModule, EnumStringParameter micParameter, BoolParameter collectPCSpeakerParameter, BoolParameter isAGCParameter, StringParameter cameraParameter, bool isMute) : base(pushSourceModule, micParameter, collectPCSpeakerParameter, isAGCParameter, isMute)
+        public SmartDevicePushConfiguration(PushSourceModule pushSourceModule, EnumStringParameter micParameter, BoolParameter collectPCSpeakerParameter, BoolParameter isAGCParameter, StringParameter cameraParameter = null, bool isMute = false) : base(pushSourceModule, micParameter, collectPCSpeakerParameter, isAGCParameter, isMute)
         {
             _cameraParameter = cameraParameter;
         }

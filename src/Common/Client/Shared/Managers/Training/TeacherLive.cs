@@ -7,7 +7,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Teaching;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Device;
 using Alsaren.miviVel.Protocol.Infrastructures;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
@@ -217,7 +216,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
             // fails.
             ResetMuteState();
             var result = await Training.StartCourseAsync(CurrentCourse.Id, courseLiveMode);
-            if (result.Result == StartCourseResult.Success)
+            if (result.Result == CourseResult.Success)
             {
                 CurrentCourse.State = CourseState.Started;
                 _manager.UpdateCourseState(CurrentCourse.Id, CourseState.Started);
@@ -227,7 +226,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         public async Task<CourseResult> FinishCourseAsync(string courseId)
         {
             var result = await Training.FinishCourseAsync(courseId);
-            if (result == CourseResult.Successed)
+            if (result == CourseResult.Success)
             {
                 _manager.UpdateCourseState(courseId, CourseState.HasEnded);
             }

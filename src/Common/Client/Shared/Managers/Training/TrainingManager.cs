@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using Alsaren.IUS.Common;
 using Alsaren.IUS.Common.Args;
 using Alsaren.IUS.Common.Client;
 using Alsaren.IUS.Common.IO;
@@ -12,10 +13,8 @@ using Alsaren.IUS.Common.Network.Tcp;
 using Alsaren.IUS.Common.Utilities.Executors;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Concrete.MivivelClient;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Live;
 using Alsaren.miviVel.Common.Storage;
 using Alsaren.miviVel.Protocol.Infrastructures;
 

@@ -11,7 +11,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AssignTerminal;
 using Alsaren.miviVel.Common.Storage;
-using Alsaren.miviVel.Common.Utils;
+using Data = Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Protocol.Messages.Client;
 using Alsaren.miviVel.Protocol.Messages.Client.AssignTerminal;

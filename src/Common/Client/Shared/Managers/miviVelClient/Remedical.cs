@@ -19,7 +19,6 @@ using Alsaren.miviVel.Protocol.Messages.Client.Storage;
 using Alsaren.miviVel.Protocol.Messages.Common;
 using Alsaren.miviVel.Protocol.Messages.Report;
 using Alsaren.miviVel.Protocol.Messages.Service;
-using Alsaren.miviVel.Protocol.Messages.Service.Authentications;
 using Alsaren.miviVel.Protocol.Messages.Service.DeviceDatas;
 using Alsaren.miviVel.Protocol.Messages.Terminal.Remedical;
 using Alsaren.miviVel.Protocol.Messages.Terminal.Remedical.TerminialReords;
@@ -443,7 +442,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
 					}
 					else
 					{
-						throw new InvalidOperationException(string.Format("Get files Failed, code: {0}", resultMessage.ResultCode));
+						throw new InvalidOperationException(string.Format("Get files Failed, code: {0}", resultMessage.Code));
 					}
 				}
 				else

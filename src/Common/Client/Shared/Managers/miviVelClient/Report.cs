@@ -12,7 +12,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report;
 using Alsaren.miviVel.Common.Storage;
 using Alsaren.miviVel.Protocol;
-using Alsaren.miviVel.Protocol.Files;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Protocol.Messages.Client.Remedical.Reports;
 using Alsaren.miviVel.Protocol.Messages.Client.Storage;
@@ -23,6 +22,7 @@ using System.IO;
 using Alsaren.IUS.Common.Network.Tcp;
 using System.Text;
 using ReportInfo = Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report.ReportInfo;
+using NewUpdateReportRequest = Alsaren.miviVel.Protocol.Messages.Client.Remedical.Reports.NewUpdateReportRequest;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Alsaren.IUS.Common.Transfer;
 using Alsaren.miviVel.Protocol.Infrastructures;
+using Alsaren.miviVel.Protocol.Messages.Report;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDatas
 {
@@ -16,8 +17,9 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDatas
         public Carotid3DInfoMessage Carotid3DInfo { get; }
 
         public ImageData2Message(string id, VidType dataType, string application, string previewFileToken, DateTime createTime,
-                                 IEnumerable<ImageFileMessage> files, IEnumerable<ImageCommentMessage> comments, Carotid3DInfoMessage carotid3DInfo)
-            : base(RemedicalTags.TerminalData2, id, dataType, application, previewFileToken, createTime, files, comments)
+                                 IEnumerable<ImageFileMessage> files, IEnumerable<ImageCommentMessage> comments, Carotid3DInfoMessage carotid3DInfo,
+                                 ReportPatientInfoMessage patientInfo = null)
+            : base(RemedicalTags.TerminalData2, id, dataType, application, previewFileToken, createTime, files, comments, patientInfo)
         {
             Carotid3DInfo = carotid3DInfo;
             if (carotid3DInfo != null)

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
 using Alsaren.miviVel.Protocol.Infrastructures;
+using Alsaren.miviVel.Protocol.Messages.Report;
 
 namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDatas
 {
     /// <summary>
-    /// One image (terminal data) of an exam record: its files in each quality and its comments.
+    /// One image (terminal data) of an exam record: its files in each quality and its comments,
+    /// and the patient when the terminal sent one with the image.
     /// </summary>
     internal class ImageDataMessage : DictionaryMessage
     {
@@ -18,10 +20,11 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDatas
         public DateTime CreateTime { get; }
         public IReadOnlyList<ImageFileMessage> Files { get; }
         public IReadOnlyList<ImageCommentMessage> Comments { get; }
+        public ReportPatientInfoMessage PatientInfo { get; }
 
         public ImageDataMessage(string id, VidType dataType, string application, string previewFileToken, DateTime createTime,
-                                IEnumerable<ImageFileMessage> files, IEnumerable<ImageCommentMessage> comments)
-            : this(RemedicalTags.TerminalData, id, dataType, application, previewFileToken, createTime, files, comments)
+                                IEnumerable<ImageFileMessage> files, IEnumerable<ImageCommentMessage> comments, ReportPatientInfoMessage patientInfo = null)
+            : this(RemedicalTags.TerminalData, id, dataType, application, previewFileToken, createTime, files, comments, patientInfo)
         {
         }
 
@@ -29,7 +32,8 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDatas
         /// Lets ImageData2Message keep this layout under its own tag.
         /// </summary>
         protected ImageDataMessage(MessageTag tag, string id, VidType dataType, string application, string previewFileToken,
-                                   DateTime createTime, IEnumerable<ImageFileMessage> files, IEnumerable<ImageCommentMessage> comments)
+                                   DateTime createTime, IEnumerable<ImageFileMessage> files, IEnumerable<ImageCommentMessage> comments,
+                                   ReportPatientInfoMessage patientInfo)
             : base(tag)
         {
             Id = id;
@@ -56,6 +60,11 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDatas
                 commentList.AddMessage(comment);
             }
             AddMessage(RemedicalTags.TerminalDataComments, commentList);
+            PatientInfo = patientInfo;
+            if (patientInfo != null)
+            {
+                AddMessage(patientInfo);
+            }
         }
 
         protected ImageDataMessage(Message message)
@@ -68,6 +77,10 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDatas
             CreateTime = GetElement<DateTimeElement>(RemedicalTags.CreateTime).Value;
             Files = GetElement<ListElement>(RemedicalTags.TerminalDataFiles).Value.Select(ImageFileMessage.Convert).ToList();
             Comments = GetElement<ListElement>(RemedicalTags.TerminalDataComments).Value.Select(ImageCommentMessage.Convert).ToList();
+            if (HasTag(ReportTags.PatientInfo))
+            {
+                PatientInfo = ReportPatientInfoMessage.Convert(GetMessage(ReportTags.PatientInfo));
+            }
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
         public string GroupId { get; }
         public List<LocalTableMember> ChangedMemberList { get; }
 
-        public GroupChangedMembersArgs(string groupId,List<LocalTableMember> changedMemberList)
+        public GroupChangedMembersArgs(string groupId,List<LocalTableMember> changedMemberList = null)
         {
             GroupId = groupId;
             ChangedMemberList = changedMemberList;

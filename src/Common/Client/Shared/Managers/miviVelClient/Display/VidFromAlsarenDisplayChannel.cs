@@ -62,11 +62,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient.Display
         {
             switch (_displayChannel.ImageQuality)
             {
-                // Only HqVideo keeps its quality; every other protocol quality is shown to the
+                // Only High is shown as HqVideo; every other protocol quality is shown to the
                 // plugin as PreviewVideo.
-                case Alsaren.miviVel.Protocol.Infrastructures.ImageQuality.HqVideo:
+                case Alsaren.miviVel.Protocol.Infrastructures.ImageQuality.High:
                     return VidImageQuality.HqVideo;
-                case Alsaren.miviVel.Protocol.Infrastructures.ImageQuality.PreviewVideo:
+                case Alsaren.miviVel.Protocol.Infrastructures.ImageQuality.Low:
                     return VidImageQuality.PreviewVideo;
                 default:
                     return VidImageQuality.PreviewVideo;

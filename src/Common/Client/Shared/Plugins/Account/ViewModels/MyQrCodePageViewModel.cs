@@ -4,7 +4,6 @@ using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Account.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
-using Alsaren.miviVel.Mobile.ViewModel;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels
 {

@@ -1039,7 +1039,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
 
         private void HandleProgressStatus(TaskStatusInfo state, RmTask task)
         {
-            if (state.TaskStatus == TaskStatus.Progress)
+            if (state.TaskStatus == TaskStatus.Progressing)
             {
                 _platformManager.MainDispatcher.Invoke(() =>
                 {

@@ -7,7 +7,6 @@ using Alsaren.miviVel.Common.Client.Shared.Common.Commands;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Utilities;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Base;
 using Alsaren.miviVel.Common.Utilities;
 using IAddress = Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.IAddress;
 

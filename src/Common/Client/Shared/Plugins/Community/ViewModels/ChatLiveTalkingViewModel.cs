@@ -8,7 +8,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Community;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.System.ViewModels;
 using Alsaren.miviVel.Protocol.Messages.Client.LiveTalking;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using System;

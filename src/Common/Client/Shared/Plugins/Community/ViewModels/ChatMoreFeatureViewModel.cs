@@ -241,7 +241,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                     return;
                 if (model.SelectedExamRecord == null)
                     return;
-                var record = model.SelectedExamRecord.ExamRecord;
+                var record = model.SelectedExamRecord.Model;
                 if (record != null)
                 {
                     var patientName = record.PatientName;

@@ -12,6 +12,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.LiveUS;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels;
 using Alsaren.miviVel.Protocol.Infrastructures;
+using Alsaren.miviVel.Protocol.Messages.Client.Live;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
 {

@@ -75,11 +75,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
             AvailableImageQualities = imageQualities;
 
             var priorType = AppManager.Instance.GetManager<ISystemManager>().GetValue<string>("ImageProcessingPriorType");
-            // The setting "Speed" in any letter case selects Speed; any other value, including a
-            // missing one, selects HighQuality.
+            // The setting "Speed" in any letter case selects the low quality (fast) files; any other
+            // value, including a missing one, selects the high quality ones.
             _selectedImageQuality = string.Compare(priorType, "Speed", StringComparison.OrdinalIgnoreCase) == 0
-                ? ImageQuality.Speed
-                : ImageQuality.HighQuality;
+                ? ImageQuality.Low
+                : ImageQuality.High;
         }
 
         ~AlsarenDisplayPageViewModel()

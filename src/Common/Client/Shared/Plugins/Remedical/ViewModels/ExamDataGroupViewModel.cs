@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Input;
 using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Common.Commands;
-using Alsaren.miviVel.Common.Client.Shared.Extensions;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels.Carotid3D;
 using Alsaren.miviVel.Protocol.Infrastructures;

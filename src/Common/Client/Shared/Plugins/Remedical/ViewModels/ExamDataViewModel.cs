@@ -165,12 +165,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
                     var isFinished = await AppManager.Instance.GetManager<IvCloudClientManager>().Remedical
                         .CheckRecordFinishedOrNotAsync(_examData.ExamRecordId);
                     displayViewModel.RecordViewModel.IsFinished = isFinished;
-                    // Any image-processing setting other than "Quality" falls back to speed.
+                    // Any image-processing setting other than "Quality" falls back to speed (low quality).
                     var prior = AppManager.Instance.GetManager<ISystemManager>()
                         .GetParameter<IUS.Common.Setting.Shared.ConfigModel.Parameters.EnumStringParameter>(
                             "ImageProcessingPriorType").Value == "Quality"
-                        ? ImageQuality.Quality
-                        : ImageQuality.Speed;
+                        ? ImageQuality.High
+                        : ImageQuality.Low;
                     await AppManager.Instance.GetManager<IDisplayChannelManager>()
                         .RequestCreateDisplayChannelAsync(_examData, prior);
                 }
@@ -387,7 +387,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
             var currentAccountDetail = AppManager.Instance.GetManager<IAccountManager>().CurrentAccountDetail;
             // Admins see the raw value, untrimmed; every other user, including one with no account
             // detail loaded, gets the masked form.
-            if (currentAccountDetail != null && currentAccountDetail.UserPermission == UserPermission.Admin)
+            if (currentAccountDetail != null && currentAccountDetail.UserPermission == UserPermissions.High)
             {
                 return patientValue;
             }

@@ -8,8 +8,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels.Carotid3D;
-using Alsaren.miviVel.Common.Client.Shared.Properties;
-using ApplicationName = Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.ApplicationName;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
 {

@@ -1,15 +1,14 @@
 using System;
-using Alsaren.IUS.Common.Client.Events;
 using Alsaren.IUS.Common.Log;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Remedical;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Interfaces;
 using Alsaren.IUS.Common.Client.ViewModels;
-using Alsaren.miviVel.Common.Client.Shared.Properties;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
 {

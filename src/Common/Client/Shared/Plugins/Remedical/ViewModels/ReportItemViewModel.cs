@@ -10,7 +10,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Interfaces;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Models.Enums;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
@@ -88,7 +87,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
 
             // Derived from ReportType here, but an object initializer runs after the constructor,
             // so a caller setting IsSubmited overrides this value.
-            IsSubmited = ReportType == Data.Report.ReportType.RemoteReport.ToString();
+            IsSubmited = ReportType == Alsaren.miviVel.Report.Shared.Interfaces.ReportType.RemoteReport.ToString();
             ReportName = TranslateHelper.Translate(ReportType);
 
             OpenCommand = new ButtonCommand(OnExecuteOpen, "Open");
@@ -96,13 +95,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
             _ivCloudClientManager = AppManager.Instance.GetManager<IvCloudClientManager>();
 
             // Only local reports can be deleted.
-            DeleteCommand.IsVisible = ReportType == Data.Report.ReportType.LocalReport.ToString();
+            DeleteCommand.IsVisible = ReportType == Alsaren.miviVel.Report.Shared.Interfaces.ReportType.LocalReport.ToString();
 
             // The QR-code share command exists only for PC logins and non-local reports; otherwise
             // CopyCommand stays null.
             if (_platformManager.LoginSource == LoginSource.PersonalComputer)
             {
-                if (ReportType != Data.Report.ReportType.LocalReport.ToString())
+                if (ReportType != Alsaren.miviVel.Report.Shared.Interfaces.ReportType.LocalReport.ToString())
                     CopyCommand = new ButtonCommand(OnExecuteCopy, "GetReportQrCode");
             }
         }

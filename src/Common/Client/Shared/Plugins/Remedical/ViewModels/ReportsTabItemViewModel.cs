@@ -11,6 +11,7 @@ using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Interfaces;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
+using ReportInfo = Alsaren.miviVel.Report.Shared.Models.ReportInfo;
 
 // ReSharper disable once CheckNamespace
 

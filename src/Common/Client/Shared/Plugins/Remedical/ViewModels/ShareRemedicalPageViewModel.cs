@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Alsaren.IUS.Common.Client.Interfaces;
 using Alsaren.IUS.Common.Client.ViewModels;
-using Alsaren.IUS.Common.Managers;
 using Alsaren.IUS.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
@@ -277,7 +276,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
 
                 var manager = AppManager.Instance.GetManager<IUIManager>();
                 manager.ShowPageAsync<IShareRemedicalPageViewModel>(this, false, false,
-                    _shareType == ShareType.ExamWindow || _shareType == ShareType.ExamVideo ? typeof(IAlsarenDisplayPageViewModel) : null);
+                    _shareType == ShareType.ExamImg || _shareType == ShareType.ExamVideo ? typeof(IAlsarenDisplayPageViewModel) : null);
             }
         }
 

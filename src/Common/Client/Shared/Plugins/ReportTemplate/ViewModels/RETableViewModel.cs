@@ -1,5 +1,3 @@
-using Alsaren.miviVel.Common.Client.Shared.Plugins.ReportTemplate.Constants;
-using Alsaren.miviVel.Report.Shared.Constants;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
 using Alsaren.miviVel.ReportTemplate.ViewModel.Shared.Interfaces;

@@ -6,7 +6,6 @@ using Alsaren.IUS.Common.Args;
 using Alsaren.IUS.Common.Log;
 using Alsaren.IUS.Common.Client.Enums;
 using Alsaren.IUS.Common.Client.ViewModels;
-using Alsaren.miviVel.Common.Client.Shared.Enums;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching;

@@ -10,8 +10,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching;
 using System;
 using Alsaren.miviVel.Protocol.Infrastructures;
-using Alsaren.miviVel.Common.Protocol.Messages.Teaching;
-using Alsaren.miviVel.Protocol.Communications;
 using System.Threading.Tasks;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.Interfaces;
 

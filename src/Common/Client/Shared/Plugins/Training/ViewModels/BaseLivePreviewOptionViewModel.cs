@@ -10,7 +10,6 @@ using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.System.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Interfaces;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels

@@ -2,7 +2,6 @@ using System;
 using Alsaren.IUS.Common.Client;
 using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.IUS.Common.Log;
-using Alsaren.IUS.Common.Utilities.Extensions;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Common.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
@@ -107,7 +106,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels {
 			try {
 				IsBusy = true;
 				var deleteResult = await TrainingManager.DeleteCourseAsync(Course.Id);
-				if (deleteResult == CourseResult.Successful) {
+				if (deleteResult == CourseResult.Success) {
 					// The page closes only on success; any other result leaves it open with no
 					// message.
 					OnClosedRequest();
@@ -208,7 +207,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels {
 			try {
 				IsBusy = true;
 				var result = await TrainingManager.SubscribeCourseAsync(Course.Id);
-				if (result == CourseResult.Successful) {
+				if (result == CourseResult.Success) {
 					SetButtonState(true);
 					if (AppManager.Instance.GetManager<IPlatformManager>().LoginSource != miviVel.Protocol.Infrastructures.LoginSource.MobileDevice) {
 						EnterCourseCommand.IsVisible = true;
@@ -238,7 +237,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels {
 				IsBusy = true;
 				var result = await TrainingManager.UnSubscribeCourseAsync(Course.Id);
 				_uiManager.ShowHintMessage(result.ToString());
-				if (result == CourseResult.Successful) {
+				if (result == CourseResult.Success) {
 					SetButtonState(false);
 					OnClosedRequest();
 				}

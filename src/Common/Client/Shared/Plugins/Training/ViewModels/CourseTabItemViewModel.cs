@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Alsaren.IUS.Common.Args;
-using Alsaren.IUS.Common.Extensions;
 using Alsaren.IUS.Common.Log;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;

@@ -4,7 +4,6 @@ using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.IUS.Common.Setting.Shared.ConfigModel.Parameters;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.System.ViewModels;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
 {

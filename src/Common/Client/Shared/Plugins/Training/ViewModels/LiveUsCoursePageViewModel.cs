@@ -12,10 +12,8 @@ using Alsaren.IUS.Common.Log;
 using Alsaren.miviVel.Common.Client.Shared.Common.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.System;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.System.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Interfaces;
 using Alsaren.miviVel.Protocol.Infrastructures;
 

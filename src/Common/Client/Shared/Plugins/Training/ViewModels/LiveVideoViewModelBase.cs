@@ -9,7 +9,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
 using Alsaren.miviVel.Protocol.Infrastructures;
-using Alsaren.miviVel.Protocol.Management.VideoLivingMgnt;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
 {

@@ -1,6 +1,4 @@
 using System;
-using Alsaren.IUS.Common.Client.Models;
-using Alsaren.IUS.Common.Client.Services;
 using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.IUS.Common.Log;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
@@ -8,8 +6,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Interfaces;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Video.Player;
-using Alsaren.miviVel.Protocol.Management.VideoLivingMgnt;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
 {

@@ -7,18 +7,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
     using miviVel.Common.Client.Shared.Managers.Interfaces.Page;
     using miviVel.Common.Client.Shared.Managers.Training;
     using miviVel.Common.Client.Shared.Plugins.Training;
-    using Alsaren.IUS.Common.Client.Resources;
-    using Alsaren.IUS.Common.Client.Windows;
     using Alsaren.IUS.Common.Setting.Shared.ConfigModel.Parameters;
-    using Alsaren.IUS.SqlLite.Shared.Managers.Interfaces.Resources;
-    using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Local;
     using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
-    using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Resources;
     using Alsaren.miviVel.Common.Client.Shared.Managers.Local;
     using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
-    using Alsaren.miviVel.Common.Client.Shared.Managers.Training.Resources;
-    using Alsaren.miviVel.Common.Client.Shared.Windows.Controls;
-    using Alsaren.miviVel.Common.Client.Shared.Windows.Pages;
 
     /// <summary>
     /// Option view model for choosing a teaching terminal, driving a live previewer through the

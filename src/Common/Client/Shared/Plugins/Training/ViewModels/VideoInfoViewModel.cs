@@ -6,17 +6,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
     using miviVel.Common.Client.Shared.Managers.Interfaces;
     using miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training;
     using miviVel.Common.Client.Shared.Managers.Interfaces.Page;
-    using Alsaren.IUS.Common.Client.Log;
     using Alsaren.IUS.Common.Client.ViewModels;
     using Alsaren.IUS.Common.Log;
-    using Alsaren.IUS.SqlLite.Shared.Managers.Interfaces.Resources;
-    using Alsaren.miviVel.Common.Client.Protocol.Domain;
-    using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Local;
     using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
-    using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Resources;
     using Alsaren.miviVel.Common.Client.Shared.Managers.Local;
-    using Alsaren.miviVel.Common.Client.Shared.Managers.Training.Resources;
-    using Alsaren.miviVel.Common.Client.Shared.Windows.Pages;
     using Alsaren.miviVel.Protocol.Infrastructures;
 
     /// <summary>

@@ -9,7 +9,6 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels.Section;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Protocol.Infrastructures;
-using Alsaren.IUS.Common.Localization;
 using Alsaren.IUS.Common.Log;
 using Alsaren.IUS.Common.Utilities;
 
@@ -153,8 +152,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels.Meas
                 // Both movie data types share as a cine, everything else as an image.
                 var shareType = CurrentExamData.DataType == VidType.AlsarenVidMovie ||
                                 CurrentExamData.DataType == VidType.ThirdVidMovie
-                                    ? ShareType.CineRemedical
-                                    : ShareType.ImageRemedical;
+                                    ? ShareType.ExamVideo
+                                    : ShareType.ExamImg;
                 ShareRemedicalViewModel = new ShareRemedicalPageViewModel(shareType, fileName);
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Alsaren.IUS.Common;
-using Alsaren.miviVel.Common.Client.Shared.Helpers;
 
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSales.RemoteControl

@@ -1,0 +1,6 @@
+namespace Alsaren.IUS.Common.Network.Channels
+{
+    public interface IChannelProxy
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
+{
+    public enum AccountItemType
+    {
+        UserName,
+        NickName,
+        FullName,
+        SmallAvatar
+    }
+}

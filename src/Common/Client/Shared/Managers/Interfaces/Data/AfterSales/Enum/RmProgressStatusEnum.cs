@@ -1,0 +1,10 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSales.Enum
+{
+    public enum RmProgressStatusEnum
+    {
+        Progressing,
+        Finished,
+        Canceled,
+        Failed
+    }
+}

@@ -1,0 +1,10 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
+{
+    public enum CreateChatTableStatus
+    {
+        Success,
+        Fail,
+        HasInvalidUsers,
+        NotFriends
+    }
+}

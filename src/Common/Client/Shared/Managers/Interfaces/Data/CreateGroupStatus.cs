@@ -1,0 +1,9 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
+{
+    public enum CreateGroupStatus
+    {
+        Success,
+        Fail,
+        DuplicatedName
+    }
+}

@@ -1,0 +1,35 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
+{
+    /// <summary>
+    /// An organization (hospital) that terminals belong to.
+    /// </summary>
+    public class OrganizationInfo
+    {
+        public string Id { get; }
+
+        public string Description { get; }
+
+        public string Country { get; }
+
+        public string Province { get; }
+
+        public string OrganizationName { get; }
+
+        public string City { get; }
+
+        /// <summary>
+        /// The description when there is one, else the name.
+        /// </summary>
+        public string DisplayName => string.IsNullOrEmpty(Description) ? OrganizationName : Description;
+
+        public OrganizationInfo(string id, string description, string country, string province, string organizationName, string city)
+        {
+            Id = id;
+            Description = description;
+            Country = country;
+            Province = province;
+            OrganizationName = organizationName;
+            City = city;
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Alsaren.miviVel.Protocol.Messages.Client.Teaching;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching
+{
+    /// <summary>
+    /// A student's answer sheet of a handed-out exam, read from the server's message. Times are
+    /// turned into local time.
+    /// </summary>
+    public class AnswerSheet
+    {
+        public string Id { get; }
+
+        public string StudentName { get; }
+
+        public string ClassId { get; }
+
+        public string ClassName { get; }
+
+        public string CourseName { get; }
+
+        public string ExamName { get; }
+
+        public DateTime StartTime { get; }
+
+        public DateTime EndTime { get; }
+
+        public string ImageToken { get; }
+
+        public List<AnswerDetail> AnswerDetails { get; }
+
+        public int Score { get; }
+
+        public bool IsSubmitted { get; }
+
+        public bool IsMarkingEnd { get; }
+
+        public bool IsDistributed { get; }
+
+        public string ContentOfComplaint { get; }
+
+        public string TeacherReplyContent { get; set; }
+
+        public string TeacherId { get; }
+
+        public string AssistantId { get; }
+
+        public DateTime CreateTime { get; }
+
+        public AnswerSheet(AnswerSheetMessage message)
+        {
+            Id = message.Id;
+            StudentName = message.StudetnName;
+            ClassId = message.ClassId;
+            ClassName = message.ClassName;
+            CourseName = message.CourseName;
+            ExamName = message.ExamName;
+            StartTime = message.StartTime.ToLocalTime();
+            EndTime = message.EndTime.ToLocalTime();
+            ImageToken = message.ImageToken;
+            AnswerDetails = message.AnswerDetails.Select(detail => new AnswerDetail
+            {
+                SubjectId = detail.SubjectId,
+                SubjectName = detail.SubjectName,
+                TargetTime = detail.TargetTime,
+                ScroeItems = detail.ScoreItems.Select(item => new ScoreItem
+                {
+                    ItemId = item.Id,
+                    Name = item.Name,
+                    IsQualified = item.IsQualified
+                }).ToList()
+            }).ToList();
+            Score = message.Score;
+            IsSubmitted = message.IsSubmitted;
+            IsMarkingEnd = message.IsMarkingEnd;
+            IsDistributed = message.IsDistributed;
+            ContentOfComplaint = message.ContentOfComplaint;
+            TeacherReplyContent = message.TeacherReplyContent;
+            TeacherId = message.TeacherId;
+            AssistantId = message.AssistantId;
+            CreateTime = message.CreateTime.ToLocalTime();
+        }
+    }
+}

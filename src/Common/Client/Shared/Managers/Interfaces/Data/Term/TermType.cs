@@ -1,0 +1,10 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Term
+{
+    public enum TermType
+    {
+        Category,
+        Application,
+        Item,
+        UndefinedSummary
+    }
+}

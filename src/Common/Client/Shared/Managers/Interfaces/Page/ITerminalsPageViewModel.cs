@@ -1,0 +1,8 @@
+using Alsaren.IUS.Common.Client.Interfaces;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page
+{
+    public interface ITerminalsPageViewModel : IPageViewModel
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces
+{
+    public enum ScreenStatus
+    {
+        Portrait,
+        Landscape
+    }
+}

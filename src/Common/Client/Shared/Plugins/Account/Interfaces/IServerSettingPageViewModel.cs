@@ -1,0 +1,8 @@
+using Alsaren.IUS.Common.Client.Interfaces;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.Interfaces
+{
+    public interface IServerSettingPageViewModel : IPageViewModel
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
+{
+    /// <summary>
+    /// A terminal that was connected when the account began to log in again, and when.
+    /// </summary>
+    public class ConnectedCacheInfo
+    {
+        public string TerminalId { get; }
+
+        public DateTime DisconnectTime { get; }
+
+        public ConnectedCacheInfo(string terminalId, DateTime disconnectTime)
+        {
+            TerminalId = terminalId;
+            DisconnectTime = disconnectTime;
+        }
+    }
+}

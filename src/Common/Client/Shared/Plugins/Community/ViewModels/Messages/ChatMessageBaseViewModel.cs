@@ -1,0 +1,25 @@
+using System;
+using Alsaren.IUS.Common.Client.ViewModels;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Messages
+{
+    /// <summary>
+    /// One line of a chat table. Time is the message's UTC time, the cutoff when older messages
+    /// are paged in.
+    /// </summary>
+    internal abstract class ChatMessageBaseViewModel : ViewModel
+    {
+        public string TableId { get; }
+
+        public string MessageId { get; }
+
+        public DateTime Time { get; }
+
+        protected ChatMessageBaseViewModel(string tableId, string messageId, DateTime time)
+        {
+            TableId = tableId;
+            MessageId = messageId;
+            Time = time;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Alsaren.IUS.Common.Client.Interfaces;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Interfaces
+{
+    public interface IReportQrCodePageViewModel : IPageViewModel
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using Alsaren.IUS.Common.Client.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.Interfaces;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels.Section
+{
+    /// <summary>
+    /// A row of the patient page holding two items side by side; the second may be null.
+    /// </summary>
+    public class ImageTwoColumnsViewModel<T> : ViewModel, IShowDataContainer
+    {
+        public T FirstColumn { get; }
+
+        public T SecondColumn { get; }
+
+        public ImageTwoColumnsViewModel(T firstColumn, T secondColumn)
+        {
+            FirstColumn = firstColumn;
+            SecondColumn = secondColumn;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using Alsaren.IUS.Common.Client.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching;
+
+namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.ViewModels
+{
+    /// <summary>
+    /// One subject of an exam paper with its items; SubjectIndex is one-based for display.
+    /// </summary>
+    public class ExamSubjectViewModel : ViewModel
+    {
+        public string Id { get; }
+
+        public string Subject { get; set; }
+
+        public int SubjectIndex { get; }
+
+        public ObservableCollection<ExamItemViewModel> Items { get; }
+
+        public ExamSubjectViewModel(ExamSubject examSubject, int index)
+        {
+            Id = examSubject.Id;
+            Subject = examSubject.Subject;
+            SubjectIndex = index + 1;
+            Items = new ObservableCollection<ExamItemViewModel>(examSubject.Items.Select((item, i) => new ExamItemViewModel(item, i)));
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Interfaces
+{
+    public interface IVideoCaptureViewModel
+    {
+    }
+}

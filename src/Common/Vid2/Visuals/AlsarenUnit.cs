@@ -1,0 +1,11 @@
+namespace Alsaren.miviVel.Common.Vid2.Visuals
+{
+    /// <summary>
+    /// The physical unit of an image region's axes.
+    /// </summary>
+    public enum AlsarenUnit
+    {
+        cm,
+        mm
+    }
+}

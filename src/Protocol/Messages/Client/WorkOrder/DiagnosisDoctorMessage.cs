@@ -1,0 +1,45 @@
+using Alsaren.IUS.Common.Transfer;
+
+namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
+{
+    /// <summary>
+    /// A doctor of an organization who can take work orders.
+    /// </summary>
+    internal class DiagnosisDoctorMessage : DictionaryMessage
+    {
+        public string Id { get; }
+
+        public string Name { get; }
+
+        public string FirstName { get; }
+
+        public string LastName { get; }
+
+        public DiagnosisDoctorMessage(string id, string name, string firstName, string lastName)
+            : base(WorkOrderTags.DiagnosisDoctor)
+        {
+            Id = id;
+            Name = name;
+            FirstName = firstName;
+            LastName = lastName;
+            AddMessage(WorkOrderTags.DiagnosisDoctorId, new StringElement(id));
+            AddMessage(WorkOrderTags.DiagnosisDoctorName, new StringElement(name));
+            AddMessage(WorkOrderTags.FirstName, new StringElement(firstName));
+            AddMessage(WorkOrderTags.LastName, new StringElement(lastName));
+        }
+
+        private DiagnosisDoctorMessage(Message message)
+            : base(message)
+        {
+            Id = GetElement<StringElement>(WorkOrderTags.DiagnosisDoctorId).Value;
+            Name = GetElement<StringElement>(WorkOrderTags.DiagnosisDoctorName).Value;
+            FirstName = GetElement<StringElement>(WorkOrderTags.FirstName).Value;
+            LastName = GetElement<StringElement>(WorkOrderTags.LastName).Value;
+        }
+
+        public static DiagnosisDoctorMessage Convert(Message message)
+        {
+            return message.Tag == WorkOrderTags.DiagnosisDoctor ? new DiagnosisDoctorMessage(message) : null;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Alsaren.IUS.Common.Transfer;
+
+namespace Alsaren.miviVel.Protocol.Messages.Service
+{
+    /// <summary>
+    /// Asks for the display server that streams the frames of exam images.
+    /// </summary>
+    internal class GetDisplayServerUrlRequest : ClientRequestMessage
+    {
+        public GetDisplayServerUrlRequest()
+            : base(RemedicalTags.GetDisplayServerUrl)
+        {
+        }
+
+        private GetDisplayServerUrlRequest(Message message)
+            : base(message)
+        {
+        }
+
+        public static GetDisplayServerUrlRequest Convert(Message message)
+        {
+            return message.Tag == RemedicalTags.GetDisplayServerUrl ? new GetDisplayServerUrlRequest(message) : null;
+        }
+    }
+}

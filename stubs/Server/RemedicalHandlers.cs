@@ -1,0 +1,75 @@
+// Part of the stand-in for the cloud server (see Program.cs).
+using System;
+using System.Linq;
+using Alsaren.IUS.Common.Transfer;
+using Alsaren.miviVel.Protocol;
+using Alsaren.miviVel.Protocol.Infrastructures;
+using Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminialReords;
+using Alsaren.miviVel.Protocol.Messages.Common;
+
+namespace miviVel.Server
+{
+    /// <summary>
+    /// The exam records of the account logged in on the link, a page at a time.
+    /// </summary>
+    public class RemedicalHandlers
+    {
+        private readonly CloudServer _server;
+
+        public RemedicalHandlers(CloudServer server)
+        {
+            _server = server;
+        }
+
+        public void Register()
+        {
+            _server.Handlers[RemedicalTags.GetTerminalRecords1.Id] = GetRecords;
+        }
+
+        /// <summary>
+        /// The account's records in the filter's time range, state and keyword (patient, exam or
+        /// accession number), newest first; page PageIndex (from 0) of PageSize records.
+        /// </summary>
+        private Message GetRecords(ServerConnection connection, Message message)
+        {
+            if (connection.SessionId == null)
+            {
+                return new ErrorResult(CloudServer.ErrorCode, "Not logged in");
+            }
+            var request = GetRecords1Request.Convert(message);
+            var filter = request.Filter;
+            var start = filter.StartDateTime.ToUniversalTime();
+            var end = filter.EndDateTime.ToUniversalTime();
+            var records = _server.Seed.ExamRecords
+                .Where(r => r.AccountId == connection.AccountId)
+                .Where(r => r.CreateTime >= start && r.CreateTime < end)
+                .Where(r => IsInState(r, filter.FilterType))
+                .Where(r => string.IsNullOrEmpty(filter.Keyword) || Matches(r, filter.Keyword))
+                .OrderByDescending(r => r.CreateTime)
+                .ToList();
+            var page = records.Skip(request.PageIndex * request.PageSize).Take(request.PageSize)
+                .Select(r => new ExamRecord1Message(r.Id, r.CreateTime, r.TerminalDescription, r.OrganizationDescription,
+                    r.PatientId, r.PatientFirstName, r.PatientLastName, r.ExamId, r.AccessionNumber, false));
+            return new GetRecords1Success(records.Count, page, DateTime.UtcNow);
+        }
+
+        private static bool IsInState(SeedExamRecord record, RecordFilterType filterType)
+        {
+            switch (filterType)
+            {
+                case RecordFilterType.ToDo:
+                    return !record.Finished;
+                case RecordFilterType.Finished:
+                    return record.Finished;
+                default:
+                    return true;
+            }
+        }
+
+        private static bool Matches(SeedExamRecord record, string keyword)
+        {
+            return new[] { record.PatientId, record.PatientFirstName, record.PatientLastName, record.ExamId, record.AccessionNumber }
+                .Any(v => v != null && v.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+    }
+}

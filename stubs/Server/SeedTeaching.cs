@@ -1,0 +1,20 @@
+// Part of the stand-in for the cloud server (see Program.cs).
+using System.Collections.Generic;
+
+namespace miviVel.Server
+{
+    /// <summary>
+    /// Teaching: the classes, the exam papers, the answer sheets handed out from them and the
+    /// terminal images students took.
+    /// </summary>
+    public class SeedTeaching
+    {
+        public List<SeedClass> Classes { get; set; } = new List<SeedClass>();
+
+        public List<SeedExamPaper> ExamPapers { get; set; } = new List<SeedExamPaper>();
+
+        public List<SeedAnswerSheet> AnswerSheets { get; set; } = new List<SeedAnswerSheet>();
+
+        public List<SeedTeachingImage> Images { get; set; } = new List<SeedTeachingImage>();
+    }
+}

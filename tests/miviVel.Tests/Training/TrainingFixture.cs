@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using Alsaren.IUS.Common.Client.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Protocol.Infrastructures;
+using miviVel.Tests.Managers;
+
+namespace miviVel.Tests.Training
+{
+    /// <summary>
+    /// The program started on the stand-in with "doctor" logged in and its data loaded as the main
+    /// page loads it; the hints the view models show are kept in Hints.
+    /// </summary>
+    public class TrainingFixture : ManagersFixture, IDisposable
+    {
+        public ConcurrentQueue<string> Hints { get; } = new ConcurrentQueue<string>();
+
+        public TrainingFixture()
+        {
+            AppManager.Instance.GetManager<ILoginManager>().AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
+            AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<ITrainingManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
+        }
+
+        public new void Dispose()
+        {
+            AppManager.Instance.GetManager<ILoginManager>().LogOffAsync(false, false, false).Wait();
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// Waits until the condition holds (the view models work in the background).
+        /// </summary>
+        public static bool WaitUntil(Func<bool> condition)
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                {
+                    return false;
+                }
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        private class HintRecorder : IHintMessageIndicator
+        {
+            private readonly ConcurrentQueue<string> _hints;
+
+            public HintRecorder(ConcurrentQueue<string> hints)
+            {
+                _hints = hints;
+            }
+
+            public void Show(string message)
+            {
+                _hints.Enqueue(message);
+            }
+        }
+    }
+}

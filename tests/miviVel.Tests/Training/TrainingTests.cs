@@ -1,0 +1,150 @@
+using System.Linq;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels;
+using Alsaren.miviVel.Protocol.Infrastructures;
+using Xunit;
+using static miviVel.Tests.Training.TrainingFixture;
+
+namespace miviVel.Tests.Training
+{
+    /// <summary>
+    /// "doctor" teaches "Doppler for beginners" (c004) and has signed up for two courses of
+    /// "nurse": "Carotid scanning" (c002, started) and "Thyroid" (c003, not started); "Abdomen
+    /// basics" (c001) is open for signing up, "Cardiac views" (c005) no longer.
+    /// </summary>
+    [Collection("AppManager")]
+    public class TrainingTests : IClassFixture<TrainingFixture>
+    {
+        private readonly TrainingFixture _fixture;
+        private readonly TrainingManager _trainingManager;
+
+        public TrainingTests(TrainingFixture fixture)
+        {
+            _fixture = fixture;
+            _trainingManager = (TrainingManager)AppManager.Instance.GetManager<ITrainingManager>();
+        }
+
+        private CourseTabItemViewModel ShowTab(CourseFilter filter)
+        {
+            var tab = new CourseTabItemViewModel(filter.ToString(), filter) { Active = true };
+            _trainingManager.RefreshAppliedCourses(string.Empty, new[] { filter });
+            return tab;
+        }
+
+        /// <summary>
+        /// The tab lists the courses of its filter, a started course ahead of one not started.
+        /// </summary>
+        [Fact]
+        public void SubscribedTabListsTheSignedUpCoursesStartedFirst()
+        {
+            var tab = ShowTab(CourseFilter.Subscribed);
+
+            Assert.Equal(new[] { "c002", "c003" }, tab.Courses.Select(c => c.Id));
+            Assert.All(tab.Courses, c => Assert.True(((OtherCourseViewModel)c).IsSignedUp));
+            Assert.Equal(CourseState.Started, ((AbstractCourseViewModel)tab.Courses[0]).State);
+        }
+
+        [Fact]
+        public void SigningUpOnTheDetailPageSignsUpAndLeavesTheList()
+        {
+            var tab = ShowTab(CourseFilter.UnSubscribed);
+            var course = (OtherCourseViewModel)tab.Courses.Single(c => c.Id == "c001");
+
+            course.DetailCommand.Execute(null);
+            var page = (CourseDetailPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ICourseDetailPageViewModel>();
+            Assert.Equal("Abdomen basics", page.Course.Name);
+            Assert.True(page.SignedUpCommand.IsVisible);
+            Assert.False(page.CancelSignedUpCommand.IsVisible);
+            var closed = false;
+            page.ClosedRequest += (sender, e) => closed = true;
+            page.SignedUpCommand.Execute(null);
+
+            Assert.True(WaitUntil(() => closed));
+            Assert.Contains("a0000001", _fixture.Server.Seed.Training.Courses.Single(c => c.Id == "c001").StudentIds);
+            Assert.DoesNotContain(tab.Courses, c => c.Id == "c001");
+        }
+
+        [Fact]
+        public void SigningUpAfterTheDeadlineShowsWhyAndKeepsThePage()
+        {
+            var tab = ShowTab(CourseFilter.UnSubscribed);
+            ((AbstractCourseViewModel)tab.Courses.Single(c => c.Id == "c005")).DetailCommand.Execute(null);
+            var page = (CourseDetailPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ICourseDetailPageViewModel>();
+            var closed = false;
+            page.ClosedRequest += (sender, e) => closed = true;
+
+            page.SignedUpCommand.Execute(null);
+
+            Assert.True(WaitUntil(() => _fixture.Hints.Contains(nameof(CourseResult.CourseSignedUpDeadlineHasBeenUp))));
+            Assert.False(closed);
+            Assert.Empty(_fixture.Server.Seed.Training.Courses.Single(c => c.Id == "c005").StudentIds);
+        }
+
+        /// <summary>
+        /// The teacher's live starts the course on the server; the course's card follows.
+        /// </summary>
+        [Fact]
+        public void TeacherStartsTheCourse()
+        {
+            _trainingManager.RefreshAppliedCourses(string.Empty, new[] { CourseFilter.MyCreated });
+            var course = _trainingManager.AppliedCourses.Single(c => c.Id == "c004");
+            var card = new UsCourseViewModel(course);
+            _trainingManager.TeacherLive.CurrentCourse = course;
+
+            var started = _trainingManager.TeacherLive.StartCourseAsync(ChannelDescription.DeskChannel).Result;
+
+            Assert.Equal(CourseResult.Success, started.Result);
+            Assert.Equal(CourseState.Started, card.State);
+            Assert.Equal(CourseState.Started, _fixture.Server.Seed.Training.Courses.Single(c => c.Id == "c004").State);
+            _trainingManager.TeacherLive.CurrentCourse = null;
+        }
+
+        /// <summary>
+        /// A student enters a started course: the student's live takes the course and its screen
+        /// channel is on.
+        /// </summary>
+        [Fact]
+        public void StudentJoinsAStartedCourse()
+        {
+            var tab = ShowTab(CourseFilter.Subscribed);
+
+            ((AbstractCourseViewModel)tab.Courses.Single(c => c.Id == "c002")).EnterCourseCommand.Execute(null);
+
+            Assert.True(WaitUntil(() => _trainingManager.StudentLive.CurrentCourse?.Id == "c002"));
+            Assert.True(_trainingManager.StudentLive.Screen.IsEnabled);
+            Assert.EndsWith("c002-desk", _trainingManager.StudentLive.Screen.LiveUrl);
+            _trainingManager.StudentLive.CurrentCourse = null;
+        }
+
+        [Fact]
+        public void EnteringACourseNotStartedShowsWhy()
+        {
+            var tab = ShowTab(CourseFilter.Subscribed);
+            var course = (AbstractCourseViewModel)tab.Courses.Single(c => c.Id == "c003");
+
+            course.EnterCourseCommand.Execute(null);
+
+            Assert.True(WaitUntil(() => !course.IsBusy && _fixture.Hints.Contains(nameof(CourseResult.StartTimeNotArrived))));
+            Assert.Null(_trainingManager.StudentLive.CurrentCourse);
+        }
+
+        [Fact]
+        public void UploadedVideosListNewestFirstAndOpenTheirDetail()
+        {
+            Assert.True(_trainingManager.HistoryVideo.RefreshVideos(false, string.Empty));
+            Assert.Equal(new[] { "v002", "v001" }, _trainingManager.HistoryVideo.Videos.Select(v => v.Id));
+
+            var video = new VideoInfoViewModel(_trainingManager.HistoryVideo.Videos[0]);
+            video.DetailCommand.Execute(null);
+
+            var page = (VideoDetailPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<IVideoDetailPageViewModel>();
+            Assert.Same(video, page.Video);
+            Assert.Equal("Doppler settings", page.Video.Title);
+        }
+    }
+}
