@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Alsaren.IUS.Common.Client.Interfaces;
+using Alsaren.IUS.Common.Client.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Protocol.Infrastructures;
+using miviVel.Mac.Helpers;
+using miviVel.Mac.Manager;
+using miviVel.Mac.Utilities;
+using miviVel.Server;
+
+namespace miviVel.Tests.Community
+{
+    /// <summary>
+    /// The program started as it starts (AppManager.Initialize on the Mac PlatformManager, root
+    /// folder a temporary one) with the server stand-in in the settings, the doctor logged in and
+    /// its data loaded as the main page loads it. The other accounts of the seed connect as their
+    /// own clients. The hints the view models show are kept in Hints.
+    /// </summary>
+    public class CommunityFixture : IDisposable
+    {
+        public CloudServer Server { get; }
+
+        public string RootFolder { get; }
+
+        public ConcurrentQueue<string> Hints { get; } = new ConcurrentQueue<string>();
+
+        public CommunityFixture()
+        {
+            Server = new CloudServer(Path.Combine(AppContext.BaseDirectory, "Community", "community-seed.json"));
+            Server.Start(0);
+            RootFolder = Directory.CreateTempSubdirectory("miviVel").FullName;
+            ResetAppManager();
+
+            var address = $"127.0.0.1:{Server.Port}";
+            Directory.CreateDirectory(Path.Combine(RootFolder, "Alsaren.MiviVel"));
+            File.WriteAllText(Path.Combine(RootFolder, "Alsaren.MiviVel", "UserCommonSetting.conf"),
+                "[{\"Name\":\"UserCommonSetting\",\"Parameters\":[{\"Name\":\"Server\",\"Type\":\"Source\",\"Value\":{\"Source\":[\"" + address
+                + "\"],\"DefaultValue\":\"" + address + "\"}},{\"Name\":\"" + address + "\",\"Type\":\"String\",\"Value\":\"" + address + "\"}]}]");
+
+            var platformManager = new PlatformManager(() => { }, RootFolder, new DbHelper(), new ImageHelper(), new QrCodeImageCreator(),
+                action => action(), action => action(), () => { });
+            AppManager.Instance.Initialize(platformManager);
+            AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
+
+            // The doctor signed in on this computer before; the program starts as it does then:
+            // the account's local data opens, then the account signs in again.
+            var loginManager = AppManager.Instance.GetManager<ILoginManager>();
+            loginManager.AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
+            loginManager.LogOffAsync(true, false, false).Wait();
+            AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IAccountManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IContactsManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IGroupManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IMessageManager>().LoadDataBeforeShowMainPage();
+            loginManager.AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
+            AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
+            AppManager.Instance.GetManager<IContactsManager>().LoadDataAfterShowMainPage();
+            AppManager.Instance.GetManager<IMessageManager>().LoadDataAfterShowMainPage();
+            WaitUntil(() => AppManager.Instance.GetManager<IContactsManager>().ContactsAddresses.Any(c => c.Id == "a0000002"));
+        }
+
+        public OtherAccount Connect(string name, string password)
+        {
+            return new OtherAccount(Server.Port, name, password);
+        }
+
+        /// <summary>
+        /// Runs the action and waits until the page asks to close.
+        /// </summary>
+        public static void WaitClosed(BasePageViewModel page, Action action)
+        {
+            var closed = new ManualResetEventSlim();
+            EventHandler onClosed = (sender, e) => closed.Set();
+            page.ClosedRequest += onClosed;
+            try
+            {
+                action();
+                if (!closed.Wait(TimeSpan.FromSeconds(10)))
+                {
+                    throw new TimeoutException($"{page.GetType().Name} did not close");
+                }
+            }
+            finally
+            {
+                page.ClosedRequest -= onClosed;
+            }
+        }
+
+        /// <summary>
+        /// Waits until the condition holds (the managers and view models work in the background).
+        /// </summary>
+        public static void WaitUntil(Func<bool> condition)
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (!Holds(condition))
+            {
+                if (DateTime.UtcNow > end)
+                {
+                    throw new TimeoutException("Condition not met");
+                }
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// The view models change their lists on the threads the server's answers come on (the
+        /// main dispatcher runs inline here), so a read that meets a change is tried again.
+        /// </summary>
+        private static bool Holds(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException || e is ArgumentException)
+            {
+                return false;
+            }
+        }
+
+        public void Dispose()
+        {
+            AppManager.Instance.GetManager<ILoginManager>().LogOffAsync(false, false, false).Wait();
+            ResetAppManager();
+            Server.Dispose();
+        }
+
+        private static void ResetAppManager()
+        {
+            AppManager.Instance.DisposeAllManagers();
+            typeof(AppManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(AppManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        }
+
+        private class HintRecorder : IHintMessageIndicator
+        {
+            private readonly ConcurrentQueue<string> _hints;
+
+            public HintRecorder(ConcurrentQueue<string> hints)
+            {
+                _hints = hints;
+            }
+
+            public void Show(string message)
+            {
+                _hints.Enqueue(message);
+            }
+        }
+    }
+}

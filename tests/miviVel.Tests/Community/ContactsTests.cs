@@ -1,0 +1,108 @@
+using System.Linq;
+using Alsaren.IUS.Common.Transfer;
+using Alsaren.miviVel.Protocol.Messages.Common;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
+using Alsaren.miviVel.Protocol.Messages.Client.AddressBook;
+using Xunit;
+
+namespace miviVel.Tests.Community
+{
+    [Collection("AppManager")]
+    public class ContactsTests : IClassFixture<CommunityFixture>
+    {
+        private readonly CommunityFixture _fixture;
+
+        public ContactsTests(CommunityFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// The doctor finds the radiologist by name and asks to be friends; once the radiologist
+        /// accepts, the radiologist is in the doctor's contacts, gets a remark, and the profile
+        /// shows it.
+        /// </summary>
+        [Fact]
+        public void FoundUserBecomesAContactWithARemark()
+        {
+            using (var radiologist = _fixture.Connect("radiologist", "radio123"))
+            {
+                var find = new AddFriendsPageViewModel { Keyword = "radio" };
+                find.SearchCommand.Execute(null);
+                CommunityFixture.WaitUntil(() => find.Users.Count == 1);
+                var user = find.Users.Single();
+                Assert.Equal("a0000003", user.Id);
+
+                var apply = new ApplyFriendPageViewModel(user.Id, false, user.DisplayName);
+                CommunityFixture.WaitClosed(apply, () => apply.SendCommand.Execute(null));
+                var asked = radiologist.WaitPush(ApplyFriendNotification.Convert);
+                Assert.Equal("a0000001", asked.SenderId);
+                radiologist.Send(new ApplyFriendResult(asked.ApplyId, ApplyResultStatus.Accept, ApplyType.Friend));
+
+                var contacts = new ContactsTabViewModel();
+                CommunityFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000003"));
+
+                var remark = new SetRemarkPageViewModel("a0000003", "radiologist", "Radu") { AliasName = "Dr. X-Ray" };
+                CommunityFixture.WaitClosed(remark, () => remark.ApplyAliasNameCommand.Execute(null));
+                var profile = new ContactProfilePageViewModel("a0000003", "Radu", null);
+                Assert.True(profile.IsFriend);
+                Assert.Equal("Dr. X-Ray", profile.RemarkName);
+                contacts.Dispose();
+                profile.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The surgeon asks the doctor to be friends: the request waits among the doctor's new
+        /// friends, and accepting it makes them friends on both sides.
+        /// </summary>
+        [Fact]
+        public void AcceptedRequestMakesFriends()
+        {
+            using (var surgeon = _fixture.Connect("surgeon", "surgeon123"))
+            {
+                Assert.Equal(CCR.OK, ResultMessage.Convert(surgeon.Send(new ApplyFriendRequest(ApplyType.Friend, "a0000004", "a0000001", "hello"))));
+                var contacts = new ContactsTabViewModel();
+                LocalApplyFriendInfo request = null;
+                CommunityFixture.WaitUntil(() =>
+                {
+                    contacts.ShowFriendAppliesCommand.Execute(null);
+                    return (request = contacts.FriendApplies.FirstOrDefault(a => a.SenderId == "a0000004")) != null;
+                });
+
+                contacts.AcceptFriendApplyCommand.Execute(request);
+
+                Assert.Equal("a0000001", surgeon.WaitPush(BeFriendsNotification.Convert).OtherPartyId);
+                CommunityFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000004") && contacts.FriendApplies.All(a => a.SenderId != "a0000004"));
+                contacts.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Asking someone who asked this account first gives their request's id instead of a new
+        /// one; asking an unknown user fails with a hint, and the page stays open.
+        /// </summary>
+        [Fact]
+        public void RequestToSomeoneWhoAskedFirstOrToNobody()
+        {
+            using (var anesthetist = _fixture.Connect("anesthetist", "anest123"))
+            {
+                var request = new ApplyFriendRequest(ApplyType.Friend, "a0000006", "a0000001", "hi");
+                anesthetist.Send(request);
+                var result = AppManager.Instance.GetManager<IContactsManager>().ApplyContactAsync("a0000006").Result;
+                Assert.Equal(ApplyResult.ApplyAlreadyRequestByOther, result.Result);
+                Assert.Equal(request.Id, result.ApplyId);
+
+                var apply = new ApplyFriendPageViewModel("a9999999", false, "nobody");
+                var closed = false;
+                apply.ClosedRequest += (sender, e) => closed = true;
+                apply.SendCommand.Execute(null);
+                CommunityFixture.WaitUntil(() => _fixture.Hints.Contains("ApplyFail"));
+                Assert.False(closed);
+            }
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System.Linq;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
+using Alsaren.miviVel.Protocol.Messages.Client.AddressBook;
+using Xunit;
+
+namespace miviVel.Tests.Community
+{
+    [Collection("AppManager")]
+    public class GroupTests : IClassFixture<CommunityFixture>
+    {
+        private readonly CommunityFixture _fixture;
+
+        public GroupTests(CommunityFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// The doctor makes a group with the nurse, adds the midwife and removes the nurse; the
+        /// group's information follows, and each member is told.
+        /// </summary>
+        [Fact]
+        public void GroupIsCreatedAndItsMembersChange()
+        {
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            using (var midwife = _fixture.Connect("midwife", "midwife123"))
+            {
+                var groupManager = AppManager.Instance.GetManager<IGroupManager>();
+                var create = new AddGroupMemberPageViewModel();
+                create.Contacts.Single(c => c.Id == "a0000002").Checked = true;
+                CommunityFixture.WaitClosed(create, () => create.ConfirmCommand.Execute(null));
+                var groupId = nurse.WaitPush(GroupCreatedNotification.Convert).GroupId;
+                var group = groupManager.Groups.Single(g => g.Id == groupId);
+                Assert.Equal("doctor,Nurse Ana", group.Name);
+
+                var info = new GroupInfoPageViewModel(group.Id, group.Name);
+                info.InitDatasAsync().Wait();
+                Assert.True(info.AddMemberCommand.IsVisible);
+                Assert.Equal(new[] { "a0000001", "a0000002" }, groupManager.GroupMembers[groupId].Select(m => m.MemberId).OrderBy(i => i));
+
+                var add = new AddGroupMemberPageViewModel(groupId);
+                Assert.DoesNotContain(add.Contacts, c => c.Id == "a0000002");
+                add.Contacts.Single(c => c.Id == "a0000005").Checked = true;
+                CommunityFixture.WaitClosed(add, () => add.ConfirmCommand.Execute(null));
+                midwife.WaitPush(GroupCreatedNotification.Convert, n => n.GroupId == groupId);
+
+                var delete = new DeleteGroupMemberPageViewModel(groupId);
+                delete.Contacts.Single(c => c.Id == "a0000002").Checked = true;
+                CommunityFixture.WaitClosed(delete, () => delete.ConfirmCommand.Execute(null));
+                nurse.WaitPush(ConversationMemberRemovedNotification.Convert, n => n.GroupId == groupId);
+
+                var detail = groupManager.GetGroupDetailAsync(groupId).Result;
+                Assert.Equal("a0000001", detail.Creator.Id);
+                Assert.Equal(new[] { "a0000001", "a0000005" }, detail.Members.Select(m => m.MemberId).OrderBy(i => i));
+                info.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// A group needs a member picked; one who is not a friend is refused by the server.
+        /// </summary>
+        [Fact]
+        public void GroupWithoutMembersOrWithAStrangerIsNotMade()
+        {
+            var create = new AddGroupMemberPageViewModel();
+            create.ConfirmCommand.Execute(null);
+            CommunityFixture.WaitUntil(() => _fixture.Hints.Contains("GroupMemberIsRequired"));
+
+            var outcome = AppManager.Instance.GetManager<IGroupManager>().CreateGroupAsync("strangers",
+                new[] { new Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.LocalUserAddress { Id = "a0000006" } }).Result;
+            Assert.Equal(Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.CreateGroupStatus.Fail, outcome.CreateGroupStatus);
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using Alsaren.IUS.Common.Client.Enums;
+using Alsaren.IUS.Common.Client.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
+using Alsaren.miviVel.Protocol.Infrastructures;
+using Alsaren.miviVel.Protocol.Messages.Client.Chat;
+using Alsaren.miviVel.Protocol.Messages.Client.LiveTalking;
+using Xunit;
+
+namespace miviVel.Tests.Community
+{
+    /// <summary>
+    /// Talks run their state machine only: the cameras and microphones are the platform's, and
+    /// none is here.
+    /// </summary>
+    [Collection("AppManager")]
+    public class LiveTalkingTests : IClassFixture<CommunityFixture>
+    {
+        private readonly CommunityFixture _fixture;
+
+        public LiveTalkingTests(CommunityFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// The doctor calls the nurse from their chat; the nurse answers, then the doctor hangs
+        /// up, and the nurse is told.
+        /// </summary>
+        [Fact]
+        public void StartedTalkIsAnsweredAndLeft()
+        {
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            {
+                var liveTalkingManager = AppManager.Instance.GetManager<ILiveTalkingManager>();
+                AppManager.Instance.GetManager<IUIManager>().RegisterMessageBoxCreator((title, message, buttons, owner, no, yes) => new YesAnswer());
+                var page = OpenChatWithNurse();
+                page.ChatMoreFeatureViewModel.RealTimeSpeechCommand.Execute(null);
+
+                var started = nurse.WaitPush(StartLiveTalkingNotification.Convert).LiveTalkingMessage;
+                Assert.Equal(page.Id, started.ChatTableId);
+                Assert.Equal(LiveTalkingMode.Speech, started.LiveTalkingMode);
+                nurse.Send(new AcceptLiveTalkingRequest(started.ChatTableId));
+                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking?.State == LiveTalkingState.Accepted);
+
+                page.ChatLiveTalkingViewModel.HangUpCommand.Execute(null);
+                Assert.Equal(page.Id, nurse.WaitPush(CancelLiveTalkingNotification.Convert).ChatTableId);
+                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking == null);
+                page.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The nurse calls the doctor; the doctor joins from the page that tells of the call, and
+        /// leaves when the nurse hangs up.
+        /// </summary>
+        [Fact]
+        public void IncomingTalkIsJoined()
+        {
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            {
+                var liveTalkingManager = AppManager.Instance.GetManager<ILiveTalkingManager>();
+                var table = ChatTableMessage.Convert(nurse.Send(new CreateChatTableRequest(new[] { "a0000002", "a0000001" })));
+                nurse.Send(new StartLiveTalkingRequest(new LiveTalkingMessage(table.TableId, "a0000002", "a0000001", LiveTalkingMode.Video)));
+                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking?.ChatTableId == table.TableId);
+
+                var receiver = new LiveTalkingReceieverPageViewModel(liveTalkingManager.CurrentLiveTalking);
+                CommunityFixture.WaitClosed(receiver, () => receiver.AcceptCommand.Execute(null));
+                Assert.Equal("a0000001", nurse.WaitPush(AcceptLiveTalkingNotification.Convert).LiveTalkingMessage.TargetId);
+                Assert.Equal(LiveTalkingState.Accepted, liveTalkingManager.CurrentLiveTalking.State);
+
+                nurse.Send(new CancelLiveTalkingRequest(table.TableId, "a0000002"));
+                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking == null);
+                receiver.Dispose();
+            }
+        }
+
+        private class YesAnswer : IMessageBox
+        {
+            public MessageBoxResult ShowDialog()
+            {
+                return MessageBoxResult.Yes;
+            }
+        }
+
+        private static ChatTablePageViewModel OpenChatWithNurse()
+        {
+            var profile = new ContactProfilePageViewModel("a0000002", "Nurse Ana", null);
+            profile.SendMessageCommand.Execute(null);
+            ChatTablePageViewModel page = null;
+            CommunityFixture.WaitUntil(() => (page = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<IChatTablePageViewModel>() as ChatTablePageViewModel) != null
+                && !page.IsDisposed);
+            return page;
+        }
+    }
+}
