@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -59,6 +60,10 @@ namespace miviVel.Server
         {
             ServerTagsInitializer.Initialize();
             Seed = SeedData.Load(seedPath);
+            foreach (var file in Seed.Files)
+            {
+                Files.Put(file.Key, File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(seedPath)), file.Value)));
+            }
             new LoginHandlers(this).Register();
             new StorageHandlers(this).Register();
             new AfterSalesHandlers(this).Register();

@@ -119,7 +119,7 @@ namespace miviVel.Server
             {
                 return new ErrorResult(CloudServer.ErrorCode, $"No image {request.ImageIndex} in channel {request.ChannelId}");
             }
-            return new GetImageSuccess(request.ImageIndex, imageData.GetImage(request.ImageIndex).ImageData);
+            return new GetImageSuccess(request.ImageIndex, imageData.GetImage(request.ImageIndex).ToBytes());
         }
 
         private Message CloseDisplayChannel(ServerConnection connection, Message message)

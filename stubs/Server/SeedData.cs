@@ -25,6 +25,11 @@ namespace miviVel.Server
 
         public SeedTeaching Teaching { get; set; } = new SeedTeaching();
 
+        /// <summary>
+        /// The storage's files at start: file token and the path of the file, relative to the seed file.
+        /// </summary>
+        public Dictionary<string, string> Files { get; set; } = new Dictionary<string, string>();
+
         public static SeedData Load(string path)
         {
             return JsonConvert.DeserializeObject<SeedData>(File.ReadAllText(path));

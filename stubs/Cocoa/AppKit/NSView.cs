@@ -91,7 +91,7 @@ namespace AppKit
         {
         }
 
-                public void SetFrameSize(CGSize newSize)
+        public void SetFrameSize(CGSize newSize)
         {
             Frame = new CGRect(Frame.X, Frame.Y, newSize.Width, newSize.Height);
         }

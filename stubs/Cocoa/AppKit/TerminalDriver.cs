@@ -345,7 +345,7 @@ namespace AppKit
             return true;
         }
 
-                private static void Select(string path, string rows)
+        private static void Select(string path, string rows)
         {
             var table = FindTable(path);
             if (table == null)

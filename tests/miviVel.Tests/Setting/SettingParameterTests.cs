@@ -9,6 +9,7 @@ using Xunit;
 
 namespace miviVel.Tests.Setting
 {
+    [Collection("AppManager")]
     public class SettingParameterTests
     {
         private class OtherIntParameter : IntParameter

@@ -178,9 +178,9 @@ namespace miviVel.Mac.Controller
 		void OnLogin(object sender, LoginArgs loginArgs)
 		{
 			Logger.WriteLineInfo("Begin LoginPageViewModel OnLogin ");
-			// Offline logins and login timeouts both open the main window instead of showing a
+			// Offline and successful logins both open the main window instead of showing a
 			// hint; the login window stays visible only while the client is not connected.
-			if (loginArgs.IsOffLine || loginArgs.LoginStatus == Alsaren.miviVel.Protocol.Infrastructures.LoginStatus.LoginTimeout) {
+			if (loginArgs.IsOffLine || loginArgs.LoginStatus == Alsaren.miviVel.Protocol.Infrastructures.LoginStatus.Success) {
 				_platformManager.MainDispatcher.Invoke(() => {
 					MacHelper.OpenWindow(WindowEnum.MainWindow,this); 
 					// Dispose unsubscribes from both manager events, so later Login or

@@ -13,7 +13,7 @@ using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Report.Shared.Models;
 using miviVel.Mac.Helpers;
 using miviVel.Mac.MacControls;
-using Report = Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report;
+using Report = Alsaren.miviVel.Report.Shared.Interfaces;
 using System.Threading.Tasks;
 using Alsaren.IUS.Common.Args;
 using Alsaren.IUS.Common.Log;
@@ -24,7 +24,7 @@ using CoreGraphics;
 namespace miviVel.Mac.Controller
 {
     [Register("MainViewController")]
-    public class MainViewController : NSViewController
+    public partial class MainViewController : NSViewController
     {
         #region members
         string _examRecordId = string.Empty;
@@ -412,7 +412,7 @@ namespace miviVel.Mac.Controller
                     var index = Reports.Count;
 
                     var reportType = item.ElementValues[ElementTag.ReportType].GetValue().ToString();
-                    model = new ReportItemViewModel(item)
+                    model = new ReportItemViewModel(item, null, null)
                     {
                         IsSubmited = reportType != Report.ReportType.LocalReport.ToString(),
                         IsFinished = false
@@ -842,7 +842,7 @@ namespace miviVel.Mac.Controller
             _examRecordManager.ExamRecordFilter.EndTime = today.AddDays(1);
             // The To-do box decides the state filter. When it is off, the Finished list is shown.
             _examRecordManager.ExamRecordFilter.ExamRecordState =
-            TODOCheckBox.State == NSCellStateValue.On ? RecordFilterType.Unfinished : RecordFilterType.Finished;
+            TODOCheckBox.State == NSCellStateValue.On ? RecordFilterType.ToDo : RecordFilterType.Finished;
 
             await _examRecordManager.GetLatestExamRecordsAsync(true);
             // A null or empty result becomes an empty list, so later lookups by Id never run on

@@ -20,6 +20,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Report;
 using Alsaren.miviVel.Report.Shared.Interfaces;
 using Alsaren.miviVel.Report.Shared.Models;
 using IElement = Alsaren.miviVel.Report.Shared.Interfaces.IElement;
+using ReportInfo = Alsaren.miviVel.Report.Shared.Models.ReportInfo;
 
 namespace miviVel.Mac.Controller
 {
@@ -29,7 +30,7 @@ namespace miviVel.Mac.Controller
     /// template change, save and submit.
     /// </summary>
     [Register("ReportEditorViewController")]
-    public class ReportEditorViewController : NSViewController
+    public partial class ReportEditorViewController : NSViewController
     {
         private double                                                  _offset;
         private bool                                                    _isLoad;
@@ -287,7 +288,7 @@ namespace miviVel.Mac.Controller
                     reportWordDocument.Save(fs, Syncfusion.DocIO.FormatType.Docx);
                     reportWordDocument.Close();
                 }
-                System.Diagnostics.Process.Start($"{_platformManager.AccountIdFolder}/preview.docx");
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo($"{_platformManager.AccountIdFolder}/preview.docx") { UseShellExecute = true });
                 reportWordDocument.Dispose();
                 // The button is reset through the main dispatcher because this callback may run
                 // off the UI thread. It is only re-enabled when a ReportWordDocument was produced;
@@ -735,7 +736,7 @@ namespace miviVel.Mac.Controller
                 {
                     var result      = _reportInfo.ElementValues[ElementTag.ReportImages];
                     var isHasImage  = result != null;
-                    if (result != null && result.GetValue() is ImageListElementValue images)
+                    if (result != null && result is ImageListElementValue images)
                     {
                         isHasImage  = images.Value.Any();
                     }

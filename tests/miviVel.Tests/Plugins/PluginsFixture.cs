@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Alsaren.IUS.Common.Client.Enums;
+using Alsaren.IUS.Common.Client.Interfaces;
+using Alsaren.IUS.Common.Client.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Common.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using miviVel.Mac.Helpers;
+using miviVel.Mac.Manager;
+using miviVel.Mac.Utilities;
+using miviVel.Server;
+
+namespace miviVel.Tests.Plugins
+{
+    /// <summary>
+    /// The program started as it starts (AppManager.Initialize on the Mac PlatformManager, root
+    /// folder a temporary one) with the server stand-in chosen in the settings. The hints the view
+    /// models show are kept in Hints.
+    /// </summary>
+    public class PluginsFixture : IDisposable
+    {
+        public CloudServer Server { get; }
+
+        public string RootFolder { get; }
+
+        public ConcurrentQueue<string> Hints { get; } = new ConcurrentQueue<string>();
+
+        /// <summary>
+        /// The messages of the message boxes shown; each box is answered with Ok.
+        /// </summary>
+        public ConcurrentQueue<string> Messages { get; } = new ConcurrentQueue<string>();
+
+        public PluginsFixture()
+        {
+            Server = new CloudServer(Path.Combine(AppContext.BaseDirectory, "Plugins", "plugins-seed.json"));
+            Server.Start(0);
+            RootFolder = Directory.CreateTempSubdirectory("miviVel").FullName;
+            ResetAppManager();
+
+            var address = $"127.0.0.1:{Server.Port}";
+            Directory.CreateDirectory(Path.Combine(RootFolder, "Alsaren.MiviVel"));
+            File.WriteAllText(Path.Combine(RootFolder, "Alsaren.MiviVel", "UserCommonSetting.conf"),
+                "[{\"Name\":\"UserCommonSetting\",\"Parameters\":[{\"Name\":\"Server\",\"Type\":\"Source\",\"Value\":{\"Source\":[\"" + address
+                + "\"],\"DefaultValue\":\"" + address + "\"}},{\"Name\":\"" + address + "\",\"Type\":\"String\",\"Value\":\"" + address + "\"}]}]");
+
+            var platformManager = new PlatformManager(() => { }, RootFolder, new DbHelper(), new ImageHelper(), new QrCodeImageCreator(),
+                action => action(), action => action(), () => { });
+            AppManager.Instance.Initialize(platformManager);
+            var uiManager = AppManager.Instance.GetManager<IUIManager>();
+            uiManager.RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
+            uiManager.RegisterMessageBoxCreator((title, message, buttons, owner, negativeText, positiveText) => new MessageRecorder(Messages, message));
+        }
+
+        /// <summary>
+        /// Logs the account in through the login page, as the program does, and loads its data as
+        /// the main page does once it shows.
+        /// </summary>
+        public void LogIn(string accountName = "doctor", string password = "doctor123")
+        {
+            var loginPage = new LoginPageViewModel { AccountName = accountName, Password = password };
+            WaitClosed(loginPage, () => loginPage.LoginCommand.Execute(null));
+            AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IAccountManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
+        }
+
+        public void LogOff()
+        {
+            AppManager.Instance.GetManager<ILoginManager>().LogOffAsync(false, false, false).Wait();
+        }
+
+        /// <summary>
+        /// Runs the action and waits until the page asks to close.
+        /// </summary>
+        public static void WaitClosed(BasePageViewModel page, Action action)
+        {
+            var closed = new ManualResetEventSlim();
+            EventHandler onClosed = (sender, e) => closed.Set();
+            page.ClosedRequest += onClosed;
+            try
+            {
+                action();
+                if (!closed.Wait(TimeSpan.FromSeconds(10)))
+                {
+                    throw new TimeoutException($"{page.GetType().Name} did not close");
+                }
+            }
+            finally
+            {
+                page.ClosedRequest -= onClosed;
+            }
+        }
+
+        /// <summary>
+        /// Waits until the condition holds (the view models work in the background).
+        /// </summary>
+        public static void WaitUntil(Func<bool> condition)
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                {
+                    throw new TimeoutException("Condition not met");
+                }
+                Thread.Sleep(20);
+            }
+        }
+
+        public void Dispose()
+        {
+            ResetAppManager();
+            Server.Dispose();
+        }
+
+        private static void ResetAppManager()
+        {
+            AppManager.Instance.DisposeAllManagers();
+            typeof(AppManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(AppManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        }
+
+        private class MessageRecorder : IMessageBox
+        {
+            private readonly ConcurrentQueue<string> _messages;
+            private readonly string _message;
+
+            public MessageRecorder(ConcurrentQueue<string> messages, string message)
+            {
+                _messages = messages;
+                _message = message;
+            }
+
+            public MessageBoxResult ShowDialog()
+            {
+                _messages.Enqueue(_message);
+                return MessageBoxResult.Ok;
+            }
+        }
+
+        private class HintRecorder : IHintMessageIndicator
+        {
+            private readonly ConcurrentQueue<string> _hints;
+
+            public HintRecorder(ConcurrentQueue<string> hints)
+            {
+                _hints = hints;
+            }
+
+            public void Show(string message)
+            {
+                _hints.Enqueue(message);
+            }
+        }
+    }
+}
