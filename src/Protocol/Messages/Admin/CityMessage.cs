@@ -7,25 +7,8 @@ namespace Alsaren.miviVel.Protocol.Messages.Admin
     /// </summary>
     internal class CityMessage : DictionaryMessage
     {
-        public string Id { get; }
-        public string Description { get; }
-        public string Name { get; }
-
-        public CityMessage(string id, string description, string name) : base(AdminTags.CityMessage)
-        {
-            Id = id;
-            Description = description;
-            Name = name;
-            AddMessage(AdminTags.ID, new StringElement(id));
-            AddMessage(AdminTags.ApplyDescription, new StringElement(description));
-            AddMessage(AdminTags.Name, new StringElement(name));
-        }
-
         private CityMessage(Message message) : base(message)
         {
-            Id = GetElement<StringElement>(AdminTags.ID).Value;
-            Description = GetElement<StringElement>(AdminTags.ApplyDescription).Value;
-            Name = GetElement<StringElement>(AdminTags.Name).Value;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Alsaren.IUS.Common.Transfer;
+using Alsaren.miviVel.Protocol.Messages.Client.Account;
 
 namespace Alsaren.miviVel.Protocol.Messages.Admin
 {

@@ -7,16 +7,9 @@ namespace Alsaren.miviVel.Protocol.Messages.Admin
     /// </summary>
     internal class FindPagedCollectionRequest : ClientRequestMessage
     {
-        public int PageIndex { get; }
-        public int PageSize { get; }
-        public string Keyword { get; }
-
         public FindPagedCollectionRequest(MessageTag tag, int pageIndex, int pageSize, string keyword)
             : base(tag)
         {
-            PageIndex = pageIndex;
-            PageSize = pageSize;
-            Keyword = keyword;
             AddMessage(AdminTags.PageIndex, new IntegerElement(pageIndex));
             AddMessage(AdminTags.PageSize, new IntegerElement(pageSize));
             AddMessage(AdminTags.Keyword, new StringElement(keyword));
@@ -25,9 +18,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Admin
         public FindPagedCollectionRequest(Message message)
             : base(message)
         {
-            PageIndex = GetElement<IntegerElement>(AdminTags.PageIndex).Value;
-            PageSize = GetElement<IntegerElement>(AdminTags.PageSize).Value;
-            Keyword = GetElement<StringElement>(AdminTags.Keyword).Value;
         }
     }
 }

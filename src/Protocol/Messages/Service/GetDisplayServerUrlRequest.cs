@@ -11,15 +11,5 @@ namespace Alsaren.miviVel.Protocol.Messages.Service
             : base(RemedicalTags.GetDisplayServerUrl)
         {
         }
-
-        private GetDisplayServerUrlRequest(Message message)
-            : base(message)
-        {
-        }
-
-        public static GetDisplayServerUrlRequest Convert(Message message)
-        {
-            return message.Tag == RemedicalTags.GetDisplayServerUrl ? new GetDisplayServerUrlRequest(message) : null;
-        }
     }
 }

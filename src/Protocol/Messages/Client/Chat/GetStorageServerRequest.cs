@@ -10,14 +10,5 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Chat
         public GetStorageServerRequest() : base(ChatTags.GetStorageServer)
         {
         }
-
-        private GetStorageServerRequest(Message message) : base(message)
-        {
-        }
-
-        public static GetStorageServerRequest Convert(Message message)
-        {
-            return message.Tag == ChatTags.GetStorageServer ? new GetStorageServerRequest(message) : null;
-        }
     }
 }

@@ -11,10 +11,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Chat
     {
         public string MessageId { get; }
 
-        public DateTime Time { get; }
-
-        public string SenderId { get; }
-
         public string ReceiverId { get; }
 
         public string Content { get; }
@@ -22,8 +18,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Chat
         public SendMessageRequest(string messageId, DateTime time, string senderId, string receiverId, string content) : base(ChatTags.SendMessage)
         {
             MessageId = messageId;
-            Time = time;
-            SenderId = senderId;
             ReceiverId = receiverId;
             Content = content;
             AddMessage(ChatTags.MessageId, new StringElement(messageId));
@@ -36,8 +30,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Chat
         private SendMessageRequest(Message message) : base(message)
         {
             MessageId = GetElement<StringElement>(ChatTags.MessageId).Value;
-            Time = GetElement<DateTimeElement>(ChatTags.MessageTime).Value;
-            SenderId = GetElement<StringElement>(ChatTags.SenderId).Value;
             ReceiverId = GetElement<StringElement>(ChatTags.ReceiverId).Value;
             Content = GetElement<StringElement>(ChatTags.MessageContent).Value;
         }

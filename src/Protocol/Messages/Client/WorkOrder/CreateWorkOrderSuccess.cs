@@ -16,19 +16,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
 
         public DateTime CreateTime { get; }
 
-        public CreateWorkOrderSuccess(string workOrderId, int number, DateTime appointmentTime, DateTime createTime)
-            : base(WorkOrderTags.CreateWorkOrderSuccess)
-        {
-            WorkOrderId = workOrderId;
-            Number = number;
-            AppointmentTime = appointmentTime;
-            CreateTime = createTime;
-            AddMessage(WorkOrderTags.WorkOrderId, new StringElement(workOrderId));
-            AddMessage(WorkOrderTags.WorkOrderNumber, new IntegerElement(number));
-            AddMessage(WorkOrderTags.AppointmentTime, new DateTimeElement(appointmentTime));
-            AddMessage(WorkOrderTags.CreateTime, new DateTimeElement(createTime));
-        }
-
         private CreateWorkOrderSuccess(Message message)
             : base(message)
         {

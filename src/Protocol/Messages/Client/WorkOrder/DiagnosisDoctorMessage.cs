@@ -15,19 +15,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
 
         public string LastName { get; }
 
-        public DiagnosisDoctorMessage(string id, string name, string firstName, string lastName)
-            : base(WorkOrderTags.DiagnosisDoctor)
-        {
-            Id = id;
-            Name = name;
-            FirstName = firstName;
-            LastName = lastName;
-            AddMessage(WorkOrderTags.DiagnosisDoctorId, new StringElement(id));
-            AddMessage(WorkOrderTags.DiagnosisDoctorName, new StringElement(name));
-            AddMessage(WorkOrderTags.FirstName, new StringElement(firstName));
-            AddMessage(WorkOrderTags.LastName, new StringElement(lastName));
-        }
-
         private DiagnosisDoctorMessage(Message message)
             : base(message)
         {

@@ -13,17 +13,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
 
         public string Description { get; }
 
-        public DiagnosisItemMessage(string id, string name, string description)
-            : base(WorkOrderTags.DiagnosisItem)
-        {
-            Id = id;
-            Name = name;
-            Description = description;
-            AddMessage(WorkOrderTags.DiagnosisItemId, new StringElement(id));
-            AddMessage(WorkOrderTags.DiagnosisItemName, new StringElement(name));
-            AddMessage(WorkOrderTags.DiagnosisItemDescription, new StringElement(description));
-        }
-
         private DiagnosisItemMessage(Message message)
             : base(message)
         {

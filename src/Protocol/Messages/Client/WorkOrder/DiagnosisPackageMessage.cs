@@ -19,26 +19,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
 
         public IReadOnlyList<DiagnosisItemMessage> DiagnosisItems { get; }
 
-        public DiagnosisPackageMessage(string id, string name, string description, string organizationId, IEnumerable<DiagnosisItemMessage> diagnosisItems)
-            : base(WorkOrderTags.DiagnosisPackage)
-        {
-            Id = id;
-            Name = name;
-            Description = description;
-            OrganizationId = organizationId;
-            AddMessage(WorkOrderTags.DiagnosisPackageId, new StringElement(id));
-            AddMessage(WorkOrderTags.DiagnosisPackageName, new StringElement(name));
-            AddMessage(WorkOrderTags.DiagnosisPackageDescription, new StringElement(description));
-            AddMessage(WorkOrderTags.OrganizationId, new StringElement(organizationId));
-            var diagnosisItemsElement = new ListElement();
-            foreach (var item in diagnosisItems)
-            {
-                diagnosisItemsElement.AddMessage(item);
-            }
-            AddMessage(WorkOrderTags.DiagnosisItems, diagnosisItemsElement);
-            DiagnosisItems = diagnosisItems.ToList();
-        }
-
         private DiagnosisPackageMessage(Message message)
             : base(message)
         {

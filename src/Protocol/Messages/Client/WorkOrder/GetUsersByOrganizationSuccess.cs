@@ -11,18 +11,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
     {
         public IReadOnlyList<DiagnosisDoctorMessage> DiagnosisDoctors { get; }
 
-        public GetUsersByOrganizationSuccess(IEnumerable<DiagnosisDoctorMessage> diagnosisDoctors)
-            : base(WorkOrderTags.GetUsersByOrganizationSuccess)
-        {
-            var diagnosisDoctorsElement = new ListElement();
-            foreach (var item in diagnosisDoctors)
-            {
-                diagnosisDoctorsElement.AddMessage(item);
-            }
-            AddMessage(WorkOrderTags.DiagnosisDoctors, diagnosisDoctorsElement);
-            DiagnosisDoctors = diagnosisDoctors.ToList();
-        }
-
         private GetUsersByOrganizationSuccess(Message message)
             : base(message)
         {

@@ -11,18 +11,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
     {
         public IReadOnlyList<DiagnosisPackageMessage> DiagnosisPackages { get; }
 
-        public LoadDiagnosisPackagesSuccess(IEnumerable<DiagnosisPackageMessage> diagnosisPackages)
-            : base(WorkOrderTags.GetDiagnosisPackagesSuccess)
-        {
-            var diagnosisPackagesElement = new ListElement();
-            foreach (var item in diagnosisPackages)
-            {
-                diagnosisPackagesElement.AddMessage(item);
-            }
-            AddMessage(WorkOrderTags.DiagnosisPackages, diagnosisPackagesElement);
-            DiagnosisPackages = diagnosisPackages.ToList();
-        }
-
         private LoadDiagnosisPackagesSuccess(Message message)
             : base(message)
         {

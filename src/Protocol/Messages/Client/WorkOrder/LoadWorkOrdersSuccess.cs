@@ -14,20 +14,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
 
         public DateTime LastUpdateDateTime { get; }
 
-        public LoadWorkOrdersSuccess(IEnumerable<WorkOrderMessage> workOrders, DateTime lastUpdateDateTime)
-            : base(WorkOrderTags.LoadWorkOrdersSuccess)
-        {
-            LastUpdateDateTime = lastUpdateDateTime;
-            var workOrdersElement = new ListElement();
-            foreach (var item in workOrders)
-            {
-                workOrdersElement.AddMessage(item);
-            }
-            AddMessage(WorkOrderTags.WorkOrders, workOrdersElement);
-            AddMessage(WorkOrderTags.LastUpdateDateTime, new DateTimeElement(lastUpdateDateTime));
-            WorkOrders = workOrders.ToList();
-        }
-
         private LoadWorkOrdersSuccess(Message message)
             : base(message)
         {

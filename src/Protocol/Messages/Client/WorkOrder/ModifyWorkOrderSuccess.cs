@@ -7,19 +7,9 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
     /// </summary>
     internal class ModifyWorkOrderSuccess : DictionaryMessage
     {
-        public string WorkOrderId { get; }
-
-        public ModifyWorkOrderSuccess(string workOrderId)
-            : base(WorkOrderTags.UpdateWorkOrderSuccess)
-        {
-            WorkOrderId = workOrderId;
-            AddMessage(WorkOrderTags.WorkOrderId, new StringElement(workOrderId));
-        }
-
         private ModifyWorkOrderSuccess(Message message)
             : base(message)
         {
-            WorkOrderId = GetElement<StringElement>(WorkOrderTags.WorkOrderId).Value;
         }
 
         public static ModifyWorkOrderSuccess Convert(Message message)

@@ -11,32 +11,9 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
     /// </summary>
     internal class WorkOrderFilterMessage : DictionaryMessage
     {
-        public DateTime StartTime { get; }
-
-        public DateTime EndTime { get; }
-
-        public string PatientName { get; }
-
-        public string PatientId { get; }
-
-        public string SourceName { get; }
-
-        public IReadOnlyList<WorkOrderSource> WorkOrderSources { get; }
-
-        public IReadOnlyList<WorkOrderState> WorkOrderStates { get; }
-
-        public IReadOnlyList<string> OrganizationIds { get; }
-
-        public IReadOnlyList<string> TerminalIds { get; }
-
         public WorkOrderFilterMessage(DateTime startTime, DateTime endTime, string patientName, string patientId, string sourceName, IEnumerable<WorkOrderSource> workOrderSources, IEnumerable<WorkOrderState> workOrderStates, IEnumerable<string> organizationIds, IEnumerable<string> terminalIds)
             : base(WorkOrderTags.WorkOrderFilter)
         {
-            StartTime = startTime;
-            EndTime = endTime;
-            PatientName = patientName;
-            PatientId = patientId;
-            SourceName = sourceName;
             AddMessage(WorkOrderTags.StartTime, new DateTimeElement(startTime));
             AddMessage(WorkOrderTags.EndTime, new DateTimeElement(endTime));
             AddMessage(WorkOrderTags.PatientName, new StringElement(patientName));
@@ -66,24 +43,11 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
                 terminalIdsElement.AddMessage(WorkOrderTags.TerminalId, new StringElement(item));
             }
             AddMessage(WorkOrderTags.TerminalIds, terminalIdsElement);
-            WorkOrderSources = workOrderSources.ToList();
-            WorkOrderStates = workOrderStates.ToList();
-            OrganizationIds = organizationIds.ToList();
-            TerminalIds = terminalIds.ToList();
         }
 
         private WorkOrderFilterMessage(Message message)
             : base(message)
         {
-            StartTime = GetElement<DateTimeElement>(WorkOrderTags.StartTime).Value;
-            EndTime = GetElement<DateTimeElement>(WorkOrderTags.EndTime).Value;
-            PatientName = GetElement<StringElement>(WorkOrderTags.PatientName).Value;
-            PatientId = GetElement<StringElement>(WorkOrderTags.PatientId).Value;
-            SourceName = GetElement<StringElement>(WorkOrderTags.SourceName).Value;
-            WorkOrderSources = GetElement<ListElement>(WorkOrderTags.WorkOrderSources).Value.Select(m => (WorkOrderSource)((IntegerElement)m.Element).Value).ToList();
-            WorkOrderStates = GetElement<ListElement>(WorkOrderTags.WorkOrderStates).Value.Select(m => (WorkOrderState)((IntegerElement)m.Element).Value).ToList();
-            OrganizationIds = GetElement<ListElement>(WorkOrderTags.OrganizationIds).Value.Select(m => ((StringElement)m.Element).Value).ToList();
-            TerminalIds = GetElement<ListElement>(WorkOrderTags.TerminalIds).Value.Select(m => ((StringElement)m.Element).Value).ToList();
         }
 
         public static WorkOrderFilterMessage Convert(Message message)

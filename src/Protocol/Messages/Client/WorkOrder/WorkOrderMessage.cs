@@ -34,52 +34,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
 
         public IReadOnlyList<WorkOrderPatientMedicalHistoryMessage> MedicalHistories { get; }
 
-        public WorkOrderMessage(string id, int number, DateTime appointmentTime, WorkOrderSource source, WorkOrderState state, string doctorId, TerminalBaseInfoMessage terminal, OrganBaseInfoMessage organization, WorkOrderPatientMessage patient, IEnumerable<DiagnosisPackageMessage> diagnosisPackages, IEnumerable<WorkOrderPatientMedicalHistoryMessage> medicalHistories)
-            : base(WorkOrderTags.WorkOrder)
-        {
-            Id = id;
-            Number = number;
-            AppointmentTime = appointmentTime;
-            Source = source;
-            State = state;
-            DoctorId = doctorId;
-            Terminal = terminal;
-            Organization = organization;
-            Patient = patient;
-            AddMessage(WorkOrderTags.WorkOrderId, new StringElement(id));
-            AddMessage(WorkOrderTags.WorkOrderNumber, new IntegerElement(number));
-            AddMessage(WorkOrderTags.AppointmentTime, new DateTimeElement(appointmentTime));
-            AddMessage(WorkOrderTags.WorkOrderSource, new IntegerElement((int)source));
-            AddMessage(WorkOrderTags.WorkOrderState, new IntegerElement((int)state));
-            AddMessage(WorkOrderTags.DiagnosisDoctorId, new StringElement(doctorId));
-            if (terminal != null)
-            {
-                AddMessage(terminal);
-            }
-            if (organization != null)
-            {
-                AddMessage(organization);
-            }
-            if (patient != null)
-            {
-                AddMessage(patient);
-            }
-            var diagnosisPackagesElement = new ListElement();
-            foreach (var item in diagnosisPackages)
-            {
-                diagnosisPackagesElement.AddMessage(item);
-            }
-            AddMessage(WorkOrderTags.DiagnosisPackages, diagnosisPackagesElement);
-            var medicalHistoriesElement = new ListElement();
-            foreach (var item in medicalHistories)
-            {
-                medicalHistoriesElement.AddMessage(item);
-            }
-            AddMessage(WorkOrderTags.MedicalRecords, medicalHistoriesElement);
-            DiagnosisPackages = diagnosisPackages.ToList();
-            MedicalHistories = medicalHistories.ToList();
-        }
-
         private WorkOrderMessage(Message message)
             : base(message)
         {

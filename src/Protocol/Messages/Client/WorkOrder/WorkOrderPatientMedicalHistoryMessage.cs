@@ -10,8 +10,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
     {
         public string Id { get; }
 
-        public string PatientId { get; }
-
         public string MedicalHistory { get; }
 
         public DateTime CreateTime { get; }
@@ -20,7 +18,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
             : base(WorkOrderTags.MedicalRecord)
         {
             Id = id;
-            PatientId = patientId;
             MedicalHistory = medicalHistory;
             CreateTime = createTime;
             AddMessage(WorkOrderTags.MedicalRecordId, new StringElement(id));
@@ -33,7 +30,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.WorkOrder
             : base(message)
         {
             Id = GetElement<StringElement>(WorkOrderTags.MedicalRecordId).Value;
-            PatientId = GetElement<StringElement>(WorkOrderTags.PatientId).Value;
             MedicalHistory = GetElement<StringElement>(WorkOrderTags.PatientMedicalHistory).Value;
             CreateTime = GetElement<DateTimeElement>(WorkOrderTags.CreateTime).Value;
         }

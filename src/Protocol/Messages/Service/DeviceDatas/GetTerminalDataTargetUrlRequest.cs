@@ -11,15 +11,5 @@ namespace Alsaren.miviVel.Protocol.Messages.Service.DeviceDatas
             : base(RemedicalTags.GetTerminalDataTargetUrl)
         {
         }
-
-        private GetTerminalDataTargetUrlRequest(Message message)
-            : base(message)
-        {
-        }
-
-        public static GetTerminalDataTargetUrlRequest Convert(Message message)
-        {
-            return message.Tag == RemedicalTags.GetTerminalDataTargetUrl ? new GetTerminalDataTargetUrlRequest(message) : null;
-        }
     }
 }

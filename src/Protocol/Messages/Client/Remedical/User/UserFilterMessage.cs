@@ -9,23 +9,10 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.User
     /// </summary>
     class UserFilterMessage : DictionaryMessage
     {
-        public string UserId { get; }
-        public DateTime CreateStartTime { get; }
-        public DateTime CreateEndTime { get; }
-        public string PatientCardId { get; }
-        public string PatientFirstName { get; }
-        public string PatientLastName { get; }
-
         protected UserFilterMessage(MessageTag tag, string userId, DateTime createStartTime, DateTime createEndTime,
                                     string patientCardId, string patientFirstName, string patientLastName)
             : base(tag)
         {
-            UserId = userId;
-            CreateStartTime = createStartTime;
-            CreateEndTime = createEndTime;
-            PatientCardId = patientCardId;
-            PatientFirstName = patientFirstName;
-            PatientLastName = patientLastName;
             AddMessage(RemedicalTags.UserId, new StringElement(userId));
             AddMessage(RemedicalTags.StartDateTime, new DateTimeElement(createStartTime));
             AddMessage(RemedicalTags.EndDateTime, new DateTimeElement(createEndTime));
@@ -37,12 +24,6 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.User
         protected UserFilterMessage(Message message)
             : base(message)
         {
-            UserId = GetElement<StringElement>(RemedicalTags.UserId).Value;
-            CreateStartTime = GetElement<DateTimeElement>(RemedicalTags.StartDateTime).Value;
-            CreateEndTime = GetElement<DateTimeElement>(RemedicalTags.EndDateTime).Value;
-            PatientCardId = GetElement<StringElement>(RemedicalTags.PatientId).Value;
-            PatientFirstName = GetElement<StringElement>(RemedicalTags.FirstName).Value;
-            PatientLastName = GetElement<StringElement>(RemedicalTags.LastName).Value;
         }
     }
 }

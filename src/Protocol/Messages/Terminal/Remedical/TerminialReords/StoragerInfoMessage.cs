@@ -7,17 +7,8 @@ namespace Alsaren.miviVel.Protocol.Messages.Terminal.Remedical.TerminialReords
     /// </summary>
     class StoragerInfoMessage : DictionaryMessage
     {
-        public string Url { get; }
-
-        public StoragerInfoMessage(string url) : base(TerminalTags.StoragerInfo)
-        {
-            Url = url;
-            AddMessage(TerminalTags.StorageServerUrl, new StringElement(url));
-        }
-
         private StoragerInfoMessage(Message message) : base(message)
         {
-            Url = GetElement<StringElement>(TerminalTags.StorageServerUrl).Value;
         }
 
         /// <summary>
