@@ -48,17 +48,12 @@ namespace miviVel.Tests.Community
             AppManager.Instance.Initialize(platformManager);
             AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
 
-            // The doctor signed in on this computer before; the program starts as it does then:
-            // the account's local data opens, then the account signs in again.
-            var loginManager = AppManager.Instance.GetManager<ILoginManager>();
-            loginManager.AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
-            loginManager.LogOffAsync(true, false, false).Wait();
+            AppManager.Instance.GetManager<ILoginManager>().AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
             AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IAccountManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IContactsManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IGroupManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IMessageManager>().LoadDataBeforeShowMainPage();
-            loginManager.AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
             AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IContactsManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IMessageManager>().LoadDataAfterShowMainPage();

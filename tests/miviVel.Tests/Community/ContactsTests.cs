@@ -40,9 +40,9 @@ namespace miviVel.Tests.Community
                 CommunityFixture.WaitClosed(apply, () => apply.SendCommand.Execute(null));
                 var asked = radiologist.WaitPush(ApplyFriendNotification.Convert);
                 Assert.Equal("a0000001", asked.SenderId);
+                var contacts = new ContactsTabViewModel();
                 radiologist.Send(new ApplyFriendResult(asked.ApplyId, ApplyResultStatus.Accept, ApplyType.Friend));
 
-                var contacts = new ContactsTabViewModel();
                 CommunityFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000003"));
 
                 var remark = new SetRemarkPageViewModel("a0000003", "radiologist", "Radu") { AliasName = "Dr. X-Ray" };

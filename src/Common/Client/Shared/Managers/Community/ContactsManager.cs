@@ -57,10 +57,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
         }
 
         /// <summary>
-        /// Brings each contact's name, remark and avatar up to date with the server.
+        /// Loads the groups and contacts of the server, once LoadDataBeforeShowMainPage has opened
+        /// the local data they are stored in, and brings each contact's name, remark and avatar up
+        /// to date with the server.
         /// </summary>
         public async void LoadDataAfterShowMainPage()
         {
+            await MiviVelClientManager.Community.LoadGroupsAsync();
             foreach (var contact in _contacts.ToList())
             {
                 await GetUserDetailAsync(contact.Id);

@@ -40,6 +40,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces
 
         event EventHandler<ApplyBeFriendEventArgs> ApplyBeFriendReceived;
 
+        Task LoadGroupsAsync();
+
         Task<IEnumerable<LocalGroupAddress>> SearchGroupAddress(string keyword);
 
         Task<IEnumerable<LocalUserAddress>> SearchUserAddress(string keyword);

@@ -14,9 +14,9 @@ using Alsaren.miviVel.Protocol.Messages.Client.Chat;
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
 {
     /// <summary>
-    /// Chat groups of one account over its leaf. Initialize loads the account's groups in the
-    /// background and raises GroupsLoaded; group notices from the server are acknowledged and
-    /// raised as events.
+    /// Chat groups of one account over its leaf. LoadGroupsAsync loads the account's groups and
+    /// contacts and raises GroupsLoaded and ContactsLoaded; group notices from the server are
+    /// acknowledged and raised as events.
     /// </summary>
     public class Community : ICommunity
     {
@@ -50,10 +50,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
             _accountId = accountId;
             _clientLeaf = clientLeaf;
             _clientLeaf.MessageArrived += OnMessageArrived;
-            Task.Run(() => LoadGroupsAsync());
         }
 
-        private async Task LoadGroupsAsync()
+        public async Task LoadGroupsAsync()
         {
             try
             {
