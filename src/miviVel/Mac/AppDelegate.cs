@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using AppKit;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Foundation;
@@ -86,15 +87,15 @@ namespace miviVel.Mac
         }
 
         /// <summary>
-        /// async void: Terminate does not wait for this, so the process may exit before the log-off
-        /// finishes.
+        /// Terminate exits the process when this returns, so the log-off is waited for here (off the
+        /// main thread, on which its continuation would otherwise wait).
         /// </summary>
-        public override async void WillTerminate(NSNotification notification)
+        public override void WillTerminate(NSNotification notification)
         {
             var loginManager = AppManager.Instance.GetManager<ILoginManager>();
             // If no login manager is registered, the conditional call yields a null task, and
-            // awaiting it throws.
-            await loginManager?.LogOffAsync(false, false, false);
+            // waiting on it throws.
+            Task.Run(() => loginManager?.LogOffAsync(false, false, false)).Wait();
         }
 
 	}
