@@ -229,7 +229,7 @@ namespace AppKit
         }
 
         /// <summary>
-        /// A line a row, selected ones marked with *, the text of each column's cell.
+        /// A line a row, selected ones marked with *, the text of each column's cell (and its picture).
         /// </summary>
         private static void Rows(NSTableView table, string indent)
         {
@@ -250,7 +250,8 @@ namespace AppKit
         private static string CellText(NSView view)
         {
             var text = view is NSTableCellView cellView ? cellView.TextField?.StringValue : (view as NSTextField)?.StringValue;
-            return string.IsNullOrEmpty(text) ? view?.Identifier ?? string.Empty : text;
+            var picture = view?.Subviews.OfType<NSImageView>().FirstOrDefault();
+            return (string.IsNullOrEmpty(text) ? view?.Identifier ?? string.Empty : text) + (picture == null ? string.Empty : $" ({Value(picture)})");
         }
 
         private static void Set(string path, string text)

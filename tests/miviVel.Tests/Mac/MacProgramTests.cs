@@ -258,8 +258,10 @@ namespace miviVel.Tests.Mac
             var program = MacProgram.StartWithServer(_server.Port);
             program.Login("doctor", "doctor123");
             program.WaitFor("Ana Pop");
-            program.Send("select MainViewController.RemedicalTable 1", "act MainViewController OnRemedicalTableSelected: RemedicalTable",
-                "act MainViewController OnReportButtonClick: ReportButton");
+            program.Send("select MainViewController.RemedicalTable 1", "act MainViewController OnRemedicalTableSelected: RemedicalTable");
+            // As a person does: the record's images are listed with their previews before the report is opened.
+            program.WaitFor("0: Abdomen (image of", l => l.Contains("1: Liver (image of"));
+            program.Send("act MainViewController OnReportButtonClick: ReportButton");
             program.WaitFor("PatientName (NSTextField) \"Ana Pop\"");
             program.Send("set ReportEditorViewController.ReportDescription Liver of normal size.",
                 "select ReportEditorViewController.ReportSummary 0,4");
