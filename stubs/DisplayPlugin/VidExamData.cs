@@ -6,20 +6,8 @@ namespace DisplayPlugin.Common.Cleint.Shared.Managers.Interfaces.Data
     /// </summary>
     public class VidExamData
     {
-        public string Id { get; }
-
-        public string ExamRecordId { get; }
-
-        public bool IsMovie { get; }
-
-        public string FileName { get; }
-
         public VidExamData(string id, string examRecordId, bool isMovie, string fileName)
         {
-            Id = id;
-            ExamRecordId = examRecordId;
-            IsMovie = isMovie;
-            FileName = fileName;
         }
     }
 }

@@ -3,16 +3,13 @@ using System;
 namespace Alsaren.IUS.Common.Client.ViewModels
 {
     /// <summary>
-    /// A button command shown as an image: Image names the picture, Description the command.
+    /// A button command shown as an image; Description names the command.
     /// </summary>
     public class ImageCommand : ButtonCommand
     {
-        public string Image { get; }
-
         public ImageCommand(string image, Action<object> execute, string description)
             : base(execute, description)
         {
-            Image = image;
         }
     }
 }

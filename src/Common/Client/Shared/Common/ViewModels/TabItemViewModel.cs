@@ -4,14 +4,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Common.ViewModels
 {
     /// <summary>
     /// One tab of a TabControlViewModel: Active while it is the selected tab, IsBusy while it
-    /// loads, ActionDescription naming what it does then.
+    /// loads.
     /// </summary>
     public class TabItemViewModel : ViewModel
     {
         private bool _active;
         private bool _isBusy;
-
-        public string ActionDescription { get; }
 
         public bool Active
         {
@@ -42,7 +40,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Common.ViewModels
 
         public TabItemViewModel(string actionDescription)
         {
-            ActionDescription = actionDescription;
         }
 
         /// <summary>

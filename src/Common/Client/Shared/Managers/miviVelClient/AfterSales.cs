@@ -73,7 +73,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
                 var result = FindTerminalsBySalesUserResult.Convert(await _clientLeaf.SendAsync(new FindTerminalsBySalesUserRequest(_accountId), 10000));
                 if (result != null)
                 {
-                    return result.EntityMessages.Where(m => m != null).Select(m => new TerminalDetail(m.Id, m.Name, m.Description, m.OrganizationDescription,
+                    return result.EntityMessages.Where(m => m != null).Select(m => new TerminalDetail(m.Id, m.Name, m.Description,
                         m.TerminalState == TerminalAfterSalesState.Online ? TerminalStatus.OnLine : TerminalStatus.OffLine,
                         m.SoftwareVersion, m.Model, m.Capability, m.SerialNumber)).ToList();
                 }

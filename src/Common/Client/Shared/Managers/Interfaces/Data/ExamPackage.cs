@@ -17,8 +17,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
 
         public string WorkOrderId { get; set; }
 
-        public IReadOnlyList<ExamItem> ExamItems => _examItems;
-
         public void AddExamItem(ExamItem examItem)
         {
             _examItems.Add(examItem);

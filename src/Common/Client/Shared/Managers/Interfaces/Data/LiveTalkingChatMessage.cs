@@ -7,12 +7,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
     /// </summary>
     public class LiveTalkingChatMessage : ChatMessage
     {
-        public string HtmlBody { get; }
-
         public LiveTalkingChatMessage(string id, string tableId, string senderId, string content, string htmlBody, DateTime time, bool isFromSelf)
             : base(id, tableId, senderId, content, time, isFromSelf)
         {
-            HtmlBody = htmlBody;
         }
     }
 }

@@ -9,13 +9,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
 
         public string Description { get; }
 
-        public string Country { get; }
-
-        public string Province { get; }
-
         public string OrganizationName { get; }
-
-        public string City { get; }
 
         /// <summary>
         /// The description when there is one, else the name.
@@ -26,10 +20,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
         {
             Id = id;
             Description = description;
-            Country = country;
-            Province = province;
             OrganizationName = organizationName;
-            City = city;
         }
     }
 }

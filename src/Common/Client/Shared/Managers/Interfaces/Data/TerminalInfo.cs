@@ -17,15 +17,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
 
         public string Model { get; }
 
-        public string OrganizationId { get; }
-
-        public string OrganizationDescription { get; }
-
         public string FileToken { get; }
-
-        public string OrganizationName { get; }
-
-        public string CreatorUserId { get; }
 
         public bool SupportLive { get; }
 
@@ -59,11 +51,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
             IsOnline = isOnline;
             Name = name;
             Model = model;
-            OrganizationId = organizationId;
-            OrganizationDescription = organizationDescription;
             FileToken = fileToken;
-            OrganizationName = organizationName;
-            CreatorUserId = creatorUserId;
             SupportLive = supportLive;
             CreateTime = createTime;
             IsRecommendedPoster = isRecommendedPoster;

@@ -44,10 +44,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
 
         public GenderType GenderType { get; set; }
 
-        public IReadOnlyList<ExamPackage> Packages => _packages;
-
-        public IReadOnlyList<MedicalHistory> MedicalHistories => _medicalHistories;
-
         public void AddPackage(ExamPackage package)
         {
             _packages.Add(package);

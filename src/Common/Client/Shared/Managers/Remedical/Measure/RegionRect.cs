@@ -22,8 +22,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical.Measure
 
         public AlsarenUnit XUnit { get; }
 
-        public AlsarenUnit YUnit { get; }
-
         public RegionRect(float left, float top, float width, float height, double physicalWidth, double physicalHeight, AlsarenUnit xUnit, AlsarenUnit yUnit)
         {
             Left = left;
@@ -33,7 +31,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical.Measure
             PhysicalWidth = physicalWidth;
             PhysicalHeight = physicalHeight;
             XUnit = xUnit;
-            YUnit = yUnit;
         }
 
         public double XPhysicalPerPoint()

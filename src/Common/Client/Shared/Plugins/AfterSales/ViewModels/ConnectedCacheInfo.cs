@@ -7,13 +7,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
     /// </summary>
     public class ConnectedCacheInfo
     {
-        public string TerminalId { get; }
-
         public DateTime DisconnectTime { get; }
 
         public ConnectedCacheInfo(string terminalId, DateTime disconnectTime)
         {
-            TerminalId = terminalId;
             DisconnectTime = disconnectTime;
         }
     }

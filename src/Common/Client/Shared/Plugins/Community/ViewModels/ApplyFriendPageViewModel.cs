@@ -15,8 +15,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
         private readonly string _targetId;
         private readonly bool _isGroup;
 
-        public string TargetName { get; }
-
         public string ApplyMessage { get; set; }
 
         public ButtonCommand SendCommand { get; }
@@ -25,7 +23,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
         {
             _targetId = targetId;
             _isGroup = isGroup;
-            TargetName = targetName;
             SendCommand = new ButtonCommand(OnSend, "Send");
         }
 

@@ -19,15 +19,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
 
         private readonly List<GroupOperationButton> _buttons = new List<GroupOperationButton>();
 
-        public string GroupId { get; }
-
         public ObservableCollection<LocalTableMember> GroupMembers { get; } = new ObservableCollection<LocalTableMember>();
 
         public ObservableCollection<GroupMemberLineViewModel> Lines { get; } = new ObservableCollection<GroupMemberLineViewModel>();
 
         public GroupMemberListViewModel(string groupId)
         {
-            GroupId = groupId;
         }
 
         public void FillDatas(IEnumerable<LocalTableMember> members)

@@ -17,14 +17,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
         private readonly ILiveTalkingManager _liveTalkingManager;
         private readonly LocalChatTable _chatTable;
 
-        public LiveTalkingMode LiveTalkingMode { get; }
-
         public ButtonCommand CancelCommand { get; }
 
         public LiveTalkingSenderPageViewModel(LocalChatTable chatTable, LiveTalkingMode liveTalkingMode)
         {
             _chatTable = chatTable;
-            LiveTalkingMode = liveTalkingMode;
             Description = chatTable.Name;
             _liveTalkingManager = AppManager.Instance.GetManager<ILiveTalkingManager>();
             _liveTalkingManager.AcceptLiveTalkingReceived += OnAcceptLiveTalkingReceived;

@@ -8,8 +8,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels
     /// </summary>
     public class LiveCameraViewModel : LiveVideoViewModelBase
     {
-        public string TerminalId { get; }
-
         public LiveCameraViewModel()
         {
             ChannelDescription = ChannelDescription.CameraChannel;
@@ -17,7 +15,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels
 
         public LiveCameraViewModel(string terminalId, string description, ChannelDescription channelDescription)
         {
-            TerminalId = terminalId;
             Description = description;
             ChannelDescription = channelDescription;
         }

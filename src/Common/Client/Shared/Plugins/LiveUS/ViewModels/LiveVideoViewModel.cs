@@ -8,8 +8,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels
     /// </summary>
     public class LiveVideoViewModel : LiveVideoViewModelBase
     {
-        public string TerminalId { get; }
-
         public LiveVideoViewModel(ChannelDescription channelDescription)
         {
             ChannelDescription = channelDescription;
@@ -18,7 +16,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels
         public LiveVideoViewModel(string terminalId, string description, ChannelDescription channelDescription)
             : this(channelDescription)
         {
-            TerminalId = terminalId;
             Description = description;
         }
     }

@@ -9,11 +9,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
     /// </summary>
     public class ImageGradePageViewModel : BasePageViewModel, IImageGradePageViewModel
     {
-        public ExamData ExamData { get; }
-
         public ImageGradePageViewModel(ExamData examData)
         {
-            ExamData = examData;
         }
     }
 }

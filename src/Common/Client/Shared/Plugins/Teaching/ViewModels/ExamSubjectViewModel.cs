@@ -6,7 +6,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching;
 namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.ViewModels
 {
     /// <summary>
-    /// One subject of an exam paper with its items; SubjectIndex is one-based for display.
+    /// One subject of an exam paper with its items.
     /// </summary>
     public class ExamSubjectViewModel : ViewModel
     {
@@ -14,15 +14,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.ViewModels
 
         public string Subject { get; set; }
 
-        public int SubjectIndex { get; }
-
         public ObservableCollection<ExamItemViewModel> Items { get; }
 
         public ExamSubjectViewModel(ExamSubject examSubject, int index)
         {
             Id = examSubject.Id;
             Subject = examSubject.Subject;
-            SubjectIndex = index + 1;
             Items = new ObservableCollection<ExamItemViewModel>(examSubject.Items.Select((item, i) => new ExamItemViewModel(item, i)));
         }
     }

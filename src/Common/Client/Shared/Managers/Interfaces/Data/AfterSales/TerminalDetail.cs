@@ -16,8 +16,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSal
 
         public string Description { get; }
 
-        public string OrganizationDescription { get; }
-
         public TerminalStatus Status { get; set; }
 
         public string Model { get; }
@@ -43,13 +41,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSal
         /// </summary>
         public string MainVersion { get; }
 
-        public TerminalDetail(string id, string name, string description, string organizationDescription, TerminalStatus status,
+        public TerminalDetail(string id, string name, string description, TerminalStatus status,
             string softwareVersion, string model, string capability, string serialNumber)
         {
             Id = id;
             Name = name;
             Description = description;
-            OrganizationDescription = organizationDescription;
             Status = status;
             Model = model;
             Capability = capability ?? string.Empty;

@@ -11,13 +11,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AssignTe
 
         public TerminalInfo TerminalInfo { get; }
 
-        public OrganizationInfo OrganizationInfo { get; }
-
         public AssignTerminalChangedArgs(bool isAdd, TerminalInfo terminalInfo, OrganizationInfo organizationInfo)
         {
             IsAdd = isAdd;
             TerminalInfo = terminalInfo;
-            OrganizationInfo = organizationInfo;
         }
     }
 }

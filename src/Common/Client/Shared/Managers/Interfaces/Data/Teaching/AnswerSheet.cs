@@ -13,14 +13,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching
     {
         public string Id { get; }
 
-        public string StudentName { get; }
-
-        public string ClassId { get; }
-
-        public string ClassName { get; }
-
-        public string CourseName { get; }
-
         public string ExamName { get; }
 
         public DateTime StartTime { get; }
@@ -31,31 +23,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching
 
         public List<AnswerDetail> AnswerDetails { get; }
 
-        public int Score { get; }
-
-        public bool IsSubmitted { get; }
-
-        public bool IsMarkingEnd { get; }
-
         public bool IsDistributed { get; }
 
-        public string ContentOfComplaint { get; }
-
         public string TeacherReplyContent { get; set; }
-
-        public string TeacherId { get; }
-
-        public string AssistantId { get; }
-
-        public DateTime CreateTime { get; }
 
         public AnswerSheet(AnswerSheetMessage message)
         {
             Id = message.Id;
-            StudentName = message.StudetnName;
-            ClassId = message.ClassId;
-            ClassName = message.ClassName;
-            CourseName = message.CourseName;
             ExamName = message.ExamName;
             StartTime = message.StartTime.ToLocalTime();
             EndTime = message.EndTime.ToLocalTime();
@@ -72,15 +46,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching
                     IsQualified = item.IsQualified
                 }).ToList()
             }).ToList();
-            Score = message.Score;
-            IsSubmitted = message.IsSubmitted;
-            IsMarkingEnd = message.IsMarkingEnd;
             IsDistributed = message.IsDistributed;
-            ContentOfComplaint = message.ContentOfComplaint;
             TeacherReplyContent = message.TeacherReplyContent;
-            TeacherId = message.TeacherId;
-            AssistantId = message.AssistantId;
-            CreateTime = message.CreateTime.ToLocalTime();
         }
     }
 }

@@ -11,15 +11,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching
     {
         public string Id { get; }
 
-        public VidType DataType { get; }
-
-        public string Application { get; }
-
         public string PreviewFileToken { get; }
-
-        public DateTime CreateTime { get; }
-
-        public bool HasSubmited { get; }
 
         public List<ExamDataFileInfo> Files { get; } = new List<ExamDataFileInfo>();
 
@@ -31,11 +23,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Teaching
         public TeachingTerminalImageData(string id, VidType dataType, string application, string previewFileToken, DateTime createTime, bool hasSubmited)
         {
             Id = id;
-            DataType = dataType;
-            Application = application;
             PreviewFileToken = previewFileToken;
-            CreateTime = createTime;
-            HasSubmited = hasSubmited;
         }
     }
 }

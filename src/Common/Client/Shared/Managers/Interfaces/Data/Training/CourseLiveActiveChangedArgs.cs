@@ -13,14 +13,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training
 
         public bool CameraActive { get; }
 
-        public bool TerminalActive { get; }
-
         public CourseLiveActiveChangedArgs(string courseId, bool screenActive, bool cameraActive, bool terminalActive)
         {
             CourseId = courseId;
             ScreenActive = screenActive;
             CameraActive = cameraActive;
-            TerminalActive = terminalActive;
         }
     }
 }

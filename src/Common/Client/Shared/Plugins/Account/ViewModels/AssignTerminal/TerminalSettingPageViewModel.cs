@@ -8,11 +8,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels.Assign
     /// </summary>
     public class TerminalSettingPageViewModel : BasePageViewModel, ITerminalSettingPageViewModel
     {
-        public string TerminalUniqueId { get; }
-
         public TerminalSettingPageViewModel(string terminalUniqueId)
         {
-            TerminalUniqueId = terminalUniqueId;
         }
     }
 }

@@ -9,15 +9,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Mess
     /// </summary>
     internal abstract class ChatMessageBaseViewModel : ViewModel
     {
-        public string TableId { get; }
-
         public string MessageId { get; }
 
         public DateTime Time { get; }
 
         protected ChatMessageBaseViewModel(string tableId, string messageId, DateTime time)
         {
-            TableId = tableId;
             MessageId = messageId;
             Time = time;
         }

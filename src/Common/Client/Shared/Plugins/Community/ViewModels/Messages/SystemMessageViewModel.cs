@@ -7,12 +7,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Mess
     /// </summary>
     internal class SystemMessageViewModel : ChatMessageBaseViewModel
     {
-        public string Content { get; }
-
         public SystemMessageViewModel(string tableId, string messageId, DateTime time, string content)
             : base(tableId, messageId, time)
         {
-            Content = content;
         }
     }
 }

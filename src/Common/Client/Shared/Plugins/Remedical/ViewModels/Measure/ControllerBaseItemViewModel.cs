@@ -12,8 +12,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels.Meas
         private IDrawingShape _shape;
         private bool _isSelected;
 
-        public string Name { get; }
-
         public IDrawingShape Shape
         {
             get { return _shape; }
@@ -50,7 +48,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels.Meas
 
         protected ControllerBaseItemViewModel(string name)
         {
-            Name = name;
         }
 
         protected abstract void ChangeSelectedCrossGuider();

@@ -8,14 +8,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels.Section
     /// </summary>
     public class ImageTwoColumnsViewModel<T> : ViewModel, IShowDataContainer
     {
-        public T FirstColumn { get; }
-
-        public T SecondColumn { get; }
-
         public ImageTwoColumnsViewModel(T firstColumn, T secondColumn)
         {
-            FirstColumn = firstColumn;
-            SecondColumn = secondColumn;
         }
     }
 }

@@ -9,16 +9,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Mess
     /// </summary>
     internal class MyLiveTalkingMessageViewModel : UserMessageBaseViewModel
     {
-        public string Mode { get; }
-
-        public string Information { get; }
-
         public MyLiveTalkingMessageViewModel(LocalMessage message)
             : base(message.TableId, message.Id, message.UpdateTime, message.SenderId, TranslateHelper.Translate("Myself"), UserAvatarHelper.GetMyAvatar())
         {
-            var parts = message.Content.Split(new[] { ':' }, 3);
-            Mode = parts.Length > 1 ? parts[1] : string.Empty;
-            Information = parts.Length > 2 ? parts[2] : string.Empty;
         }
     }
 }

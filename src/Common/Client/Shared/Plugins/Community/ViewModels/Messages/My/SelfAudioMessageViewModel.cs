@@ -11,14 +11,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Mess
     {
         private readonly string _audioToken;
 
-        public int DurationInSeconds { get; }
-
         public SelfAudioMessageViewModel(LocalMessage message)
             : base(message.TableId, message.Id, message.UpdateTime, message.SenderId, TranslateHelper.Translate("Myself"), UserAvatarHelper.GetMyAvatar())
         {
             int durationInSeconds;
             AudioMessageParameter.TryParseContent(message.Content, out _audioToken, out durationInSeconds);
-            DurationInSeconds = durationInSeconds;
         }
 
         protected override void OnTouch(object obj)

@@ -12,14 +12,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Mess
     {
         private readonly string _audioToken;
 
-        public int DurationInSeconds { get; }
-
         public OtherAudioMessageViewModel(LocalMessage message, string userId, string userName, byte[] userAvatar)
             : base(message.TableId, message.Id, message.UpdateTime, userId, userName, userAvatar)
         {
             int durationInSeconds;
             AudioMessageParameter.TryParseContent(message.Content, out _audioToken, out durationInSeconds);
-            DurationInSeconds = durationInSeconds;
             AutoPlayAudioQueue.Instance.Inqueue(this);
         }
 

@@ -8,16 +8,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Mess
     /// </summary>
     internal class OtherLiveTalkingMessageViewModel : UserMessageBaseViewModel
     {
-        public string Mode { get; }
-
-        public string Information { get; }
-
         public OtherLiveTalkingMessageViewModel(LocalMessage message, string userId, string userName, byte[] userAvatar)
             : base(message.TableId, message.Id, message.UpdateTime, userId, userName, userAvatar)
         {
-            var parts = message.Content.Split(new[] { ':' }, 3);
-            Mode = parts.Length > 1 ? parts[1] : string.Empty;
-            Information = parts.Length > 2 ? parts[2] : string.Empty;
         }
     }
 }
