@@ -66,28 +66,6 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
-        /// Runs the action and waits until the page asks to close.
-        /// </summary>
-        public static void WaitClosed(BasePageViewModel page, Action action)
-        {
-            var closed = new ManualResetEventSlim();
-            EventHandler onClosed = (sender, e) => closed.Set();
-            page.ClosedRequest += onClosed;
-            try
-            {
-                action();
-                if (!closed.Wait(TimeSpan.FromSeconds(10)))
-                {
-                    throw new TimeoutException($"{page.GetType().Name} did not close");
-                }
-            }
-            finally
-            {
-                page.ClosedRequest -= onClosed;
-            }
-        }
-
-        /// <summary>
         /// Waits until the condition holds (the managers and view models work in the background).
         /// </summary>
         public static void WaitUntil(Func<bool> condition)

@@ -6,6 +6,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Protocol.Messages.Client.AddressBook;
+using miviVel.Tests.Plugins;
 using Xunit;
 
 namespace miviVel.Tests.Community
@@ -37,7 +38,7 @@ namespace miviVel.Tests.Community
                 Assert.Equal("a0000003", user.Id);
 
                 var apply = new ApplyFriendPageViewModel(user.Id, false, user.DisplayName);
-                CommunityFixture.WaitClosed(apply, () => apply.SendCommand.Execute(null));
+                PluginsFixture.WaitClosed(apply, () => apply.SendCommand.Execute(null));
                 var asked = radiologist.WaitPush(ApplyFriendNotification.Convert);
                 Assert.Equal("a0000001", asked.SenderId);
                 var contacts = new ContactsTabViewModel();
@@ -46,7 +47,7 @@ namespace miviVel.Tests.Community
                 CommunityFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000003"));
 
                 var remark = new SetRemarkPageViewModel("a0000003", "radiologist", "Radu") { AliasName = "Dr. X-Ray" };
-                CommunityFixture.WaitClosed(remark, () => remark.ApplyAliasNameCommand.Execute(null));
+                PluginsFixture.WaitClosed(remark, () => remark.ApplyAliasNameCommand.Execute(null));
                 var profile = new ContactProfilePageViewModel("a0000003", "Radu", null);
                 Assert.True(profile.IsFriend);
                 Assert.Equal("Dr. X-Ray", profile.RemarkName);

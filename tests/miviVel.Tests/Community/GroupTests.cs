@@ -3,6 +3,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Protocol.Messages.Client.AddressBook;
+using miviVel.Tests.Plugins;
 using Xunit;
 
 namespace miviVel.Tests.Community
@@ -30,7 +31,7 @@ namespace miviVel.Tests.Community
                 var groupManager = AppManager.Instance.GetManager<IGroupManager>();
                 var create = new AddGroupMemberPageViewModel();
                 create.Contacts.Single(c => c.Id == "a0000002").Checked = true;
-                CommunityFixture.WaitClosed(create, () => create.ConfirmCommand.Execute(null));
+                PluginsFixture.WaitClosed(create, () => create.ConfirmCommand.Execute(null));
                 var groupId = nurse.WaitPush(GroupCreatedNotification.Convert).GroupId;
                 var group = groupManager.Groups.Single(g => g.Id == groupId);
                 Assert.Equal("doctor,Nurse Ana", group.Name);
@@ -43,12 +44,12 @@ namespace miviVel.Tests.Community
                 var add = new AddGroupMemberPageViewModel(groupId);
                 Assert.DoesNotContain(add.Contacts, c => c.Id == "a0000002");
                 add.Contacts.Single(c => c.Id == "a0000005").Checked = true;
-                CommunityFixture.WaitClosed(add, () => add.ConfirmCommand.Execute(null));
+                PluginsFixture.WaitClosed(add, () => add.ConfirmCommand.Execute(null));
                 midwife.WaitPush(GroupCreatedNotification.Convert, n => n.GroupId == groupId);
 
                 var delete = new DeleteGroupMemberPageViewModel(groupId);
                 delete.Contacts.Single(c => c.Id == "a0000002").Checked = true;
-                CommunityFixture.WaitClosed(delete, () => delete.ConfirmCommand.Execute(null));
+                PluginsFixture.WaitClosed(delete, () => delete.ConfirmCommand.Execute(null));
                 nurse.WaitPush(ConversationMemberRemovedNotification.Convert, n => n.GroupId == groupId);
 
                 var detail = groupManager.GetGroupDetailAsync(groupId).Result;

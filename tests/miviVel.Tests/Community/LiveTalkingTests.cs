@@ -7,6 +7,7 @@ using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Protocol.Messages.Client.Chat;
 using Alsaren.miviVel.Protocol.Messages.Client.LiveTalking;
+using miviVel.Tests.Plugins;
 using Xunit;
 
 namespace miviVel.Tests.Community
@@ -67,7 +68,7 @@ namespace miviVel.Tests.Community
                 CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking?.ChatTableId == table.TableId);
 
                 var receiver = new LiveTalkingReceieverPageViewModel(liveTalkingManager.CurrentLiveTalking);
-                CommunityFixture.WaitClosed(receiver, () => receiver.AcceptCommand.Execute(null));
+                PluginsFixture.WaitClosed(receiver, () => receiver.AcceptCommand.Execute(null));
                 Assert.Equal("a0000001", nurse.WaitPush(AcceptLiveTalkingNotification.Convert).LiveTalkingMessage.TargetId);
                 Assert.Equal(LiveTalkingState.Accepted, liveTalkingManager.CurrentLiveTalking.State);
 

@@ -2,6 +2,7 @@ using System.Linq;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Protocol.Messages.Client.Chat;
+using miviVel.Tests.Plugins;
 using Xunit;
 
 namespace miviVel.Tests.Community
@@ -27,7 +28,7 @@ namespace miviVel.Tests.Community
             {
                 var share = new ShareExamRecordToFriendsPageViewModel(new ShareExamRecordMessageParameter("r001", "Ana Pop", "Clinic", "Terminal 1"));
                 share.Addresses.OfType<UserAddressViewModel>().Single(a => a.Id == "a0000002").Checked = true;
-                CommunityFixture.WaitClosed(share, () => share.SendShareCommand.Execute(null));
+                PluginsFixture.WaitClosed(share, () => share.SendShareCommand.Execute(null));
 
                 var pushed = nurse.WaitPush(ReceiveMessageNotification.Convert, m => m.Content.StartsWith("EXAMRECORD:"));
                 Assert.Equal("EXAMRECORD:r001;Ana Pop;Clinic;Terminal 1", pushed.Content);

@@ -6,6 +6,7 @@ using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels;
 using Alsaren.miviVel.Protocol.Messages.Client.Chat;
 using miviVel.Tests.Community;
+using miviVel.Tests.Plugins;
 using Xunit;
 
 namespace miviVel.Tests.LiveUS
@@ -87,7 +88,7 @@ namespace miviVel.Tests.LiveUS
                 AppManager.Instance.GetManager<ILiveUSManager>().RefreshTerminalsAsync(string.Empty).Wait();
                 var share = new ShareTerminalsPageViewModel("t001") { LeaveMessage = "look at this" };
                 share.Addresses.OfType<UserAddressViewModel>().Single(a => a.Id == "a0000002").Checked = true;
-                CommunityFixture.WaitClosed(share, () => share.SendShareCommand.Execute(null));
+                PluginsFixture.WaitClosed(share, () => share.SendShareCommand.Execute(null));
 
                 var pushed = nurse.WaitPush(ReceiveMessageNotification.Convert, m => m.Content.StartsWith("LIVE:"));
                 Assert.Equal("LIVE:t001:Room 1:look at this", pushed.Content);
