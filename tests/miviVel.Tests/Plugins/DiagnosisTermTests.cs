@@ -78,6 +78,23 @@ namespace miviVel.Tests.Plugins
             Assert.Equal(count, _termManager.Templates.Count());
         }
 
+        /// <summary>
+        /// The terms the program ships (its DiagnoseTermSource) are offered as a system template,
+        /// and the default one comes loaded with its categories and terms.
+        /// </summary>
+        [Fact]
+        public void TheBuiltInTermsAreOfferedAndLoaded()
+        {
+            new TermsViewViewModel().Initialize();
+
+            var termManager = (DiagnosisTermManager)_termManager;
+            var template = _termManager.Templates.Single(t => t.Name == "Abdomen");
+            Assert.Equal(TermElementLevel.System, template.Level);
+            Assert.Same(template, termManager.SelectedTemplate);
+            Assert.Equal(new[] { "Liver", "Gallbladder", "Kidney" }, template.Categories.Select(c => c.Name));
+            Assert.Equal("Gallstone.", template.Categories[1].Applications[1].Items.Single().Summary);
+        }
+
         [Fact]
         public void AKeyOfTheKeyboardReachesTheTermManager()
         {

@@ -40,14 +40,21 @@ namespace miviVel.Tests.Plugins
             Server = new CloudServer(Path.Combine(AppContext.BaseDirectory, "Plugins", "plugins-seed.json"));
             Server.Start(0);
             RootFolder = Directory.CreateTempSubdirectory("miviVel").FullName;
-            ResetAppManager();
 
             var address = $"127.0.0.1:{Server.Port}";
             Directory.CreateDirectory(Path.Combine(RootFolder, "Alsaren.MiviVel"));
             File.WriteAllText(Path.Combine(RootFolder, "Alsaren.MiviVel", "UserCommonSetting.conf"),
                 "[{\"Name\":\"UserCommonSetting\",\"Parameters\":[{\"Name\":\"Server\",\"Type\":\"Source\",\"Value\":{\"Source\":[\"" + address
                 + "\"],\"DefaultValue\":\"" + address + "\"}},{\"Name\":\"" + address + "\",\"Type\":\"String\",\"Value\":\"" + address + "\"}]}]");
+            Restart();
+        }
 
+        /// <summary>
+        /// Starts the program again on the same folders, as after quitting it.
+        /// </summary>
+        public void Restart()
+        {
+            ResetAppManager();
             var platformManager = new PlatformManager(() => { }, RootFolder, new DbHelper(), new ImageHelper(), new QrCodeImageCreator(),
                 action => action(), action => action(), () => { });
             AppManager.Instance.Initialize(platformManager);

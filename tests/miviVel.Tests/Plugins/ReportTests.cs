@@ -2,13 +2,16 @@ using System;
 using System.Linq;
 using System.Threading;
 using Alsaren.IUS.Common.Client.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Common.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels;
 using Alsaren.miviVel.Report.Shared.Interfaces;
+using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Report.Shared.Models;
 using Xunit;
 
@@ -51,6 +54,37 @@ namespace miviVel.Tests.Plugins
             editor.ReportInfo.ElementValues[ElementTag.ReportDescription] = new TextElementValue(description);
             editor.ReportInfo.ElementValues[ElementTag.ReportSummary] = new TextElementValue("Normal.");
             return editor;
+        }
+
+        /// <summary>
+        /// The default template chosen is the default again once the program has been restarted
+        /// and the account has logged in through the main page.
+        /// </summary>
+        [Fact]
+        public void TheDefaultTemplateIsKeptAcrossARestart()
+        {
+            var template = new ReportTemplateDocument { Name = "Kept", Author = "doctor" };
+            var templateManager = AppManager.Instance.GetManager<IReportTemplateManager>();
+            templateManager.SaveReportTemplate(template);
+            templateManager.DefaultReportTemplate = template;
+            _fixture.LogOff();
+
+            _fixture.Restart();
+            var mainPage = new MainPageViewModel(LoginSource.PersonalComputer);
+            try
+            {
+                var loginPage = (LoginPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ILoginPageViewModel>();
+                loginPage.AccountName = "doctor";
+                loginPage.Password = "doctor123";
+                loginPage.LoginCommand.Execute(null);
+                PluginsFixture.WaitUntil(() => mainPage.IsVisible && mainPage.HasLoadUserInfo);
+
+                Assert.Equal("Kept", AppManager.Instance.GetManager<IReportTemplateManager>().DefaultReportTemplate.Name);
+            }
+            finally
+            {
+                mainPage.Dispose();
+            }
         }
 
         /// <summary>
