@@ -6,8 +6,9 @@ namespace miviVel.Server
 {
     /// <summary>
     /// An exam paper handed out to one student of a class: the time it may be answered in (UTC),
-    /// the image it was answered on, the answers with their score items, and the score once the
-    /// teacher graded it.
+    /// the image it was answered on, the answers with their score items, the score once the
+    /// teacher graded it, the student's complaint about it and the teacher's reply. A sheet handed
+    /// out in this run belongs to a distribution (DistributionId).
     /// </summary>
     public class SeedAnswerSheet
     {
@@ -16,6 +17,8 @@ namespace miviVel.Server
         public string ExamPaperId { get; set; }
 
         public string ClassId { get; set; }
+
+        public string DistributionId { get; set; } = string.Empty;
 
         public string StudentId { get; set; }
 
@@ -36,6 +39,10 @@ namespace miviVel.Server
         public bool IsMarkingEnd { get; set; }
 
         public bool IsDistributed { get; set; }
+
+        public string ContentOfComplaint { get; set; } = string.Empty;
+
+        public string TeacherReplyContent { get; set; } = string.Empty;
 
         public DateTime CreateTime { get; set; }
     }

@@ -2,12 +2,14 @@
 using System;
 using System.Collections.Generic;
 using Alsaren.miviVel.Protocol.Infrastructures;
+using Alsaren.miviVel.Protocol.Messages.Client.Training;
 
 namespace miviVel.Server
 {
     /// <summary>
-    /// A training course: its teacher, the accounts signed up for it (StudentIds) and its state;
-    /// times are UTC, Duration in minutes.
+    /// A training course: its teacher, the accounts signed up for it (StudentIds), its assistants
+    /// among them, its state and which of its live channels are on; times are UTC, Duration in
+    /// minutes. Poster is a file token of the storage server.
     /// </summary>
     public class SeedCourse
     {
@@ -35,8 +37,22 @@ namespace miviVel.Server
 
         public string ChatTableId { get; set; }
 
+        public string Poster { get; set; } = string.Empty;
+
+        public string TerminalId { get; set; } = string.Empty;
+
+        public LiveDataSourceType LiveDataSourceType { get; set; }
+
+        public bool ScreenActive { get; set; }
+
+        public bool CameraActive { get; set; }
+
+        public bool TerminalActive { get; set; }
+
         public DateTime CreateTime { get; set; }
 
         public List<string> StudentIds { get; set; } = new List<string>();
+
+        public List<string> AssistantIds { get; set; } = new List<string>();
     }
 }

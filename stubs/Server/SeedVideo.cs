@@ -4,7 +4,8 @@ using System;
 namespace miviVel.Server
 {
     /// <summary>
-    /// A course video an account uploaded; Duration in seconds, times UTC.
+    /// A course video an account uploaded; Duration in seconds, times UTC; PosterToken is a file
+    /// of the storage server.
     /// </summary>
     public class SeedVideo
     {

@@ -11,8 +11,10 @@ namespace miviVel.Server
 {
     /// <summary>
     /// Teaching: a teacher's classes and exam papers, handing a paper out to a class (one answer
-    /// sheet a student), a student's classes, exams, answer sheets and terminal images, answering
-    /// on an image, and grading by score items. The images are files of the storage server.
+    /// sheet a student) and the records of it, a student's classes, exams, answer sheets and
+    /// terminal images, answering on an image, grading by score items, complaints about a score,
+    /// and logging in on a teaching terminal by its code. The images are files of the storage
+    /// server.
     /// </summary>
     public class TeachingHandlers
     {
@@ -47,6 +49,10 @@ namespace miviVel.Server
             _server.Handlers[TeachingTags.FindStudentExamInfoRequest.Id] = FindStudentExams;
             _server.Handlers[TeachingTags.FindTeachingTerminalDatasRequest.Id] = FindImages;
             _server.Handlers[TeachingTags.RevokeTeachingTerminalDataRequest.Id] = RevokeImage;
+            _server.Handlers[TeachingTags.HandComplaintRequest.Id] = HandComplaint;
+            _server.Handlers[TeachingTags.FindDistributionRecordsRequest.Id] = FindDistributions;
+            _server.Handlers[TeachingTags.DeleteDistributionRequest.Id] = DeleteDistribution;
+            _server.Handlers[TeachingTags.ScanLoginTeachingAccountRequest.Id] = ScanLogin;
         }
 
         /// <summary>
@@ -152,6 +158,16 @@ namespace miviVel.Server
                 {
                     return CCR.DistributionRecordExist;
                 }
+                var distribution = new SeedDistribution
+                {
+                    Id = Guid.NewGuid().ToString("N"),
+                    ExamPaperId = paper.Id,
+                    ClassId = schoolClass.Id,
+                    StartTime = request.StartTime,
+                    EndTime = request.EndTime,
+                    CreateTime = DateTime.UtcNow
+                };
+                Teaching.Distributions.Add(distribution);
                 foreach (var studentId in schoolClass.StudentIds)
                 {
                     Teaching.AnswerSheets.Add(new SeedAnswerSheet
@@ -159,6 +175,7 @@ namespace miviVel.Server
                         Id = Guid.NewGuid().ToString("N"),
                         ExamPaperId = paper.Id,
                         ClassId = schoolClass.Id,
+                        DistributionId = distribution.Id,
                         StudentId = studentId,
                         StartTime = request.StartTime,
                         EndTime = request.EndTime,
@@ -308,7 +325,7 @@ namespace miviVel.Server
                     .ToList();
                 return new FindStudentExamInfoResult(Page(sheets, request.PageIndex, request.PageSize)
                     .Select(s => new StudentExamInfoMessage(s.Id, FindClass(s.ClassId).Name, string.Empty, FindPaper(s.ExamPaperId).Name, s.StartTime, s.EndTime,
-                        s.IsDistributed ? s.Score : 0, s.IsSubmitted, s.IsDistributed, string.Empty, string.Empty))
+                        s.IsDistributed ? s.Score : 0, s.IsSubmitted, s.IsDistributed, s.ContentOfComplaint, s.TeacherReplyContent))
                     .ToList());
             }
         }
@@ -350,6 +367,82 @@ namespace miviVel.Server
                     return new Alsaren.miviVel.Protocol.Messages.Common.ErrorResult(CloudServer.ErrorCode, $"Image {image.Id} is submitted");
                 }
                 Teaching.Images.Remove(image);
+                return CCR.OK;
+            }
+        }
+
+        /// <summary>
+        /// A student's complaint about the score of a sheet, or the teacher's reply to it.
+        /// </summary>
+        private Message HandComplaint(ServerConnection connection, Message message)
+        {
+            var request = HandComplaintRequest.Convert(message);
+            lock (_locker)
+            {
+                var sheet = FindSheet(request.Id);
+                if (request.IsTeacher)
+                {
+                    sheet.TeacherReplyContent = request.ContentOfComplaint;
+                }
+                else
+                {
+                    sheet.ContentOfComplaint = request.ContentOfComplaint;
+                }
+                return CCR.OK;
+            }
+        }
+
+        /// <summary>
+        /// The teacher's hand-outs whose paper or class holds the keyword, newest first.
+        /// </summary>
+        private Message FindDistributions(ServerConnection connection, Message message)
+        {
+            var request = FindDistributionRecordsRequest.Convert(message);
+            lock (_locker)
+            {
+                var records = Teaching.Distributions
+                    .Where(d => FindPaper(d.ExamPaperId).CreatorId == request.TeacherId)
+                    .Select(d => new DistributionMessage(d.Id, FindClass(d.ClassId).Name, FindPaper(d.ExamPaperId).Name, d.StartTime, d.EndTime, d.CreateTime))
+                    .Where(d => string.IsNullOrEmpty(request.Keyword) || (d.QuestionaireName + " " + d.ClassName).IndexOf(request.Keyword, StringComparison.OrdinalIgnoreCase) >= 0)
+                    .OrderByDescending(d => d.CreateTime)
+                    .ToList();
+                return new FindDistributionRecordsResult(Page(records, request.PageIndex, request.PageSize));
+            }
+        }
+
+        /// <summary>
+        /// Takes back a hand-out whose exam has not started, with its answer sheets.
+        /// </summary>
+        private Message DeleteDistribution(ServerConnection connection, Message message)
+        {
+            var request = DeleteDistributionRequest.Convert(message);
+            lock (_locker)
+            {
+                var distribution = Teaching.Distributions.FirstOrDefault(d => d.Id == request.Id) ?? throw new InvalidOperationException($"No distribution {request.Id}");
+                if (distribution.StartTime <= DateTime.UtcNow)
+                {
+                    return new Alsaren.miviVel.Protocol.Messages.Common.ErrorResult(CloudServer.ErrorCode, $"The exam of distribution {distribution.Id} has started");
+                }
+                Teaching.Distributions.Remove(distribution);
+                Teaching.AnswerSheets.RemoveAll(s => s.DistributionId == distribution.Id);
+                return CCR.OK;
+            }
+        }
+
+        /// <summary>
+        /// The account logs in on the teaching terminal whose screen shows the code.
+        /// </summary>
+        private Message ScanLogin(ServerConnection connection, Message message)
+        {
+            var request = ScanLoginTeachingAccountRequest.Convert(message);
+            lock (_locker)
+            {
+                var terminal = Teaching.Terminals.FirstOrDefault(t => t.Id == request.AdditionalInformation && t.UniqueCode == request.UniqueCode);
+                if (terminal == null)
+                {
+                    return new Alsaren.miviVel.Protocol.Messages.Common.ErrorResult(CloudServer.ErrorCode, $"No terminal {request.AdditionalInformation} shows code {request.UniqueCode}");
+                }
+                terminal.AccountId = request.AccountId;
                 return CCR.OK;
             }
         }
@@ -398,8 +491,8 @@ namespace miviVel.Server
             var answers = sheet.Answers.Select(a => new AnswerDetailMessage(a.SubjectId, paper.Subjects.First(s => s.Id == a.SubjectId).Subject, a.TargetTime,
                 a.ScoreItems.Select(i => new ScoreItemMessage(i.ItemId, i.Name, i.IsQualified, new List<EvaluatorMessage>(), new List<EvaluatorMessage>())).ToList()));
             return new AnswerSheetMessage(sheet.Id, studentName, schoolClass.Id, schoolClass.Name, string.Empty, paper.Name, sheet.StartTime, sheet.EndTime,
-                sheet.ImageToken, answers, sheet.Score, sheet.IsSubmitted, sheet.IsMarkingEnd, string.Empty, sheet.IsDistributed, paper.CreatorId,
-                sheet.CreateTime, string.Empty, string.Empty);
+                sheet.ImageToken, answers, sheet.Score, sheet.IsSubmitted, sheet.IsMarkingEnd, sheet.ContentOfComplaint, sheet.IsDistributed, paper.CreatorId,
+                sheet.CreateTime, sheet.TeacherReplyContent, string.Empty);
         }
     }
 }

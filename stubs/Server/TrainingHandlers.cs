@@ -8,13 +8,16 @@ using Alsaren.miviVel.Protocol;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Protocol.Messages.Client.Training;
 using Alsaren.miviVel.Protocol.Messages.Client.Training.Video;
+using Alsaren.miviVel.Protocol.Messages.Common;
 
 namespace miviVel.Server
 {
     /// <summary>
     /// Training courses: the course lists of an account, applying for, changing and deleting a
-    /// course, signing up, starting, entering, leaving and finishing a course, its members, and the
-    /// videos an account uploaded. A course's live channels are named URLs only: no media flows.
+    /// course, signing up, starting, entering, leaving and finishing a course, its members and
+    /// assistants, turning its live channels and its terminal on and off, the storage server of
+    /// the posters, and the videos an account uploaded. A course's live channels are named URLs
+    /// only: no media flows.
     /// </summary>
     public class TrainingHandlers
     {
@@ -45,6 +48,11 @@ namespace miviVel.Server
             _server.Handlers[TrainingTags.EnterClassRequest.Id] = EnterClass;
             _server.Handlers[TrainingTags.LeaveClassRequest.Id] = LeaveClass;
             _server.Handlers[TrainingTags.FindCourseMembersByTeacherRequest.Id] = FindMembers;
+            _server.Handlers[TrainingTags.AppointOrCancelAssistantRequest.Id] = AppointOrCancelAssistant;
+            _server.Handlers[TrainingTags.ChangeLiveActiveRequest.Id] = ChangeLiveActive;
+            _server.Handlers[TrainingTags.ChangeTerminalLiveActiveRequest.Id] = ChangeTerminalLiveActive;
+            _server.Handlers[TrainingTags.ChangeTerminalRequest.Id] = ChangeTerminal;
+            _server.Handlers[TrainingTags.GetCourseStorageServerRequest.Id] = GetStorageServer;
             _server.Handlers[VideoTags.FindVideosByUserIdRequest.Id] = FindVideos;
         }
 
@@ -114,6 +122,7 @@ namespace miviVel.Server
                     State = CourseState.NotStarted,
                     ApplyState = ApplyState.NoApproval,
                     ChatTableId = Guid.NewGuid().ToString("N"),
+                    Poster = FileName(course.Poster),
                     CreateTime = DateTime.UtcNow
                 };
                 Courses.Add(applied);
@@ -147,6 +156,7 @@ namespace miviVel.Server
                 changed.StarTime = course.StarTime;
                 changed.Duration = course.Duration;
                 changed.Deadline = course.Deadline;
+                changed.Poster = FileName(course.Poster);
                 return CCR.OK;
             }
         }
@@ -210,7 +220,8 @@ namespace miviVel.Server
 
         /// <summary>
         /// While another course of the teacher runs, the answer names that course and this one
-        /// does not start. The signed-up accounts online hear of the start.
+        /// does not start. The course starts with the channel of its live mode on; the signed-up
+        /// accounts online hear of the start and of the channels.
         /// </summary>
         private Message Start(ServerConnection connection, Message message)
         {
@@ -225,6 +236,9 @@ namespace miviVel.Server
                 }
                 course.State = CourseState.Started;
                 course.TeacherState = TeacherState.OnLine;
+                course.ScreenActive = request.CourseLiveMode == ChannelDescription.DeskChannel;
+                course.CameraActive = request.CourseLiveMode == ChannelDescription.CameraChannel;
+                course.TerminalActive = request.CourseLiveMode == ChannelDescription.TerminalChannel;
                 TellStudents(course);
                 return CCR.OK;
             }
@@ -242,18 +256,12 @@ namespace miviVel.Server
 
         private Message Finish(ServerConnection connection, Message message)
         {
-            var request = FinishCourseRequest.Convert(message);
-            lock (_locker)
+            return ChangeStarted(FinishCourseRequest.Convert(message).CourseId, course =>
             {
-                var course = Find(request.CourseId);
-                if (course.State != CourseState.Started)
-                {
-                    return CCR.CourseNotStart;
-                }
                 course.State = CourseState.HasEnded;
+                course.ScreenActive = course.CameraActive = course.TerminalActive = false;
                 TellStudents(course);
-                return CCR.OK;
-            }
+            });
         }
 
         /// <summary>
@@ -304,15 +312,99 @@ namespace miviVel.Server
             var request = FindCourseMembersByTeacherRequest.Convert(message);
             lock (_locker)
             {
-                var students = Find(request.CourseId).StudentIds
+                var course = Find(request.CourseId);
+                var students = course.StudentIds
                     .Select(id => _server.Seed.Accounts.First(a => a.Id == id))
                     .Where(a => string.IsNullOrEmpty(request.KeyWord) || a.Name.IndexOf(request.KeyWord, StringComparison.OrdinalIgnoreCase) >= 0)
                     .Skip(request.PageIndex * request.PageSize)
                     .Take(request.PageSize)
-                    .Select(a => new StudentMessage(a.Id, a.Name, false, false, new byte[0]))
+                    .Select(a => new StudentMessage(a.Id, a.Name, false, course.AssistantIds.Contains(a.Id), new byte[0]))
                     .ToList();
                 return new FindCourseMembersByTeacherResult(students);
             }
+        }
+
+        /// <summary>
+        /// The teacher makes a student of the course an assistant, or no longer one.
+        /// </summary>
+        private Message AppointOrCancelAssistant(ServerConnection connection, Message message)
+        {
+            var request = new DictionaryMessage(message);
+            var assistantId = request.GetElement<StringElement>(TrainingTags.AssistantId).Value;
+            lock (_locker)
+            {
+                var course = Find(request.GetElement<StringElement>(TrainingTags.CourseId).Value);
+                if (!course.StudentIds.Contains(assistantId))
+                {
+                    return new ErrorResult(CloudServer.ErrorCode, $"{assistantId} is no student of course {course.Id}");
+                }
+                course.AssistantIds.Remove(assistantId);
+                if (request.GetElement<BoolElement>(TrainingTags.IsAppoint).Value)
+                {
+                    course.AssistantIds.Add(assistantId);
+                }
+                return CCR.OK;
+            }
+        }
+
+        /// <summary>
+        /// The teacher turns a channel of the started course on or off; its students online hear
+        /// of the channels.
+        /// </summary>
+        private Message ChangeLiveActive(ServerConnection connection, Message message)
+        {
+            var request = ChangeLiveActiveRequest.Convert(message);
+            return ChangeStarted(request.CourseId, course =>
+            {
+                switch (request.LiveMode)
+                {
+                    case LiveMode.Screen:
+                        course.ScreenActive = request.IsActive;
+                        break;
+                    case LiveMode.Camera:
+                        course.CameraActive = request.IsActive;
+                        break;
+                    default:
+                        course.TerminalActive = request.IsActive;
+                        break;
+                }
+                Push(course, ChannelsMessage(course));
+            });
+        }
+
+        /// <summary>
+        /// The teacher turns the terminal of the started course on or off (or switches it); its
+        /// students online hear of it.
+        /// </summary>
+        private Message ChangeTerminalLiveActive(ServerConnection connection, Message message)
+        {
+            var request = ChangeTerminalLiveActiveRequest.Convert(message);
+            return ChangeStarted(request.CourseId, course =>
+            {
+                course.LiveDataSourceType = request.LiveDataSourceType;
+                course.TerminalId = request.TerminalId;
+                course.TerminalActive = request.IsActive;
+                Push(course, new CourseTerminalLiveStateChangedNotification(course.Id, request.LiveDataSourceType, request.TerminalId,
+                    request.IsActive, request.IsSwitchTerminal));
+            });
+        }
+
+        private Message ChangeTerminal(ServerConnection connection, Message message)
+        {
+            var request = ChangeTerminalRequest.Convert(message);
+            lock (_locker)
+            {
+                Find(request.CourseId).TerminalId = request.TerminalId;
+                return CCR.OK;
+            }
+        }
+
+        /// <summary>
+        /// This stand-in is the storage server of the course posters too.
+        /// </summary>
+        private Message GetStorageServer(ServerConnection connection, Message message)
+        {
+            return new GetCourseStorageServerResult(StorageUrl);
         }
 
         /// <summary>
@@ -329,10 +421,27 @@ namespace miviVel.Server
                 .OrderByDescending(v => v.CreateTime)
                 .Skip(filter.PageIndex * filter.PageSize)
                 .Take(filter.PageSize)
-                .Select(v => new UploadVideoMessage(v.Id, v.Title, v.PosterToken, v.Duration, v.Description, v.Url, VideoImportance.Normal,
+                .Select(v => new UploadVideoMessage(v.Id, v.Title, UrlToken(v.PosterToken), v.Duration, v.Description, v.Url, VideoImportance.Normal,
                     v.CreatorId, VideoPermissions.Public, v.CreateTime, v.CreateTime, new List<string>(), new List<UploadVideoLinkCourseInfoMessage>()))
                 .ToList();
             return new FindVideosByUserIdResult(request.UserId, videos);
+        }
+
+        /// <summary>
+        /// Changes a started course; one not started is refused.
+        /// </summary>
+        private Message ChangeStarted(string courseId, Action<SeedCourse> change)
+        {
+            lock (_locker)
+            {
+                var course = Find(courseId);
+                if (course.State != CourseState.Started)
+                {
+                    return CCR.CourseNotStart;
+                }
+                change(course);
+                return CCR.OK;
+            }
         }
 
         private SeedCourse Find(string courseId)
@@ -345,13 +454,30 @@ namespace miviVel.Server
             return course;
         }
 
+        /// <summary>
+        /// The course's state, then its channels.
+        /// </summary>
         private void TellStudents(SeedCourse course)
+        {
+            Push(course, new CourseStateChangedNotification(course.Id, course.State));
+            Push(course, ChannelsMessage(course));
+        }
+
+        private static CourseChannelLiveStateChangedNotification ChannelsMessage(SeedCourse course)
+        {
+            return new CourseChannelLiveStateChangedNotification(course.Id, course.ScreenActive, course.CameraActive, course.TerminalActive);
+        }
+
+        /// <summary>
+        /// To the course's students online.
+        /// </summary>
+        private void Push(SeedCourse course, Message notification)
         {
             foreach (var connection in _server.Connections.Where(c => c.AccountId != null && course.StudentIds.Contains(c.AccountId)))
             {
                 try
                 {
-                    connection.Push(new CourseStateChangedNotification(course.Id, course.State));
+                    connection.Push(notification);
                 }
                 catch (Exception e)
                 {
@@ -364,13 +490,35 @@ namespace miviVel.Server
         {
             var teacherName = _server.Seed.Accounts.FirstOrDefault(a => a.Id == course.TeacherId)?.Name ?? string.Empty;
             var message = new CourseMessage(course.Id, course.Name, course.Information, 0, (int)course.State, course.StarTime, course.Duration,
-                course.Deadline, (int)course.ApplyState, LiveDataSourceType.VideoInputDevice, string.Empty, new TeacherMessage(course.TeacherId, teacherName),
-                course.ChatTableId, string.Empty, course.StudentIds, course.CreateTime, course.TeacherState, course.StartInAdvance);
-            var started = course.State == CourseState.Started;
-            message.AddChannel(Channel(course, "desk", ChannelDescription.DeskChannel, started));
-            message.AddChannel(Channel(course, "camera", ChannelDescription.CameraChannel, false));
-            message.AddChannel(Channel(course, "terminal", ChannelDescription.TerminalChannel, false));
+                course.Deadline, (int)course.ApplyState, course.LiveDataSourceType, course.TerminalId, new TeacherMessage(course.TeacherId, teacherName),
+                course.ChatTableId, UrlToken(course.Poster), course.StudentIds, course.CreateTime, course.TeacherState, course.StartInAdvance);
+            message.AddChannel(Channel(course, "desk", ChannelDescription.DeskChannel, course.ScreenActive));
+            message.AddChannel(Channel(course, "camera", ChannelDescription.CameraChannel, course.CameraActive));
+            message.AddChannel(Channel(course, "terminal", ChannelDescription.TerminalChannel, course.TerminalActive));
             return message;
+        }
+
+        private string StorageUrl
+        {
+            get { return $"127.0.0.1:{_server.Port}"; }
+        }
+
+        /// <summary>
+        /// A file of the storage server as the client reads a poster's token: "host:port/file";
+        /// none stays empty.
+        /// </summary>
+        private string UrlToken(string fileName)
+        {
+            return string.IsNullOrEmpty(fileName) ? string.Empty : $"{StorageUrl}/{fileName}";
+        }
+
+        /// <summary>
+        /// The file of a poster token: the upload gives the file's name, a course read back gives
+        /// "host:port/file".
+        /// </summary>
+        private static string FileName(string posterToken)
+        {
+            return (posterToken ?? string.Empty).Split('/').Last();
         }
 
         private ChannelMessage Channel(SeedCourse course, string name, ChannelDescription description, bool isActive)

@@ -14,7 +14,8 @@ namespace miviVel.Tests.Teaching
     /// <summary>
     /// "doctor" teaches "Class A" (nurse in it) and wrote "Carotid exam" (ep01), which nurse has
     /// answered (as02); doctor studies in "Class B" of nurse, has "Liver exam" to answer twice (as01,
-    /// as03) and three terminal images (im01, im02, im03).
+    /// as03) and three terminal images (im01, im02, im03); teaching terminal tt01 shows the code
+    /// 7f3a9c.
     /// </summary>
     [Collection("AppManager")]
     public class TeachingTests : IClassFixture<TeachingFixture>
@@ -212,6 +213,49 @@ namespace miviVel.Tests.Teaching
             Assert.Equal((66, true), (saved.Score, saved.IsDistributed));
             var row = new ExamItemViewModel(items[1], 1);
             Assert.Equal((2, (int)QualifiedState.UnQualified), (row.ItemIndex, row.IsQualified));
+        }
+
+        /// <summary>
+        /// The student complains about the score of a sheet and the teacher replies to a complaint.
+        /// </summary>
+        [Fact]
+        public void StudentComplainsAboutAScoreAndTheTeacherReplies()
+        {
+            Assert.True(_teachingManager.CommitComplaint("as03", "The portal vein was shown", false).Result);
+            Assert.True(_teachingManager.CommitComplaint("as02", "The depth is missing", true).Result);
+
+            var sheets = _fixture.Server.Seed.Teaching.AnswerSheets;
+            Assert.Equal("The portal vein was shown", sheets.Single(s => s.Id == "as03").ContentOfComplaint);
+            Assert.Equal("The depth is missing", sheets.Single(s => s.Id == "as02").TeacherReplyContent);
+        }
+
+        /// <summary>
+        /// A paper handed out is listed among the teacher's distributions; taken back before its
+        /// start, its answer sheets go with it.
+        /// </summary>
+        [Fact]
+        public void HandedOutPaperIsListedAndCanBeTakenBack()
+        {
+            var start = DateTime.Today.AddDays(3).AddHours(9);
+            Assert.Equal(string.Empty, _teachingManager.HandOutExam("ep01", "cl01", string.Empty, start.ToUniversalTime(), start.AddHours(1).ToUniversalTime()).Result);
+
+            _teachingManager.GetDistributionRecords(0).Wait();
+            var record = _teachingManager.DistributionRecords.Single(r => r.StartTime == start);
+            Assert.Equal(("Class A", "Carotid exam", true), (record.ClassName, record.QuestionaireName, record.CanRevert));
+            var sheetId = _fixture.Server.Seed.Teaching.AnswerSheets.Single(s => s.StartTime == start.ToUniversalTime()).Id;
+
+            Assert.True(_teachingManager.DeleteDistributionRecord(record.Id).Result);
+
+            Assert.DoesNotContain(_teachingManager.DistributionRecords, r => r.Id == record.Id);
+            Assert.DoesNotContain(_fixture.Server.Seed.Teaching.AnswerSheets, s => s.Id == sheetId);
+        }
+
+        [Fact]
+        public void ScanningATerminalsCodeLogsTheAccountInOnIt()
+        {
+            Assert.True(_teachingManager.TeachingScanLogin("7f3a9c", "tt01").Result);
+
+            Assert.Equal("a0000001", _fixture.Server.Seed.Teaching.Terminals.Single(t => t.Id == "tt01").AccountId);
         }
     }
 }

@@ -17,11 +17,18 @@ namespace miviVel.Tests.Training
     {
         public ConcurrentQueue<string> Hints { get; } = new ConcurrentQueue<string>();
 
+        /// <summary>
+        /// The poster of video v001, a file of the storage server.
+        /// </summary>
+        public byte[] VideoPoster { get; } = { 0x89, 0x50, 0x4E, 0x47, 0x01 };
+
         public TrainingFixture()
         {
+            Server.Files.Put("poster-v001", VideoPoster);
             AppManager.Instance.GetManager<ILoginManager>().AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
             AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<ITrainingManager>().LoadDataBeforeShowMainPage();
+            AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
         }
 

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
@@ -7,15 +9,18 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels;
 using Alsaren.miviVel.Protocol.Infrastructures;
+using Alsaren.miviVel.Protocol.Messages.Client.Training;
+using miviVel.Tests.Community;
 using Xunit;
 using static miviVel.Tests.Training.TrainingFixture;
 
 namespace miviVel.Tests.Training
 {
     /// <summary>
-    /// "doctor" teaches "Doppler for beginners" (c004) and has signed up for two courses of
-    /// "nurse": "Carotid scanning" (c002, started) and "Thyroid" (c003, not started); "Abdomen
-    /// basics" (c001) is open for signing up, "Cardiac views" (c005) no longer.
+    /// "doctor" teaches "Doppler for beginners" (c004, nurse signed up) and "Vascular access" (c006,
+    /// not approved yet) and has signed up for two courses of "nurse": "Carotid scanning" (c002,
+    /// started, its screen on) and "Thyroid" (c003, not started); "Abdomen basics" (c001) is open
+    /// for signing up, "Cardiac views" (c005) no longer.
     /// </summary>
     [Collection("AppManager")]
     public class TrainingTests : IClassFixture<TrainingFixture>
@@ -145,6 +150,112 @@ namespace miviVel.Tests.Training
             var page = (VideoDetailPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<IVideoDetailPageViewModel>();
             Assert.Same(video, page.Video);
             Assert.Equal("Doppler settings", page.Video.Title);
+        }
+
+        [Fact]
+        public void CourseWithAPosterIsCreatedAndShowsItsPoster()
+        {
+            var poster = Path.Combine(_fixture.RootFolder, "poster.png");
+            File.WriteAllBytes(poster, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x02 });
+            var course = new LocalCourse
+            {
+                Name = "Lung ultrasound",
+                StarTime = DateTime.Now.AddDays(30),
+                Duration = 45,
+                Deadline = DateTime.Now.AddDays(29),
+                Teacher = new TeacherInfo(),
+                Poster = poster
+            };
+
+            Assert.Equal(CourseResult.Success, _trainingManager.ApplyCourseAsync(course).Result);
+
+            var saved = _fixture.Server.Seed.Training.Courses.Single(c => c.Name == "Lung ultrasound");
+            Assert.Equal(File.ReadAllBytes(poster), _fixture.Server.Files.Get(saved.Poster));
+            _trainingManager.RefreshAppliedCourses(string.Empty, new[] { CourseFilter.MyCreated });
+            var token = _trainingManager.AppliedCourses.Single(c => c.Id == saved.Id).Poster;
+            Assert.True(WaitUntil(() => _trainingManager.GetLocalPoster(token, false)?.SequenceEqual(File.ReadAllBytes(poster)) == true));
+        }
+
+        /// <summary>
+        /// A course read from the server (not created in this run) is edited on its detail page.
+        /// </summary>
+        [Fact]
+        public void EditingACourseReadFromTheServerSavesIt()
+        {
+            _trainingManager.RefreshAppliedCourses(string.Empty, new[] { CourseFilter.MyCreated });
+            new UsCourseViewModel(_trainingManager.AppliedCourses.Single(c => c.Id == "c006")).DetailCommand.Execute(null);
+            var page = (CourseDetailPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ICourseDetailPageViewModel>();
+            var closed = false;
+            page.ClosedRequest += (sender, e) => closed = true;
+
+            page.ModifyCommand.Execute(null);
+            page.Name = "Vascular access for nurses";
+            page.SubmitCommand.Execute(null);
+
+            Assert.True(WaitUntil(() => closed));
+            Assert.Equal("Vascular access for nurses", _fixture.Server.Seed.Training.Courses.Single(c => c.Id == "c006").Name);
+        }
+
+        [Fact]
+        public void TeacherAppointsAStudentAssistantAndCancelsIt()
+        {
+            var training = AppManager.Instance.GetManager<IvCloudClientManager>().Training;
+
+            Assert.True(_trainingManager.AppointOrCancelAssistantAsync("c004", "a0000002", true).Result);
+            Assert.True(training.GetCourseMembersByTeacherAsync("c004", 0, 50, string.Empty).Result.Single().IsAssistant);
+            Assert.True(_trainingManager.AppointOrCancelAssistantAsync("c004", "a0000002", false).Result);
+            Assert.False(training.GetCourseMembersByTeacherAsync("c004", 0, 50, string.Empty).Result.Single().IsAssistant);
+        }
+
+        /// <summary>
+        /// The teacher of the course the student is in turns the camera on: the student's camera
+        /// channel follows.
+        /// </summary>
+        [Fact]
+        public void StudentSeesTheCameraTheTeacherTurnsOn()
+        {
+            var tab = ShowTab(CourseFilter.Subscribed);
+            ((AbstractCourseViewModel)tab.Courses.Single(c => c.Id == "c002")).EnterCourseCommand.Execute(null);
+            Assert.True(WaitUntil(() => _trainingManager.StudentLive.CurrentCourse?.Id == "c002"));
+            Assert.False(_trainingManager.StudentLive.Camera.IsEnabled);
+
+            using (var teacher = new OtherAccount(_fixture.Server.Port, "nurse", "nurse123"))
+            {
+                teacher.Send(new ChangeLiveActiveRequest("c002", LiveMode.Camera, true));
+
+                Assert.True(WaitUntil(() => _trainingManager.StudentLive.Camera.IsEnabled));
+            }
+            _trainingManager.StudentLive.CurrentCourse = null;
+        }
+
+        /// <summary>
+        /// The teacher of a started course puts a terminal's live on it, then changes the
+        /// terminal; the course read back carries both.
+        /// </summary>
+        [Fact]
+        public void TeacherPutsATerminalOnTheCourseAndChangesIt()
+        {
+            var training = AppManager.Instance.GetManager<IvCloudClientManager>().Training;
+            Assert.Equal(CourseResult.Success, training.StartCourseAsync("c004", ChannelDescription.DeskChannel).Result.Result);
+
+            Assert.True(training.ChangeCourseTerminalLiveActive("c004", LiveDataSourceType.TerminalLive, "capture-1", true, false));
+            Assert.True(training.ChangeTerminalAsync("c004", "capture-2").Result);
+
+            _trainingManager.RefreshAppliedCourses(string.Empty, new[] { CourseFilter.MyCreated });
+            var course = _trainingManager.AppliedCourses.Single(c => c.Id == "c004");
+            Assert.Equal(("capture-2", LiveDataSourceType.TerminalLive, true), (course.TerminalId, course.LiveDataSourceType, course.TerminalChannel.IsActive));
+        }
+
+        /// <summary>
+        /// The newest video (v002) has no poster; the one after it (v001) still gets its poster.
+        /// </summary>
+        [Fact]
+        public void VideoWithoutAPosterKeepsNoOtherFromItsPoster()
+        {
+            Assert.True(_trainingManager.HistoryVideo.RefreshVideos(false, string.Empty));
+
+            var token = _trainingManager.HistoryVideo.Videos.Single(v => v.Id == "v001").PosterToken;
+            Assert.True(WaitUntil(() => _trainingManager.HistoryVideo.GetLocalVideoPoster(token).SequenceEqual(_fixture.VideoPoster)));
         }
     }
 }

@@ -7,8 +7,9 @@ namespace Alsaren.IUS.Common.Utilities.Executors
 {
     /// <summary>
     /// Runs the added items one after another, in the order they were added, on one worker in the
-    /// background. An action that returns false stops the worker and drops the items still
-    /// waiting, as Cancel does; the item being run when Cancel is called still finishes.
+    /// background. An action that returns false (or throws) failed on its item: that is logged and
+    /// the worker goes on with the next. Cancel drops the items still waiting; the item being run
+    /// when Cancel is called still finishes.
     /// </summary>
     public class SequenceExecutor<T>
     {
@@ -83,8 +84,7 @@ namespace Alsaren.IUS.Common.Utilities.Executors
                 }
                 if (!done)
                 {
-                    Logger.WriteLineWarn($"{_name} executor stopped, an item failed");
-                    Cancel();
+                    Logger.WriteLineWarn($"{_name} executor: an item failed");
                 }
             }
         }

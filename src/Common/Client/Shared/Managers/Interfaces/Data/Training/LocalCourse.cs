@@ -45,7 +45,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Training
         /// </summary>
         public string Poster { get; set; }
 
-        public IEnumerable<string> StudentIds { get; set; }
+        public IEnumerable<string> StudentIds { get; set; } = new List<string>();
 
         public bool HasStartInAdvance { get; set; }
 
