@@ -110,6 +110,32 @@ namespace miviVel.Tests.Training
         }
 
         /// <summary>
+        /// The course terminal goes live with the live source the shipped settings name
+        /// (TerminalLiveDataSourceType, CaptureCard), and the server is told.
+        /// </summary>
+        [Fact]
+        public void TheCourseTerminalGoesLiveFromTheShippedSettings()
+        {
+            _trainingManager.RefreshAppliedCourses(string.Empty, new[] { CourseFilter.MyCreated });
+            var teacherLive = _trainingManager.TeacherLive;
+            teacherLive.CurrentCourse = _trainingManager.AppliedCourses.Single(c => c.Id == "c004");
+            Assert.Equal(CourseResult.Success, teacherLive.StartCourseAsync(ChannelDescription.DeskChannel).Result.Result);
+            try
+            {
+                teacherLive.Terminal.IsLive = true;
+
+                var course = _fixture.Server.Seed.Training.Courses.Single(c => c.Id == "c004");
+                Assert.True(WaitUntil(() => course.TerminalActive));
+                Assert.Equal(LiveDataSourceType.VideoInputDevice, course.LiveDataSourceType);
+            }
+            finally
+            {
+                teacherLive.Terminal.IsLive = false;
+                teacherLive.CurrentCourse = null;
+            }
+        }
+
+        /// <summary>
         /// A student enters a started course: the student's live takes the course and its screen
         /// channel is on.
         /// </summary>
