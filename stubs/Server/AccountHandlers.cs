@@ -7,6 +7,7 @@ using Alsaren.miviVel.Protocol;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Protocol.Messages.Client.Account;
 using Alsaren.miviVel.Protocol.Messages.Client.AddressBook;
+using Alsaren.miviVel.Protocol.Messages.Client.Live;
 using Alsaren.miviVel.Protocol.Messages.Common;
 using Alsaren.miviVel.Protocol.Messages.RegisterAccount;
 
@@ -15,7 +16,7 @@ namespace miviVel.Server
     /// <summary>
     /// Accounts: registering one and recovering its password with a verify code the server
     /// "sends" (kept in SentVerifyCodes, by phone number or e-mail address), the details of the
-    /// logged-in account, changing them and its avatar.
+    /// logged-in account with its terminals, changing them, its avatar and its password.
     /// </summary>
     public class AccountHandlers
     {
@@ -42,6 +43,7 @@ namespace miviVel.Server
             _server.Handlers[AccountTags.GetAccountDetailInfo2.Id] = GetAccountDetail;
             _server.Handlers[AccountTags.UpdateUserInfo.Id] = UpdateUserInfo;
             _server.Handlers[AddressBookTags.ChangeHeadImage.Id] = ChangeHeadImage;
+            _server.Handlers[AccountTags.ChangePasswordRequest.Id] = ChangePassword;
         }
 
         private SeedAccount FindByRegistInfo(string registInfo, RegistInfoCategory category)
@@ -159,7 +161,8 @@ namespace miviVel.Server
         }
 
         /// <summary>
-        /// The features are numbered in the order the seed lists them.
+        /// The features are numbered in the order the seed lists them; the terminals are those
+        /// assigned to the account, the organizations theirs.
         /// </summary>
         private Message GetAccountDetail(ServerConnection connection, Message message)
         {
@@ -172,10 +175,16 @@ namespace miviVel.Server
             lock (_server.Seed)
             {
                 var features = account.Features.Select((name, index) => new ApplicationInfoMessage((index + 1).ToString(), name)).ToList();
+                var community = _server.Seed.Community;
+                var terminals = community.LiveTerminals.Where(t => t.AccountIds.Contains(account.Id)).ToList();
+                var organizations = community.Organizations.Where(o => terminals.Any(t => t.OrganizationId == o.Id))
+                    .Select(o => new OrganBaseInfoMessage(o.Id, o.Name, o.Description));
                 return new NewGetAccountDetailInfoSuccess(account.Id, account.Name, string.Empty, account.NickName, string.Empty, string.Empty,
                     UserTypes.Normal, UserPermissions.Low, account.Phone, account.Email, profile.SmallAvatar, profile.AvatarToken,
-                    profile.Gender, profile.Region, profile.Hospital, profile.Department, RoleType.Student,
-                    new OrganBaseInfoMessage[0], new Alsaren.miviVel.Protocol.Messages.Client.Live.TerminalInfoMessage[0], features);
+                    profile.Gender, profile.Region, profile.Hospital, profile.Department, RoleType.Student, organizations,
+                    terminals.Select(t => new TerminalInfoMessage(t.Id, t.Description, DateTime.UtcNow, false, t.Online, t.OrganizationDescription, t.Model,
+                        t.OrganizationId, t.Name, string.Empty, community.Organizations.FirstOrDefault(o => o.Id == t.OrganizationId)?.Name, t.CreatorId,
+                        true, false, true, t.CameraLive)), features);
             }
         }
 
@@ -195,6 +204,25 @@ namespace miviVel.Server
                 profile.Region = user.Region;
                 profile.Hospital = user.Hospital;
                 profile.Department = user.Department;
+            }
+            return CCR.OK;
+        }
+
+        private Message ChangePassword(ServerConnection connection, Message message)
+        {
+            var account = LoggedIn(connection);
+            var request = ChangePasswordRequest.Convert(message);
+            if (account == null || account.Id != request.AccountId)
+            {
+                return new ErrorResult(CloudServer.ErrorCode, "Not the logged-in account");
+            }
+            lock (_server.Seed)
+            {
+                if (account.Password != request.OriginalPassword)
+                {
+                    return new OriginalPasswordErrorResult();
+                }
+                account.Password = request.Password;
             }
             return CCR.OK;
         }

@@ -78,6 +78,8 @@ namespace miviVel.Server
             new RemedicalDataHandlers(this).Register();
             new CommunityHandlers(this).Register();
             new LiveHandlers(this).Register();
+            new UpgradeHandlers(this).Register();
+            new AssignTerminalHandlers(this).Register();
         }
 
         /// <summary>

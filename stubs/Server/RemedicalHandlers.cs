@@ -10,7 +10,8 @@ using Alsaren.miviVel.Protocol.Messages.Common;
 namespace miviVel.Server
 {
     /// <summary>
-    /// The exam records of the account logged in on the link, a page at a time.
+    /// The exam records of the account logged in on the link, a page at a time; finishing a
+    /// record and recovering a finished one.
     /// </summary>
     public class RemedicalHandlers
     {
@@ -24,6 +25,8 @@ namespace miviVel.Server
         public void Register()
         {
             _server.Handlers[RemedicalTags.GetTerminalRecords1.Id] = GetRecords;
+            _server.Handlers[RemedicalTags.FinishTerminalRecord.Id] = FinishRecord;
+            _server.Handlers[RemedicalTags.DeleteFinishedTerminalRecord.Id] = RecoverRecord;
         }
 
         /// <summary>
@@ -49,8 +52,36 @@ namespace miviVel.Server
                 .ToList();
             var page = records.Skip(request.PageIndex * request.PageSize).Take(request.PageSize)
                 .Select(r => new ExamRecord1Message(r.Id, r.CreateTime, r.TerminalDescription, r.OrganizationDescription,
-                    r.PatientId, r.PatientFirstName, r.PatientLastName, r.ExamId, r.AccessionNumber, false));
+                    r.PatientId, r.PatientFirstName, r.PatientLastName, r.ExamId, r.AccessionNumber,
+                    _server.Seed.ExamDatas.Any(d => d.RecordId == r.Id && d.Carotid3D != null)));
             return new GetRecords1Success(records.Count, page, DateTime.UtcNow);
+        }
+
+        private Message FinishRecord(ServerConnection connection, Message message)
+        {
+            return SetFinished(connection, FinishRecordRequest.Convert(message).TerminalRecordId, true);
+        }
+
+        private Message RecoverRecord(ServerConnection connection, Message message)
+        {
+            return SetFinished(connection, DeleteFinishedRecordRequest.Convert(message).TerminalRecordId, false);
+        }
+
+        /// <summary>
+        /// Only a record of the account in the other state changes.
+        /// </summary>
+        private Message SetFinished(ServerConnection connection, string recordId, bool finished)
+        {
+            lock (_server.Seed)
+            {
+                var record = _server.Seed.ExamRecords.FirstOrDefault(r => r.Id == recordId && r.AccountId == connection.AccountId);
+                if (record == null || record.Finished == finished)
+                {
+                    return new ErrorResult(CloudServer.ErrorCode, $"No exam record {recordId} to {(finished ? "finish" : "recover")}");
+                }
+                record.Finished = finished;
+                return CCR.OK;
+            }
         }
 
         private static bool IsInState(SeedExamRecord record, RecordFilterType filterType)

@@ -25,6 +25,8 @@ namespace miviVel.Server
 
         public SeedTeaching Teaching { get; set; } = new SeedTeaching();
 
+        public List<SeedUpgrade> Upgrades { get; set; } = new List<SeedUpgrade>();
+
         /// <summary>
         /// The storage's files at start: file token and the path of the file, relative to the seed file.
         /// </summary>

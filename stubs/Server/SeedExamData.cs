@@ -1,5 +1,6 @@
 // Part of the stand-in for the cloud server (see Program.cs).
 using System;
+using System.Collections.Generic;
 
 namespace miviVel.Server
 {
@@ -22,5 +23,12 @@ namespace miviVel.Server
         public string FileToken { get; set; }
 
         public string PreviewFileToken { get; set; }
+
+        public List<SeedComment> Comments { get; set; } = new List<SeedComment>();
+
+        /// <summary>
+        /// Null for an image without carotid 3D data.
+        /// </summary>
+        public SeedCarotid3D Carotid3D { get; set; }
     }
 }

@@ -134,6 +134,28 @@ namespace miviVel.Tests.Mac
         }
 
         [Fact]
+        public void MainWindow_FinishesARecordAndRecoversAFinishedOne()
+        {
+            using (var program = MacProgram.StartWithServer(_server.Port))
+            {
+                program.Login("doctor", "doctor123");
+                program.WaitFor("Ana Pop");
+                program.Send("select MainViewController.RemedicalTable 1", "act MainViewController OnRemedicalTableSelected: RemedicalTable",
+                    "act MainViewController OnCompleteButtonClick: CompleteButton");
+                program.WaitFor("RemedicalTable (NSTableView) 1 rows", l => l.Contains("Ion Ionescu") && !l.Contains("Ana Pop"));
+
+                program.Send("set MainViewController.FinishedCheckBox on", "act MainViewController OnFinishedChecked: FinishedCheckBox");
+                program.WaitFor("RemedicalTable (NSTableView) 2 rows", l => l.Contains("0: P003 | Maria Stan") && l.Contains("Ana Pop"));
+                program.Send("select MainViewController.RemedicalTable 0", "act MainViewController OnRemedicalTableSelected: RemedicalTable",
+                    "act MainViewController OnRevertButtonClick: RevertButton");
+                program.WaitFor("RemedicalTable (NSTableView) 1 rows", l => l.Contains("Ana Pop") && !l.Contains("Maria Stan"));
+
+                program.Send("set MainViewController.TODOCheckBox on", "act MainViewController OnTODOChecked: TODOCheckBox");
+                program.WaitFor("RemedicalTable (NSTableView) 2 rows", l => l.Contains("Maria Stan") && l.Contains("Ion Ionescu"));
+            }
+        }
+
+        [Fact]
         public void DisplayWindow_ShowsAndPlaysTheFramesOfAnImage()
         {
             using (var program = MacProgram.StartWithServer(_server.Port))

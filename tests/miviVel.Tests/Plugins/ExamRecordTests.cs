@@ -1,11 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Remedical;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Remedical.Measure;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels.Measure;
@@ -35,6 +37,8 @@ namespace miviVel.Tests.Plugins
                 _fixture.Server.Files.Put("png-" + id, QrCodeGenerator.GenerateImage(id));
                 _fixture.Server.Files.Put("vid-" + id, WriteVid(id == "d001" ? 1 : 3));
             }
+            _fixture.Server.Files.Put("c3d-surface", Frame(1));
+            _fixture.Server.Files.Put("c3d-mdl", Frame(2));
             _fixture.LogIn();
             _examRecordManager.ExamRecordFilter.StartTime = new DateTime(2025, 1, 1);
         }
@@ -108,6 +112,59 @@ namespace miviVel.Tests.Plugins
             channel.DownloadImageDatas();
             Assert.Equal(new[] { Frame(0), Frame(1), Frame(2) }, Enumerable.Range(0, 3).Select(i => AlsarenImage.FromBytes(channel.GetImageData(i)).ImageData));
             page.Dispose();
+        }
+
+        /// <summary>
+        /// The nurse's comment on the image comes with it; the doctor's own is added, changed and
+        /// deleted on the server.
+        /// </summary>
+        [Fact]
+        public void CommentsOnAnImageAreKeptOnTheServer()
+        {
+            ShowRecord("r001");
+            var manager = (ExamDataManager)AppManager.Instance.GetManager<IExamDataManager>();
+            var remedical = AppManager.Instance.GetManager<IvCloudClientManager>().Remedical;
+            Func<string[]> serverComments = () => remedical.GetExamDatas("r001").Single(d => d.Id == "d001").Comments
+                .Select(c => $"{c.CreatorId}: {c.Content} ({c.Score})").ToArray();
+            var comment = new ExamDataComment { ExamDataId = "d001", Score = 3, Content = "Blurred" };
+
+            manager.CreateCommentAsync(comment).Wait();
+            Assert.Contains(comment, manager.ExamDatas.Single(d => d.Id == "d001").Comments);
+            Assert.Equal(new[] { "a0000002: Clear image (4)", "a0000001: Blurred (3)" }, serverComments());
+
+            comment.Content = "Sharp";
+            comment.Score = 5;
+            manager.UpdateCommentAsync(comment).Wait();
+            Assert.Equal(new[] { "a0000002: Clear image (4)", "a0000001: Sharp (5)" }, serverComments());
+
+            manager.DeleteCommentAsync(comment.Id).Wait();
+            Assert.Equal(new[] { "a0000002: Clear image (4)" }, serverComments());
+        }
+
+        /// <summary>
+        /// The third image carries a carotid 3D model: its surface and model files are fetched from the
+        /// carotid storage server.
+        /// </summary>
+        [Fact]
+        public void TheCarotidModelOfAnImageIsFetchedIntoTheAccountsFolder()
+        {
+            ShowRecord("r001");
+
+            var folder = Path.Combine(AppManager.Instance.GetManager<IPlatformManager>().AccountIdFolder, "Carotid3D");
+            PluginsFixture.WaitUntil(() => HasContent(Path.Combine(folder, "d003.surface"), Frame(1)) && HasContent(Path.Combine(folder, "d003.mdl"), Frame(2)));
+        }
+
+        private static bool HasContent(string path, byte[] content)
+        {
+            try
+            {
+                return File.Exists(path) && File.ReadAllBytes(path).SequenceEqual(content);
+            }
+            catch (IOException)
+            {
+                // Still being written.
+                return false;
+            }
         }
 
         /// <summary>

@@ -4,19 +4,18 @@ using System.IO;
 using System.Linq;
 using Alsaren.IUS.Common.Client;
 using Alsaren.IUS.Common.Log;
-using Alsaren.IUS.Common.Network.Tcp;
 using Alsaren.IUS.Common.Utilities.Executors;
 using Alsaren.miviVel.Common.Client.Shared.Common.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Carotid;
-using Alsaren.miviVel.Common.Storage;
 
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Carotid
 {
     /// <summary>
     /// Keeps the storage tokens of the carotid 3D models that exam datas carry and fetches their
     /// surface and model files, one model at a time, into the account's "Carotid3D" folder, as
-    /// "{id}.surface" and "{id}.mdl". A token is "host:port/fileId".
+    /// "{id}.surface" and "{id}.mdl". A token is the file's name on the carotid storage server,
+    /// which the cloud client's Carotid module asks the server for.
     /// </summary>
     public class CarotidManager : ClientManager, ICarotidManager
     {
@@ -76,14 +75,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Carotid
             return true;
         }
 
-        private static void GetFile(string fileToken, string filePath)
+        private static void GetFile(string fileName, string filePath)
         {
-            var parts = fileToken?.Split('/');
-            if (parts == null || parts.Length != 2 || File.Exists(filePath))
+            if (string.IsNullOrEmpty(fileName) || File.Exists(filePath))
             {
                 return;
             }
-            StorageHelper.GetFile(new TcpCreator(parts[0]), parts[1], filePath);
+            AppManager.Instance.GetManager<IvCloudClientManager>().Carotid.GetFile(fileName, filePath);
         }
 
         protected override void OnDisposeManagedResource()

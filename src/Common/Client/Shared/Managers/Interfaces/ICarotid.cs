@@ -7,5 +7,6 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces
     /// </summary>
     public interface ICarotid : IFeature, IDisposable
     {
+        void GetFile(string fileName, string filePath);
     }
 }

@@ -51,6 +51,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces
 
         IAssignTerminal AssignTerminal { get; }
 
+        ICarotid Carotid { get; }
+
         void TryResetClientLeaf();
 
         LoginStatus Login(string accountName, string password, LoginSource loginSource, string clientId, bool isOffine = false);

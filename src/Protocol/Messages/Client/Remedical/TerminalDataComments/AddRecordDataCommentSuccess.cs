@@ -9,6 +9,13 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDataComment
     {
         public ImageCommentMessage TerminalDataComment { get; }
 
+        public AddRecordDataCommentSuccess(ImageCommentMessage terminalDataComment)
+            : base(RemedicalTags.AddTerminalDataCommentSuccess)
+        {
+            TerminalDataComment = terminalDataComment;
+            AddMessage(terminalDataComment);
+        }
+
         private AddRecordDataCommentSuccess(Message message)
             : base(message)
         {

@@ -10,6 +10,13 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminalDataComment
     {
         public DateTime ModifyTime { get; }
 
+        public UpdateRecordDataCommentSuccess(DateTime modifyTime)
+            : base(RemedicalTags.UpdateTerminalDataCommentSuccess)
+        {
+            ModifyTime = modifyTime;
+            AddMessage(RemedicalTags.ModifyTime, new DateTimeElement(modifyTime));
+        }
+
         private UpdateRecordDataCommentSuccess(Message message)
             : base(message)
         {
