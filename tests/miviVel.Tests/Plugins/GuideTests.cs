@@ -1,4 +1,7 @@
 using System.Linq;
+using Alsaren.IUS.Common.Setting.Shared.ConfigModel.Parameters;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.Guide;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Guide.ViewModels;
 using Alsaren.miviVel.Protocol.Infrastructures;
@@ -12,8 +15,62 @@ namespace miviVel.Tests.Plugins
     [Collection("AppManager")]
     public class GuideTests : IClassFixture<PluginsFixture>
     {
+        private readonly PluginsFixture _fixture;
+
         public GuideTests(PluginsFixture fixture)
         {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// The stand-in plays the shipped International server here: its name gets the demo
+        /// terminal that the shipped settings give that server.
+        /// </summary>
+        private static void NameTheShippedDemoTerminal()
+        {
+            var systemManager = AppManager.Instance.GetManager<ISystemManager>();
+            systemManager.AddServerItemParameter(new StringParameter
+            {
+                Section = "ConnectInfo",
+                Name = $"{systemManager.ServerConfig.DedaultServerUrl.ServerName}Demo",
+                Value = systemManager.GetParameter<StringParameter>("InternationalDemo").Value
+            });
+        }
+
+        /// <summary>
+        /// An account without terminals is shown the guide; once ignored, it is not shown again
+        /// after a restart; walking the guide adds the demo terminal to the account.
+        /// </summary>
+        [Fact]
+        public void AnAccountWithoutTerminalsIsGuidedToTheDemoTerminal()
+        {
+            NameTheShippedDemoTerminal();
+            var mainPage = PluginsFixture.ShowMainPage("sono", "sono123");
+            PluginsFixture.WaitUntil(() => mainPage.GuideViewModel.IsShowGuide);
+            mainPage.GuideViewModel.Ignore = true;
+            mainPage.Dispose();
+            _fixture.LogOff();
+
+            _fixture.Restart();
+            NameTheShippedDemoTerminal();
+            mainPage = PluginsFixture.ShowMainPage("sono", "sono123");
+            try
+            {
+                var guideManager = AppManager.Instance.GetManager<ITerminalGuideManager>();
+                Assert.False(guideManager.NeedShowGuide());
+                Assert.False(mainPage.GuideViewModel.IsShowGuide);
+
+                var guide = mainPage.GuideViewModel;
+                guide.NextCommand.Execute(null);
+                guide.NextCommand.Execute(null);
+                var accountManager = AppManager.Instance.GetManager<IAccountManager>();
+                PluginsFixture.WaitUntil(() => accountManager.Terminals.Any(t => t.Name == "Demo-US"));
+            }
+            finally
+            {
+                mainPage.Dispose();
+                _fixture.LogOff();
+            }
         }
 
         [Fact]

@@ -10,6 +10,8 @@ using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Common.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
+using Alsaren.miviVel.Protocol.Infrastructures;
 using miviVel.Mac.Helpers;
 using miviVel.Mac.Manager;
 using miviVel.Mac.Utilities;
@@ -74,6 +76,21 @@ namespace miviVel.Tests.Plugins
             AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IAccountManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
+        }
+
+        /// <summary>
+        /// Opens the main page and logs the account in through the login page it asks for, as the
+        /// program starts; returns once the main page shows the account.
+        /// </summary>
+        public static MainPageViewModel ShowMainPage(string accountName = "doctor", string password = "doctor123")
+        {
+            var mainPage = new MainPageViewModel(LoginSource.PersonalComputer);
+            var loginPage = (LoginPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ILoginPageViewModel>();
+            loginPage.AccountName = accountName;
+            loginPage.Password = password;
+            loginPage.LoginCommand.Execute(null);
+            WaitUntil(() => mainPage.IsVisible && mainPage.HasLoadUserInfo);
+            return mainPage;
         }
 
         public void LogOff()

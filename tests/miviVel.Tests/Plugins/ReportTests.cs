@@ -2,16 +2,13 @@ using System;
 using System.Linq;
 using System.Threading;
 using Alsaren.IUS.Common.Client.ViewModels;
-using Alsaren.miviVel.Common.Client.Shared.Common.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
-using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels;
 using Alsaren.miviVel.Report.Shared.Interfaces;
-using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Report.Shared.Models;
 using Xunit;
 
@@ -70,15 +67,9 @@ namespace miviVel.Tests.Plugins
             _fixture.LogOff();
 
             _fixture.Restart();
-            var mainPage = new MainPageViewModel(LoginSource.PersonalComputer);
+            var mainPage = PluginsFixture.ShowMainPage();
             try
             {
-                var loginPage = (LoginPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ILoginPageViewModel>();
-                loginPage.AccountName = "doctor";
-                loginPage.Password = "doctor123";
-                loginPage.LoginCommand.Execute(null);
-                PluginsFixture.WaitUntil(() => mainPage.IsVisible && mainPage.HasLoadUserInfo);
-
                 Assert.Equal("Kept", AppManager.Instance.GetManager<IReportTemplateManager>().DefaultReportTemplate.Name);
             }
             finally
