@@ -19,10 +19,13 @@ namespace miviVel.Server
     /// by an accepted request), remarks, groups and their chat tables, one-to-one chat tables of
     /// friends, and talks. What one account does that concerns another reaches the other's links
     /// as a push: a request to be friends, the new friendship, a chat message, a talk's start,
-    /// answer and end.
+    /// answer and end. A request to be friends and a chat message for an account that is not
+    /// logged in wait until its client loads its contacts after logging in.
     /// </summary>
     public class CommunityHandlers
     {
+        private const string LivePrefix = "LIVE:";
+
         private readonly CloudServer _server;
         private readonly object _locker = new object();
         private readonly HashSet<string> _friends = new HashSet<string>();
@@ -30,6 +33,7 @@ namespace miviVel.Server
         private readonly Dictionary<string, ApplyFriendRequest> _applies = new Dictionary<string, ApplyFriendRequest>();
         private readonly Dictionary<string, ChatTable> _tables = new Dictionary<string, ChatTable>();
         private readonly Dictionary<string, LiveTalkingMessage> _talks = new Dictionary<string, LiveTalkingMessage>();
+        private readonly Dictionary<string, List<Message>> _kept = new Dictionary<string, List<Message>>();
 
         public CommunityHandlers(CloudServer server)
         {
@@ -47,11 +51,15 @@ namespace miviVel.Server
             _server.Handlers[AddressBookTags.GetUserAddressDetail.Id] = GetUserAddressDetail;
             _server.Handlers[AddressBookTags.ApplyAddress.Id] = Apply;
             _server.Handlers[AddressBookTags.ApplyAddressResult.Id] = AnswerApply;
+            _server.Handlers[AddressBookTags.GetApplyFormsRequest.Id] = GetApplyForms;
+            _server.Handlers[AddressBookTags.DeleteFriend.Id] = DeleteFriend;
             _server.Handlers[AccountTags.AddRemarkInfoRequest.Id] = AddRemark;
             _server.Handlers[AddressBookTags.CreateGroup.Id] = CreateGroup;
             _server.Handlers[AddressBookTags.GetGroupAddress.Id] = GetGroupAddress;
             _server.Handlers[AddressBookTags.GetGroupFullDetailRequest.Id] = GetGroupFullDetail;
             _server.Handlers[AddressBookTags.ChangeGroupMembers.Id] = ChangeGroupMembers;
+            _server.Handlers[AddressBookTags.ExitGroup.Id] = ExitGroup;
+            _server.Handlers[AddressBookTags.DismissGroup.Id] = DismissGroup;
             _server.Handlers[ChatTags.CreateChatTable.Id] = CreateChatTable;
             _server.Handlers[ChatTags.GetChatTable.Id] = GetChatTable;
             _server.Handlers[ChatTags.ValidationChatTables.Id] = ValidateChatTables;
@@ -64,11 +72,20 @@ namespace miviVel.Server
             _server.Handlers[LiveTalkingTags.LiveTalkingHeartRateRequest.Id] = LiveTalkingHeartRate;
         }
 
+        /// <summary>
+        /// The client asks once it has opened the account's local data after logging in: what
+        /// waited for the account is pushed to it then.
+        /// </summary>
         private Message GetAddresses(ServerConnection connection, Message message)
         {
             var result = new GetAddressesResult();
+            List<Message> kept;
             lock (_locker)
             {
+                if (_kept.TryGetValue(connection.AccountId, out kept))
+                {
+                    _kept.Remove(connection.AccountId);
+                }
                 foreach (var friend in _server.Seed.Accounts.Where(a => IsFriend(connection.AccountId, a.Id)))
                 {
                     result.AddAddress(ToUserAddress(connection.AccountId, friend));
@@ -77,6 +94,10 @@ namespace miviVel.Server
                 {
                     result.AddAddress(new GroupAddressMessage(group.Id, group.Name));
                 }
+            }
+            foreach (var waiting in kept ?? new List<Message>())
+            {
+                Push(connection.AccountId, waiting);
             }
             return result;
         }
@@ -151,7 +172,7 @@ namespace miviVel.Server
                 }
                 _applies[request.Id] = request;
             }
-            Push(pushTo, request.Type == ApplyType.Friend
+            PushOrKeep(pushTo, request.Type == ApplyType.Friend
                 ? new ApplyFriendNotification(request.Id, request.SenderId, request.TargetId, request.Message)
                 : (Message)new ApplyJoinGroupNotification(request.Id, request.SenderId, request.TargetId, request.Message));
             return CCR.OK;
@@ -204,9 +225,47 @@ namespace miviVel.Server
                 else
                 {
                     Push(apply.SenderId, new JoinGroupNotification(group.Id, group.Name));
+                    PushGroupTable(group, new[] { apply.SenderId });
                 }
             }
             return CCR.OK;
+        }
+
+        /// <summary>
+        /// Those of the given accounts the account asked to be friends and that did not answer yet.
+        /// </summary>
+        private Message GetApplyForms(ServerConnection connection, Message message)
+        {
+            var request = GetApplyFormsRequest.Convert(message);
+            lock (_locker)
+            {
+                return new GetApplyFormsResult(request.ContactIds.Where(id => _applies.Values.Any(a => a.Type == ApplyType.Friend
+                    && a.SenderId == request.AccountId && a.TargetId == id)).ToList());
+            }
+        }
+
+        /// <summary>
+        /// The two are no longer friends, and their chat table goes; the other one is told.
+        /// </summary>
+        private Message DeleteFriend(ServerConnection connection, Message message)
+        {
+            var friendId = DeleteFriendRequest.Convert(message).FriendId;
+            ChatTable table;
+            lock (_locker)
+            {
+                if (!IsFriend(connection.AccountId, friendId))
+                {
+                    return new ErrorResult(CloudServer.ErrorCode, "Not a friend");
+                }
+                _friends.Remove(FriendKey(connection.AccountId, friendId));
+                table = FindOneToOneTable(connection.AccountId, friendId);
+                if (table != null)
+                {
+                    _tables.Remove(table.Id);
+                }
+            }
+            Push(friendId, new DeleteFriendNotification(connection.AccountId));
+            return new DeleteFriendResult(table?.Id ?? string.Empty);
         }
 
         private Message AddRemark(ServerConnection connection, Message message)
@@ -246,6 +305,7 @@ namespace miviVel.Server
                     new[] { connection.AccountId }.Concat(request.MemberIds).Distinct());
                 _tables[group.Id] = group;
             }
+            PushGroupTable(group, group.MemberIds);
             foreach (var memberId in group.MemberIds.Where(m => m != connection.AccountId))
             {
                 Push(memberId, new GroupCreatedNotification(group.Id));
@@ -306,6 +366,7 @@ namespace miviVel.Server
                 }
                 removed = request.RemoveMemberIds.Where(m => m != group.MasterId && group.MemberIds.Remove(m)).ToList();
             }
+            PushGroupTable(group, request.AddMemberIds);
             foreach (var memberId in request.AddMemberIds)
             {
                 Push(memberId, new GroupCreatedNotification(group.Id));
@@ -313,6 +374,49 @@ namespace miviVel.Server
             foreach (var memberId in removed)
             {
                 Push(memberId, new ConversationMemberRemovedNotification(group.Id, memberId));
+            }
+            return CCR.OK;
+        }
+
+        /// <summary>
+        /// A member leaves a group, its master can not; the members left are told.
+        /// </summary>
+        private Message ExitGroup(ServerConnection connection, Message message)
+        {
+            var group = FindGroup(ExitGroupRequest.Convert(message).GroupId);
+            List<string> others;
+            lock (_locker)
+            {
+                if (group == null || group.MasterId == connection.AccountId || !group.MemberIds.Remove(connection.AccountId))
+                {
+                    return new ErrorResult(CloudServer.ErrorCode, "Not a member");
+                }
+                others = group.MemberIds.ToList();
+            }
+            foreach (var memberId in others)
+            {
+                Push(memberId, new ConversationMemberRemovedNotification(group.Id, connection.AccountId));
+            }
+            return CCR.OK;
+        }
+
+        /// <summary>
+        /// Only the group's master dismisses it; every member, the master too, is told.
+        /// </summary>
+        private Message DismissGroup(ServerConnection connection, Message message)
+        {
+            var group = FindGroup(DismissGroupRequest.Convert(message).GroupId);
+            lock (_locker)
+            {
+                if (group == null || group.MasterId != connection.AccountId)
+                {
+                    return new ErrorResult(CloudServer.ErrorCode, "Not the group's master");
+                }
+                _tables.Remove(group.Id);
+            }
+            foreach (var memberId in group.MemberIds)
+            {
+                Push(memberId, new GroupDismissedNotification(group.Id));
             }
             return CCR.OK;
         }
@@ -330,7 +434,7 @@ namespace miviVel.Server
                 {
                     return new UsersIsNotFriendsResult(memberIds.Where(m => m != connection.AccountId));
                 }
-                var table = _tables.Values.FirstOrDefault(t => !t.IsGroup && t.MemberIds.Contains(other) && t.MemberIds.Contains(connection.AccountId));
+                var table = FindOneToOneTable(connection.AccountId, other);
                 if (table == null)
                 {
                     table = new ChatTable(Guid.NewGuid().ToString("N"), string.Empty, connection.AccountId, false, memberIds);
@@ -364,7 +468,9 @@ namespace miviVel.Server
         }
 
         /// <summary>
-        /// A message to a chat table the sender belongs to reaches every other member's links.
+        /// A message to a chat table the sender belongs to reaches every other member's links. A
+        /// terminal's live video the sender may open, shared in it ("LIVE:terminalId:name"), may
+        /// then be opened by the other members too.
         /// </summary>
         private Message SendMessage(ServerConnection connection, Message message)
         {
@@ -379,10 +485,15 @@ namespace miviVel.Server
                 }
                 receivers = table.MemberIds.Where(m => m != connection.AccountId).ToList();
             }
+            if (request.Content.StartsWith(LivePrefix))
+            {
+                var terminalId = request.Content.Substring(LivePrefix.Length).Split(':')[0];
+                _server.Seed.Community.LiveTerminals.FirstOrDefault(t => t.Id == terminalId && t.IsOpenableBy(connection.AccountId))?.ShareWith(receivers);
+            }
             var time = DateTime.UtcNow;
             foreach (var receiver in receivers)
             {
-                Push(receiver, new ReceiveMessageNotification(request.MessageId, time, connection.AccountId, request.ReceiverId, request.Content));
+                PushOrKeep(receiver, new ReceiveMessageNotification(request.MessageId, time, connection.AccountId, request.ReceiverId, request.Content));
             }
             return new SendMessageResult(request.MessageId, time);
         }
@@ -489,6 +600,49 @@ namespace miviVel.Server
                     Logger.WriteLineWarn($"CloudServer can not push {message.Tag} to {accountId}: {e.Message}");
                 }
             }
+        }
+
+        /// <summary>
+        /// An account that is not logged in gets the message when its client next loads its
+        /// contacts (GetAddresses).
+        /// </summary>
+        private void PushOrKeep(string accountId, Message message)
+        {
+            lock (_locker)
+            {
+                if (_server.Connections.All(c => c.AccountId != accountId))
+                {
+                    List<Message> kept;
+                    if (!_kept.TryGetValue(accountId, out kept))
+                    {
+                        _kept[accountId] = kept = new List<Message>();
+                    }
+                    kept.Add(message);
+                    return;
+                }
+            }
+            Push(accountId, message);
+        }
+
+        /// <summary>
+        /// The group's chat table, with its members, to the given members' clients.
+        /// </summary>
+        private void PushGroupTable(ChatTable group, IEnumerable<string> memberIds)
+        {
+            ChatTableMessage table;
+            lock (_locker)
+            {
+                table = ToChatTableMessage(group.MasterId, group);
+            }
+            foreach (var memberId in memberIds)
+            {
+                Push(memberId, table);
+            }
+        }
+
+        private ChatTable FindOneToOneTable(string accountId, string otherId)
+        {
+            return _tables.Values.FirstOrDefault(t => !t.IsGroup && t.MemberIds.Contains(accountId) && t.MemberIds.Contains(otherId));
         }
 
         private ChatTable FindGroup(string groupId)

@@ -11,8 +11,9 @@ namespace miviVel.Server
 {
     /// <summary>
     /// The live ultrasound terminals of the seed: an account finds the terminals it is given, with
-    /// their detail and whether they are online, and opens one's live video, which an online
-    /// terminal sends to an address on this host (and its camera's beside it).
+    /// their detail and whether they are online, and opens one's live video (of a terminal it is
+    /// given or that was shared with it), which an online terminal sends to an address on this
+    /// host (and its camera's beside it).
     /// </summary>
     public class LiveHandlers
     {
@@ -77,7 +78,7 @@ namespace miviVel.Server
 
         private SeedLiveTerminal Find(ServerConnection connection, string terminalId)
         {
-            return _server.Seed.Community.LiveTerminals.FirstOrDefault(t => t.Id == terminalId && t.AccountIds.Contains(connection.AccountId));
+            return _server.Seed.Community.LiveTerminals.FirstOrDefault(t => t.Id == terminalId && t.IsOpenableBy(connection.AccountId));
         }
     }
 }

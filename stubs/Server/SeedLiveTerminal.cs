@@ -1,5 +1,6 @@
 // Part of the stand-in for the cloud server (see Program.cs).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace miviVel.Server
 {
@@ -23,5 +24,29 @@ namespace miviVel.Server
         public bool CameraLive { get; set; }
 
         public List<string> AccountIds { get; set; } = new List<string>();
+
+        /// <summary>
+        /// The accounts its live video was shared with in a chat.
+        /// </summary>
+        public List<string> SharedAccountIds { get; set; } = new List<string>();
+
+        /// <summary>
+        /// Whether the account is given the terminal or had its live video shared.
+        /// </summary>
+        public bool IsOpenableBy(string accountId)
+        {
+            lock (SharedAccountIds)
+            {
+                return AccountIds.Contains(accountId) || SharedAccountIds.Contains(accountId);
+            }
+        }
+
+        public void ShareWith(IEnumerable<string> accountIds)
+        {
+            lock (SharedAccountIds)
+            {
+                SharedAccountIds.AddRange(accountIds.Except(SharedAccountIds).ToList());
+            }
+        }
     }
 }
