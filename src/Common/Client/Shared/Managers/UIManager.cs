@@ -78,7 +78,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers
             return messageBox.ShowDialog();
         }
 
-        public async Task ShowPageAsync<T>(T pageViewModel, bool isModeless = true, bool isTopmost = true, Type ownerPageType = null, bool needHold = false, bool addFirstInTop = true) where T : IPageViewModel
+        public async Task ShowPageAsync<T>(T pageViewModel, bool isModeless = true, bool isTopmost = false, Type ownerPageType = null, bool needHold = false, bool addFirstInTop = true) where T : IPageViewModel
         {
             Logger.WriteLineInfo($"ShowPage {typeof(T).Name}");
             var shownPage = new ShownPage(pageViewModel, isModeless);
@@ -113,7 +113,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers
                 closed.TrySetResult(true);
             };
             page.ClosedRequest += onClosed;
-            if (!isModeless)
+            if (!isModeless && !isTopmost)
             {
                 await closed.Task;
             }

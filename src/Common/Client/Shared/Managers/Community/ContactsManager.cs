@@ -311,11 +311,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
             return new List<LocalUserAddress>();
         }
 
-        public async Task<ApplyResultInfo> ApplyContactAsync(string userId)
+        public async Task<ApplyResultInfo> ApplyContactAsync(string userId, string description = "")
         {
             try
             {
-                return await MiviVelClientManager.Community.ApplyAsync(ApplyType.Friend, userId, string.Empty);
+                return await MiviVelClientManager.Community.ApplyAsync(ApplyType.Friend, userId, description);
             }
             catch (Exception e)
             {

@@ -49,7 +49,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces
         /// </summary>
         Task<IEnumerable<LocalUserAddress>> SearchUserAddressAsync(string keyword);
 
-        Task<ApplyResultInfo> ApplyContactAsync(string userId);
+        Task<ApplyResultInfo> ApplyContactAsync(string userId, string description = "");
 
         Task<bool> AcceptBeFriendAsync(LocalApplyFriendInfo applyFriendInfo);
     }

@@ -22,11 +22,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces
         Task<MessageBoxResult> ShowMessageBoxAsync(string title, string message, MessageBoxButtonEnum messageBoxButtonEnum = MessageBoxButtonEnum.Ok, IPage owner = null, string negativeText = "", string positiveText = "");
 
         /// <summary>
-        /// Opens the page of the view model. With isModeless false the task ends when the page
-        /// closes; otherwise once it is open. A held page (needHold) stays known to
-        /// GetPageViewModel after it closes.
+        /// Opens the page of the view model: a modeless one fills the main window's content, any
+        /// other shows over it. The task of a page that is neither modeless nor topmost ends when
+        /// the page closes (the login page's: the main page then loads the account's data); any
+        /// other's once the page is open (the live page's: it then plays its terminal). A held
+        /// page (needHold) stays known to GetPageViewModel after it closes.
         /// </summary>
-        Task ShowPageAsync<T>(T pageViewModel, bool isModeless = true, bool isTopmost = true, Type ownerPageType = null, bool needHold = false, bool addFirstInTop = true) where T : IPageViewModel;
+        Task ShowPageAsync<T>(T pageViewModel, bool isModeless = true, bool isTopmost = false, Type ownerPageType = null, bool needHold = false, bool addFirstInTop = true) where T : IPageViewModel;
 
         /// <summary>
         /// The open or held page view model shown as T, or null.

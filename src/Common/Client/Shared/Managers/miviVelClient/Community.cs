@@ -77,8 +77,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
             if (applyFriendNotification != null)
             {
                 e.Reply(CCR.OK);
-                ApplyBeFriendReceived?.Invoke(this, new ApplyBeFriendEventArgs(applyFriendNotification.ApplyId, applyFriendNotification.SenderId,
-                    string.Empty, null, applyFriendNotification.Message));
+                Task.Run(() => RaiseApplyBeFriendAsync(applyFriendNotification));
             }
             var beFriendsNotification = BeFriendsNotification.Convert(e.Message);
             if (beFriendsNotification != null)
@@ -148,6 +147,25 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
             {
                 Logger.WriteLineError($"Get created group {groupId} error:{ex}");
             }
+        }
+
+        /// <summary>
+        /// The notice carries only the sender's id, so the sender's name and avatar are asked for
+        /// before the event; without them the name stays empty.
+        /// </summary>
+        private async Task RaiseApplyBeFriendAsync(ApplyFriendNotification notification)
+        {
+            LocalUserAddress sender = null;
+            try
+            {
+                sender = (await GetUserDetailAsync(notification.SenderId))?.LocalUserAddress;
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteLineError($"Get applying user {notification.SenderId} error:{ex}");
+            }
+            ApplyBeFriendReceived?.Invoke(this, new ApplyBeFriendEventArgs(notification.ApplyId, notification.SenderId,
+                sender?.DisplayName ?? string.Empty, sender?.SmallAvatar, notification.Message));
         }
 
         public async Task<IEnumerable<LocalGroupAddress>> SearchGroupAddress(string keyword)

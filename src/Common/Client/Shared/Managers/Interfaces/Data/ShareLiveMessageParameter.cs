@@ -1,8 +1,8 @@
 namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
 {
     /// <summary>
-    /// The live video of a terminal shared in a chat, with a note. Content is
-    /// "LIVE:terminalId:terminalName:text".
+    /// The live video of a terminal shared in a chat. Content is the one a live message has,
+    /// "LIVE:terminalId:terminalName", which has no place for the note (Text).
     /// </summary>
     public class ShareLiveMessageParameter : IShareMessageParameter
     {
@@ -12,7 +12,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
 
         public string TerminalName { get; }
 
-        public string Content => $"LIVE:{TerminalId}:{TerminalName}:{Text}";
+        public string Content => $"LIVE:{TerminalId}:{TerminalName}";
 
         public ShareLiveMessageParameter(string text, string terminalId, string terminalName)
         {

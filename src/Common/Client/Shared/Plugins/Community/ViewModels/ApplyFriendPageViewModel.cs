@@ -31,7 +31,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             IsBusy = true;
             var result = _isGroup
                 ? await AppManager.Instance.GetManager<IGroupManager>().ApplyJoinIntoGroupAsync(_targetId, ApplyMessage ?? string.Empty)
-                : await AppManager.Instance.GetManager<IContactsManager>().ApplyContactAsync(_targetId);
+                : await AppManager.Instance.GetManager<IContactsManager>().ApplyContactAsync(_targetId, ApplyMessage ?? string.Empty);
             IsBusy = false;
             if (result.Result == ApplyResult.Success || result.Result == ApplyResult.ApplyAlreadyExist)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Alsaren.IUS.Common.Args;
@@ -40,6 +41,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             ShowFriendAppliesCommand = new ButtonCommand(o => LoadFriendApplies(), "NewFriends");
             AcceptFriendApplyCommand = new ButtonCommand(OnAcceptFriendApply, "Accept");
             _contactsManager.AddressCollectionChanged += OnAddressCollectionChanged;
+            _contactsManager.ContactInfoUpdated += OnContactInfoUpdated;
             FilterData();
             LoadFriendApplies();
         }
@@ -99,9 +101,15 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             FilterData();
         }
 
+        private void OnContactInfoUpdated(object sender, IEnumerable<IChangedContactInfo> e)
+        {
+            FilterData();
+        }
+
         protected override void DoDispose()
         {
             _contactsManager.AddressCollectionChanged -= OnAddressCollectionChanged;
+            _contactsManager.ContactInfoUpdated -= OnContactInfoUpdated;
             base.DoDispose();
         }
     }
