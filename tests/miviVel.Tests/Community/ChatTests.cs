@@ -78,6 +78,25 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
+        /// A message the midwife sends while the doctor is logged off reaches the doctor's chat
+        /// with her once the doctor logs in again.
+        /// </summary>
+        [Fact]
+        public void MessageSentWhileLoggedOffArrivesAtLogIn()
+        {
+            _fixture.LogOff();
+            using (var midwife = _fixture.Connect("midwife", "midwife123"))
+            {
+                var table = ChatTableMessage.Convert(midwife.Send(new CreateChatTableRequest(new[] { "a0000005", "a0000001" })));
+                midwife.Send(new SendMessageRequest(IdHelper.Generate<string>(), DateTime.UtcNow, "a0000005", table.TableId, "TEXT:sent while you were away"));
+                _fixture.LogIn();
+
+                CommunityFixture.WaitUntil(() => AppManager.Instance.GetManager<IMessageManager>().GetLastMessages(table.TableId)
+                    .Any(m => m.Content == "TEXT:sent while you were away"));
+            }
+        }
+
+        /// <summary>
         /// The doctor sends a picture: the nurse's client gets a message naming the picture and its
         /// preview on the chat storage, where the picture is as sent. The picture the nurse sends
         /// back shows its preview in the doctor's chat.

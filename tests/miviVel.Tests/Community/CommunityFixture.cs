@@ -4,10 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Alsaren.IUS.Common.Client.Enums;
 using Alsaren.IUS.Common.Client.Interfaces;
 using Alsaren.IUS.Common.Client.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using miviVel.Mac.Helpers;
 using miviVel.Mac.Manager;
@@ -20,7 +23,8 @@ namespace miviVel.Tests.Community
     /// The program started as it starts (AppManager.Initialize on the Mac PlatformManager, root
     /// folder a temporary one) with the server stand-in in the settings, the doctor logged in and
     /// its data loaded as the main page loads it. The other accounts of the seed connect as their
-    /// own clients. The hints the view models show are kept in Hints.
+    /// own clients. The hints the view models show are kept in Hints; every message box is
+    /// answered Yes.
     /// </summary>
     public class CommunityFixture : IDisposable
     {
@@ -47,7 +51,15 @@ namespace miviVel.Tests.Community
                 action => action(), action => action(), () => { });
             AppManager.Instance.Initialize(platformManager);
             AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
+            AppManager.Instance.GetManager<IUIManager>().RegisterMessageBoxCreator((title, message, buttons, owner, no, yes) => new YesAnswer());
+            LogIn();
+        }
 
+        /// <summary>
+        /// Logs the doctor in and loads its data as the main page loads it.
+        /// </summary>
+        public void LogIn()
+        {
             AppManager.Instance.GetManager<ILoginManager>().AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
             AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IAccountManager>().LoadDataBeforeShowMainPage();
@@ -58,6 +70,27 @@ namespace miviVel.Tests.Community
             AppManager.Instance.GetManager<IContactsManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IMessageManager>().LoadDataAfterShowMainPage();
             WaitUntil(() => AppManager.Instance.GetManager<IContactsManager>().ContactsAddresses.Any(c => c.Id == "a0000002"));
+        }
+
+        /// <summary>
+        /// Logs the doctor off to log in again: the client's link is made anew for that.
+        /// </summary>
+        public void LogOff()
+        {
+            AppManager.Instance.GetManager<ILoginManager>().LogOffAsync(true, false, false).Wait();
+        }
+
+        /// <summary>
+        /// The doctor opens the chat with the nurse from her profile.
+        /// </summary>
+        internal static ChatTablePageViewModel OpenChatWithNurse()
+        {
+            var profile = new ContactProfilePageViewModel("a0000002", "Nurse Ana", null);
+            profile.SendMessageCommand.Execute(null);
+            ChatTablePageViewModel page = null;
+            WaitUntil(() => (page = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<IChatTablePageViewModel>() as ChatTablePageViewModel) != null
+                && !page.IsDisposed);
+            return page;
         }
 
         public OtherAccount Connect(string name, string password)
@@ -109,6 +142,17 @@ namespace miviVel.Tests.Community
             AppManager.Instance.DisposeAllManagers();
             typeof(AppManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(AppManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        }
+
+        /// <summary>
+        /// Every message box (a question to confirm) is answered Yes.
+        /// </summary>
+        private class YesAnswer : IMessageBox
+        {
+            public MessageBoxResult ShowDialog()
+            {
+                return MessageBoxResult.Yes;
+            }
         }
 
         private class HintRecorder : IHintMessageIndicator

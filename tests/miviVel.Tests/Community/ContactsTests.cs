@@ -22,9 +22,9 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
-        /// The doctor finds the radiologist by name and asks to be friends; once the radiologist
-        /// accepts, the radiologist is in the doctor's contacts, gets a remark, and the profile
-        /// shows it.
+        /// The doctor finds the radiologist by name and asks to be friends with a note; the request
+        /// waits as the doctor's until the radiologist accepts. Then the radiologist is in the
+        /// doctor's contacts and gets a remark, which the contacts and the profile show.
         /// </summary>
         [Fact]
         public void FoundUserBecomesAContactWithARemark()
@@ -37,10 +37,13 @@ namespace miviVel.Tests.Community
                 var user = find.Users.Single();
                 Assert.Equal("a0000003", user.Id);
 
-                var apply = new ApplyFriendPageViewModel(user.Id, false, user.DisplayName);
+                var apply = new ApplyFriendPageViewModel(user.Id, false, user.DisplayName) { ApplyMessage = "I read your paper" };
                 PluginsFixture.WaitClosed(apply, () => apply.SendCommand.Execute(null));
                 var asked = radiologist.WaitPush(ApplyFriendNotification.Convert);
                 Assert.Equal("a0000001", asked.SenderId);
+                Assert.Equal("I read your paper", asked.Message);
+                var contactsManager = AppManager.Instance.GetManager<IContactsManager>();
+                Assert.Equal(new[] { "a0000003" }, contactsManager.GetApplyForms("a0000001", new[] { "a0000002", "a0000003" }).Result);
                 var contacts = new ContactsTabViewModel();
                 radiologist.Send(new ApplyFriendResult(asked.ApplyId, ApplyResultStatus.Accept, ApplyType.Friend));
 
@@ -48,6 +51,8 @@ namespace miviVel.Tests.Community
 
                 var remark = new SetRemarkPageViewModel("a0000003", "radiologist", "Radu") { AliasName = "Dr. X-Ray" };
                 PluginsFixture.WaitClosed(remark, () => remark.ApplyAliasNameCommand.Execute(null));
+                CommunityFixture.WaitUntil(() => contacts.Contacts.Single(c => c.Id == "a0000003").DisplayName == "Dr. X-Ray");
+                Assert.Empty(contactsManager.GetApplyForms("a0000001", new[] { "a0000003" }).Result);
                 var profile = new ContactProfilePageViewModel("a0000003", "Radu", null);
                 Assert.True(profile.IsFriend);
                 Assert.Equal("Dr. X-Ray", profile.RemarkName);
@@ -79,6 +84,53 @@ namespace miviVel.Tests.Community
                 Assert.Equal("a0000001", surgeon.WaitPush(BeFriendsNotification.Convert).OtherPartyId);
                 CommunityFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000004") && contacts.FriendApplies.All(a => a.SenderId != "a0000004"));
                 contacts.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// A request made while the doctor is logged off waits on the server: once the doctor logs
+        /// in again it is among the new friends, with its note and the asker's name.
+        /// </summary>
+        [Fact]
+        public void RequestMadeWhileLoggedOffArrivesAtLogIn()
+        {
+            _fixture.LogOff();
+            using (var sonographer = _fixture.Connect("sonographer", "sono123"))
+            {
+                sonographer.Send(new ApplyFriendRequest(ApplyType.Friend, "a0000007", "a0000001", "we met at the congress"));
+                _fixture.LogIn();
+                var contacts = new ContactsTabViewModel();
+                LocalApplyFriendInfo request = null;
+                CommunityFixture.WaitUntil(() =>
+                {
+                    contacts.ShowFriendAppliesCommand.Execute(null);
+                    return (request = contacts.FriendApplies.FirstOrDefault(a => a.SenderId == "a0000007")) != null;
+                });
+                Assert.Equal("we met at the congress", request.RequestMessage);
+                Assert.Equal("Sonia", request.SenderName);
+                contacts.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The doctor deletes the midwife from her profile: she leaves the doctor's contacts, her
+        /// client is told, and the two can no longer chat.
+        /// </summary>
+        [Fact]
+        public void DeletedFriendLeavesBothSides()
+        {
+            using (var midwife = _fixture.Connect("midwife", "midwife123"))
+            {
+                var contacts = new ContactsTabViewModel();
+                var profile = new ContactProfilePageViewModel("a0000005", "Mira", null);
+                PluginsFixture.WaitClosed(profile, () => profile.DeleteCommand.Execute(null));
+
+                Assert.Equal("a0000001", midwife.WaitPush(DeleteFriendNotification.Convert).FriendId);
+                CommunityFixture.WaitUntil(() => contacts.Contacts.All(c => c.Id != "a0000005"));
+                var chat = AppManager.Instance.GetManager<IMessageManager>().CreateOneToOneChatAsync(new LocalUserAddress { Id = "a0000005" }).Result;
+                Assert.Equal(CreateChatTableStatus.NotFriends, chat.CreateChatTableStatus);
+                contacts.Dispose();
+                profile.Dispose();
             }
         }
 

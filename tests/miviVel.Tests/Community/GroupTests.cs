@@ -60,6 +60,51 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
+        /// The nurse makes a group with the doctor: its page on the doctor's side lists both
+        /// members the first time it opens. The doctor leaves the group from there, and the nurse
+        /// is told.
+        /// </summary>
+        [Fact]
+        public void ReceivedGroupShowsItsMembersAndIsLeft()
+        {
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            {
+                var groupManager = AppManager.Instance.GetManager<IGroupManager>();
+                var groupId = CreateGroupResult.Convert(nurse.Send(new CreateGroupRequest("ward", "a0000002", new[] { "a0000001" }))).GroupId;
+                CommunityFixture.WaitUntil(() => groupManager.Groups.Any(g => g.Id == groupId));
+
+                var info = new GroupInfoPageViewModel(groupId, "ward");
+                info.InitDatasAsync().Wait();
+                Assert.Equal(new[] { "a0000001", "a0000002" }, info.GroupMemberListViewModel.GroupMembers.Select(m => m.MemberId).OrderBy(i => i));
+
+                PluginsFixture.WaitClosed(info, () => info.DeleteCommand.Execute(null));
+                Assert.DoesNotContain(groupManager.Groups, g => g.Id == groupId);
+                var removed = nurse.WaitPush(ConversationMemberRemovedNotification.Convert, n => n.GroupId == groupId);
+                Assert.Equal("a0000001", removed.AccountId);
+            }
+        }
+
+        /// <summary>
+        /// The doctor dismisses a group the doctor made: its page closes, and the group is gone
+        /// for the doctor and the nurse alike.
+        /// </summary>
+        [Fact]
+        public void GroupIsDismissedByItsCreator()
+        {
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            {
+                var groupManager = AppManager.Instance.GetManager<IGroupManager>();
+                var groupId = groupManager.CreateGroupAsync("night shift", new[] { new Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.LocalUserAddress { Id = "a0000002" } }).Result.Id;
+                var info = new GroupInfoPageViewModel(groupId, "night shift");
+                info.InitDatasAsync().Wait();
+
+                PluginsFixture.WaitClosed(info, () => info.DeleteCommand.Execute(null));
+                nurse.WaitPush(GroupDismissedNotification.Convert, n => n.GroupId == groupId);
+                CommunityFixture.WaitUntil(() => groupManager.Groups.All(g => g.Id != groupId));
+            }
+        }
+
+        /// <summary>
         /// A group needs a member picked; one who is not a friend is refused by the server.
         /// </summary>
         [Fact]

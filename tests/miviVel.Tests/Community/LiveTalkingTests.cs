@@ -1,8 +1,5 @@
-using Alsaren.IUS.Common.Client.Enums;
-using Alsaren.IUS.Common.Client.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
-using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Protocol.Messages.Client.Chat;
@@ -36,8 +33,7 @@ namespace miviVel.Tests.Community
             using (var nurse = _fixture.Connect("nurse", "nurse123"))
             {
                 var liveTalkingManager = AppManager.Instance.GetManager<ILiveTalkingManager>();
-                AppManager.Instance.GetManager<IUIManager>().RegisterMessageBoxCreator((title, message, buttons, owner, no, yes) => new YesAnswer());
-                var page = OpenChatWithNurse();
+                var page = CommunityFixture.OpenChatWithNurse();
                 page.ChatMoreFeatureViewModel.RealTimeSpeechCommand.Execute(null);
 
                 var started = nurse.WaitPush(StartLiveTalkingNotification.Convert).LiveTalkingMessage;
@@ -76,24 +72,6 @@ namespace miviVel.Tests.Community
                 CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking == null);
                 receiver.Dispose();
             }
-        }
-
-        private class YesAnswer : IMessageBox
-        {
-            public MessageBoxResult ShowDialog()
-            {
-                return MessageBoxResult.Yes;
-            }
-        }
-
-        private static ChatTablePageViewModel OpenChatWithNurse()
-        {
-            var profile = new ContactProfilePageViewModel("a0000002", "Nurse Ana", null);
-            profile.SendMessageCommand.Execute(null);
-            ChatTablePageViewModel page = null;
-            CommunityFixture.WaitUntil(() => (page = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<IChatTablePageViewModel>() as ChatTablePageViewModel) != null
-                && !page.IsDisposed);
-            return page;
         }
     }
 }

@@ -18,21 +18,25 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
-        /// The doctor forwards an exam record to the nurse, who gets it as an exam record message
-        /// of their chat.
+        /// The doctor forwards an exam record to the nurse and the midwife at once; each gets it as
+        /// an exam record message of their chat with the doctor.
         /// </summary>
         [Fact]
-        public void ExamRecordIsSharedToAFriend()
+        public void ExamRecordIsSharedToFriends()
         {
             using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            using (var midwife = _fixture.Connect("midwife", "midwife123"))
             {
                 var share = new ShareExamRecordToFriendsPageViewModel(new ShareExamRecordMessageParameter("r001", "Ana Pop", "Clinic", "Terminal 1"));
-                share.Addresses.OfType<UserAddressViewModel>().Single(a => a.Id == "a0000002").Checked = true;
+                share.Addresses.OfType<UserAddressViewModel>().Where(a => a.Id == "a0000002" || a.Id == "a0000005").ToList().ForEach(a => a.Checked = true);
                 PluginsFixture.WaitClosed(share, () => share.SendShareCommand.Execute(null));
 
-                var pushed = nurse.WaitPush(ReceiveMessageNotification.Convert, m => m.Content.StartsWith("EXAMRECORD:"));
-                Assert.Equal("EXAMRECORD:r001;Ana Pop;Clinic;Terminal 1", pushed.Content);
-                Assert.Equal("a0000001", pushed.SenderId);
+                foreach (var friend in new[] { nurse, midwife })
+                {
+                    var pushed = friend.WaitPush(ReceiveMessageNotification.Convert, m => m.Content.StartsWith("EXAMRECORD:"));
+                    Assert.Equal("EXAMRECORD:r001;Ana Pop;Clinic;Terminal 1", pushed.Content);
+                    Assert.Equal("a0000001", pushed.SenderId);
+                }
             }
         }
     }

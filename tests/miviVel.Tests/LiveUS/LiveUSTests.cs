@@ -1,8 +1,12 @@
+using System;
 using System.Linq;
+using Alsaren.IUS.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Training;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Messages.Other;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels;
 using Alsaren.miviVel.Protocol.Messages.Client.Chat;
 using miviVel.Tests.Community;
@@ -26,8 +30,9 @@ namespace miviVel.Tests.LiveUS
         }
 
         /// <summary>
-        /// The doctor's terminals list online ones first with their detail; opening one asks the
-        /// server for its ultrasound and camera video addresses, and closing the page closes it.
+        /// The doctor's terminals list online ones first with their detail; playing one opens its
+        /// live page, which asks the server for its ultrasound and camera video addresses while it
+        /// shows, and closing the page closes it.
         /// </summary>
         [Fact]
         public void TerminalsAreListedAndOneIsOpened()
@@ -43,12 +48,11 @@ namespace miviVel.Tests.LiveUS
             Assert.Equal("Room 1", terminal.TerminalDisplayName);
             Assert.Equal("M9", terminal.TerminalModel);
 
-            // What the terminal's play command does once the live page shows (the UI manager here
-            // ends a modal page's task only when the page closes).
-            var live = new LivePageViewModel(terminal.Id, terminal.TerminalDisplayName, terminal.CurrentTerminalInfo);
-            live.PlayTerminalVideo(terminal.Id).Wait();
+            terminal.PlayVideoCommand.Execute(null);
             var url = $"rtmp://127.0.0.1:{_fixture.Server.Port}/live/t001";
-            Assert.Equal(url, live.MainVideoViewModel.LiveUrl);
+            LivePageViewModel live = null;
+            CommunityFixture.WaitUntil(() => (live = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ITerminalVideoPageViewModel>() as LivePageViewModel) != null
+                && live.MainVideoViewModel.LiveUrl == url);
             Assert.Equal(url + "/camera", live.DeputyVideoViewModel.LiveUrl);
             Assert.Equal("t001", liveUsManager.PlayingTerminalId);
             Assert.Equal(LiveStatus.ConnectionFail, live.MainVideoViewModel.VideoStatus);
@@ -78,7 +82,8 @@ namespace miviVel.Tests.LiveUS
         }
 
         /// <summary>
-        /// The doctor shares a terminal's live video with the nurse, who gets it with the note.
+        /// The doctor shares a terminal's live video with the nurse, who gets it as a live message
+        /// (the terminal and its name).
         /// </summary>
         [Fact]
         public void TerminalIsSharedToAFriend()
@@ -91,7 +96,30 @@ namespace miviVel.Tests.LiveUS
                 PluginsFixture.WaitClosed(share, () => share.SendShareCommand.Execute(null));
 
                 var pushed = nurse.WaitPush(ReceiveMessageNotification.Convert, m => m.Content.StartsWith("LIVE:"));
-                Assert.Equal("LIVE:t001:Room 1:look at this", pushed.Content);
+                Assert.Equal("LIVE:t001:Room 1", pushed.Content);
+            }
+        }
+
+        /// <summary>
+        /// The nurse shares her terminal in her chat with the doctor, who opens its live video from
+        /// the message.
+        /// </summary>
+        [Fact]
+        public void TerminalSharedByAFriendIsOpened()
+        {
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            {
+                var page = CommunityFixture.OpenChatWithNurse();
+                nurse.Send(new SendMessageRequest(IdHelper.Generate<string>(), DateTime.UtcNow, "a0000002", page.Id, "LIVE:t003:Ward"));
+                OtherLiveMessageViewModel message = null;
+                CommunityFixture.WaitUntil(() => (message = page.Messages.OfType<OtherLiveMessageViewModel>().FirstOrDefault()) != null);
+
+                message.TouchCommand.Execute(null);
+                var live = page.ChatLiveTalkingViewModel.TerminalLive;
+                CommunityFixture.WaitUntil(() => live.MainVideoViewModel.LiveUrl == $"rtmp://127.0.0.1:{_fixture.Server.Port}/live/t003");
+                Assert.Equal("Ward", live.MainVideoViewModel.Description);
+                Assert.DoesNotContain("TerminalOffLine", _fixture.Hints);
+                page.Dispose();
             }
         }
     }
