@@ -73,13 +73,14 @@ namespace miviVel.Server
         }
 
         /// <summary>
-        /// The client asks once it has opened the account's local data after logging in: what
-        /// waited for the account is pushed to it then.
+        /// The client asks once it has opened the account's local data after logging in: its
+        /// groups' tables, with their members, and what waited for the account are pushed to it then.
         /// </summary>
         private Message GetAddresses(ServerConnection connection, Message message)
         {
             var result = new GetAddressesResult();
             List<Message> kept;
+            List<ChatTable> groups;
             lock (_locker)
             {
                 if (_kept.TryGetValue(connection.AccountId, out kept))
@@ -90,10 +91,15 @@ namespace miviVel.Server
                 {
                     result.AddAddress(ToUserAddress(connection.AccountId, friend));
                 }
-                foreach (var group in _tables.Values.Where(t => t.IsGroup && t.MemberIds.Contains(connection.AccountId)))
+                groups = _tables.Values.Where(t => t.IsGroup && t.MemberIds.Contains(connection.AccountId)).ToList();
+                foreach (var group in groups)
                 {
                     result.AddAddress(new GroupAddressMessage(group.Id, group.Name));
                 }
+            }
+            foreach (var group in groups)
+            {
+                PushGroupTable(group, new[] { connection.AccountId });
             }
             foreach (var waiting in kept ?? new List<Message>())
             {
@@ -341,8 +347,8 @@ namespace miviVel.Server
         }
 
         /// <summary>
-        /// Only the group's master changes its members, and adds only friends; the removed are
-        /// told.
+        /// Only the group's master changes its members, and adds only friends; every member gets
+        /// the new table and the removed are told.
         /// </summary>
         private Message ChangeGroupMembers(ServerConnection connection, Message message)
         {
@@ -366,7 +372,7 @@ namespace miviVel.Server
                 }
                 removed = request.RemoveMemberIds.Where(m => m != group.MasterId && group.MemberIds.Remove(m)).ToList();
             }
-            PushGroupTable(group, request.AddMemberIds);
+            PushGroupTable(group, group.MemberIds);
             foreach (var memberId in request.AddMemberIds)
             {
                 Push(memberId, new GroupCreatedNotification(group.Id));

@@ -26,10 +26,13 @@ namespace miviVel.Server
             return fileToken;
         }
 
+        /// <summary>
+        /// The token may be the file's own or the upload's "host:port/file".
+        /// </summary>
         public byte[] Get(string fileToken)
         {
             byte[] content;
-            return _files.TryGetValue(fileToken, out content) ? content : null;
+            return _files.TryGetValue(fileToken.Substring(fileToken.LastIndexOf('/') + 1), out content) ? content : null;
         }
     }
 }

@@ -14,7 +14,8 @@ namespace miviVel.Server
 {
     /// <summary>
     /// The address of the storage server (this stand-in itself), the upload of files to it in
-    /// blocks (a file gets its token once its last block is in) and files fetched by name.
+    /// blocks (a file gets its token, "host:port/file", once its last block is in) and files
+    /// fetched by name.
     /// </summary>
     public class StorageUploadHandlers
     {
@@ -72,7 +73,7 @@ namespace miviVel.Server
             {
                 MemoryStream done;
                 _uploads.TryRemove(info.Id, out done);
-                fileToken = _server.Files.Add(upload.ToArray());
+                fileToken = $"127.0.0.1:{_server.Port}/{_server.Files.Add(upload.ToArray())}";
             }
             return new UploadStoreFileResult(new ClientUploadStorageFileInfoMessage(new ByteBuffer(new byte[0]), info.Id, info.FileMd5, info.AccountId,
                 info.FileSize, info.FilePosition, fileToken, string.Empty));

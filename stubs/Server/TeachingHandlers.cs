@@ -138,6 +138,9 @@ namespace miviVel.Server
             lock (_locker)
             {
                 Teaching.ExamPapers.Remove(FindPaper(request.Id));
+                // Its hand-outs and answer sheets go with it.
+                Teaching.Distributions.RemoveAll(d => d.ExamPaperId == request.Id);
+                Teaching.AnswerSheets.RemoveAll(s => s.ExamPaperId == request.Id);
                 return CCR.OK;
             }
         }

@@ -85,6 +85,29 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
+        /// The nurse makes a group with the doctor while the doctor is logged off: once the doctor
+        /// is back, its page lists both members the first time it opens.
+        /// </summary>
+        [Fact]
+        public void GroupMadeWhileLoggedOffListsItsMembers()
+        {
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            {
+                _fixture.LogOff();
+                var groupId = CreateGroupResult.Convert(nurse.Send(new CreateGroupRequest("day ward", "a0000002", new[] { "a0000001" }))).GroupId;
+                _fixture.LogIn();
+                var groupManager = AppManager.Instance.GetManager<IGroupManager>();
+                // The group's table comes as a push, which may be handled after the contact list.
+                CommunityFixture.WaitUntil(() => groupManager.Groups.Any(g => g.Id == groupId) && groupManager.GroupMembers.ContainsKey(groupId) && groupManager.GroupMembers[groupId].Count == 2);
+
+                var info = new GroupInfoPageViewModel(groupId, "day ward");
+                info.InitDatasAsync().Wait();
+                Assert.Equal(new[] { "a0000001", "a0000002" }, info.GroupMemberListViewModel.GroupMembers.Select(m => m.MemberId).OrderBy(i => i));
+                info.Dispose();
+            }
+        }
+
+        /// <summary>
         /// The doctor dismisses a group the doctor made: its page closes, and the group is gone
         /// for the doctor and the nurse alike.
         /// </summary>

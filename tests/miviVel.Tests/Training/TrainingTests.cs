@@ -178,8 +178,12 @@ namespace miviVel.Tests.Training
             Assert.Equal("Doppler settings", page.Video.Title);
         }
 
+        /// <summary>
+        /// A course created with a poster shows that poster at once, and is edited in the same
+        /// run without its poster being sent again.
+        /// </summary>
         [Fact]
-        public void CourseWithAPosterIsCreatedAndShowsItsPoster()
+        public void CourseWithAPosterIsCreatedShowsItsPosterAndIsEdited()
         {
             var poster = Path.Combine(_fixture.RootFolder, "poster.png");
             File.WriteAllBytes(poster, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x02 });
@@ -195,11 +199,12 @@ namespace miviVel.Tests.Training
 
             Assert.Equal(CourseResult.Success, _trainingManager.ApplyCourseAsync(course).Result);
 
-            var saved = _fixture.Server.Seed.Training.Courses.Single(c => c.Name == "Lung ultrasound");
-            Assert.Equal(File.ReadAllBytes(poster), _fixture.Server.Files.Get(saved.Poster));
-            _trainingManager.RefreshAppliedCourses(string.Empty, new[] { CourseFilter.MyCreated });
-            var token = _trainingManager.AppliedCourses.Single(c => c.Id == saved.Id).Poster;
-            Assert.True(WaitUntil(() => _trainingManager.GetLocalPoster(token, false)?.SequenceEqual(File.ReadAllBytes(poster)) == true));
+            var id = _fixture.Server.Seed.Training.Courses.Single(c => c.Name == "Lung ultrasound").Id;
+            Assert.Equal(File.ReadAllBytes(poster), _fixture.Server.Files.Get(_fixture.Server.Seed.Training.Courses.Single(c => c.Id == id).Poster));
+            Assert.Equal(File.ReadAllBytes(poster), _trainingManager.GetLocalPoster(course.Poster, false));
+
+            Assert.True(Rename(course, "Lung ultrasound for nurses"));
+            Assert.Equal("Lung ultrasound for nurses", _fixture.Server.Seed.Training.Courses.Single(c => c.Id == id).Name);
         }
 
         /// <summary>
@@ -209,17 +214,23 @@ namespace miviVel.Tests.Training
         public void EditingACourseReadFromTheServerSavesIt()
         {
             _trainingManager.RefreshAppliedCourses(string.Empty, new[] { CourseFilter.MyCreated });
-            new UsCourseViewModel(_trainingManager.AppliedCourses.Single(c => c.Id == "c006")).DetailCommand.Execute(null);
+            Assert.True(Rename(_trainingManager.AppliedCourses.Single(c => c.Id == "c006"), "Vascular access for nurses"));
+            Assert.Equal("Vascular access for nurses", _fixture.Server.Seed.Training.Courses.Single(c => c.Id == "c006").Name);
+        }
+
+        /// <summary>
+        /// Renames the course on its detail page; true once the page has closed.
+        /// </summary>
+        private static bool Rename(LocalCourse course, string name)
+        {
+            new UsCourseViewModel(course).DetailCommand.Execute(null);
             var page = (CourseDetailPageViewModel)AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ICourseDetailPageViewModel>();
             var closed = false;
             page.ClosedRequest += (sender, e) => closed = true;
-
             page.ModifyCommand.Execute(null);
-            page.Name = "Vascular access for nurses";
+            page.Name = name;
             page.SubmitCommand.Execute(null);
-
-            Assert.True(WaitUntil(() => closed));
-            Assert.Equal("Vascular access for nurses", _fixture.Server.Seed.Training.Courses.Single(c => c.Id == "c006").Name);
+            return WaitUntil(() => closed);
         }
 
         [Fact]
