@@ -184,7 +184,7 @@ namespace miviVel.Server
         private Message CreateDisplayChannel(ServerConnection connection, Message message)
         {
             var request = CreateDisplayChannelRequest.Convert(message);
-            var content = _server.Files.Get(request.FileToken.Substring(request.FileToken.LastIndexOf('/') + 1));
+            var content = _server.Files.Get(request.FileToken);
             if (content == null)
             {
                 return new ErrorResult(CloudServer.ErrorCode, $"No file {request.FileToken}");
