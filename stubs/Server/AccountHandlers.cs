@@ -22,7 +22,6 @@ namespace miviVel.Server
     {
         private readonly CloudServer _server;
         private readonly Random _random = new Random();
-        private readonly ConcurrentDictionary<string, Profile> _profiles = new ConcurrentDictionary<string, Profile>();
 
         /// <summary>
         /// The last verify code sent to each phone number or e-mail address.
@@ -155,11 +154,6 @@ namespace miviVel.Server
             }
         }
 
-        private Profile ProfileOf(SeedAccount account)
-        {
-            return _profiles.GetOrAdd(account.Id, id => new Profile());
-        }
-
         /// <summary>
         /// The features are numbered in the order the seed lists them; the terminals are those
         /// assigned to the account, the organizations theirs.
@@ -171,7 +165,6 @@ namespace miviVel.Server
             {
                 return new ErrorResult(CloudServer.ErrorCode, "Not logged in");
             }
-            var profile = ProfileOf(account);
             lock (_server.Seed)
             {
                 var features = account.Features.Select((name, index) => new ApplicationInfoMessage((index + 1).ToString(), name)).ToList();
@@ -180,11 +173,11 @@ namespace miviVel.Server
                 var organizations = community.Organizations.Where(o => terminals.Any(t => t.OrganizationId == o.Id))
                     .Select(o => new OrganBaseInfoMessage(o.Id, o.Name, o.Description));
                 return new NewGetAccountDetailInfoSuccess(account.Id, account.Name, string.Empty, account.NickName, string.Empty, string.Empty,
-                    UserTypes.Normal, UserPermissions.Low, account.Phone, account.Email, profile.SmallAvatar, profile.AvatarToken,
-                    profile.Gender, profile.Region, profile.Hospital, profile.Department, RoleType.Student, organizations,
+                    UserTypes.Normal, UserPermissions.Low, account.Phone, account.Email, account.SmallAvatar, account.AvatarToken,
+                    account.Gender, account.Region, account.Hospital, account.Department, RoleType.Student, organizations,
                     terminals.Select(t => new TerminalInfoMessage(t.Id, t.Description, DateTime.UtcNow, false, t.Online, t.OrganizationDescription, t.Model,
-                        t.OrganizationId, t.Name, string.Empty, community.Organizations.FirstOrDefault(o => o.Id == t.OrganizationId)?.Name, t.CreatorId,
-                        true, false, true, t.CameraLive)), features);
+                        t.OrganizationId, t.Name, t.FileToken ?? string.Empty, community.Organizations.FirstOrDefault(o => o.Id == t.OrganizationId)?.Name,
+                        t.CreatorId, t.SupportLive, t.IsRecommendedPoster, true, t.CameraLive)), features);
             }
         }
 
@@ -196,14 +189,13 @@ namespace miviVel.Server
             {
                 return new ErrorResult(CloudServer.ErrorCode, "Not the logged-in account");
             }
-            var profile = ProfileOf(account);
             lock (_server.Seed)
             {
                 account.NickName = user.NickName;
-                profile.Gender = user.GenderType;
-                profile.Region = user.Region;
-                profile.Hospital = user.Hospital;
-                profile.Department = user.Department;
+                account.Gender = user.GenderType;
+                account.Region = user.Region;
+                account.Hospital = user.Hospital;
+                account.Department = user.Department;
             }
             return CCR.OK;
         }
@@ -238,31 +230,12 @@ namespace miviVel.Server
             {
                 return new ErrorResult(CloudServer.ErrorCode, "No such account or avatar file");
             }
-            var profile = ProfileOf(account);
             lock (_server.Seed)
             {
-                profile.SmallAvatar = request.SmallHeadImage;
-                profile.AvatarToken = request.HeadImage;
+                account.SmallAvatar = request.SmallHeadImage;
+                account.AvatarToken = request.HeadImage;
             }
             return CCR.OK;
-        }
-    
-        /// <summary>
-        /// What the account changed of its details since the server started.
-        /// </summary>
-        private class Profile
-        {
-            public GenderType Gender { get; set; }
-
-            public string Region { get; set; }
-
-            public string Hospital { get; set; }
-
-            public string Department { get; set; }
-
-            public byte[] SmallAvatar { get; set; }
-
-            public string AvatarToken { get; set; }
         }
     }
 }

@@ -12,8 +12,9 @@ namespace miviVel.Server
 {
     /// <summary>
     /// An account takes a terminal of the seed (Community.LiveTerminals) for its own, by the
-    /// terminal's unique id or by its name and password; the organizations of a region are
-    /// offered for a new terminal.
+    /// terminal's unique id or by its name and password, or creates a new one there, in an
+    /// organization of its region or in a new one; the organizations of a region are offered for a
+    /// new terminal, and its cover is uploaded to the storage server (this stand-in).
     /// </summary>
     public class AssignTerminalHandlers
     {
@@ -30,6 +31,9 @@ namespace miviVel.Server
             _server.Handlers[AssignTerminalTags.AssignUserTerminalByNameRequest.Id] = AssignByName;
             _server.Handlers[AssignTerminalTags.AssignUserTerminalByUniqueIdRequest2.Id] = AssignByUniqueId;
             _server.Handlers[AssignTerminalTags.FindOrganizationInfosRequest.Id] = FindOrganizationInfos;
+            _server.Handlers[AssignTerminalTags.GetStorageURLRequest.Id] = GetStorageUrl;
+            _server.Handlers[AssignTerminalTags.AddTerminalWithOrganizationIdRequest.Id] = AddTerminalWithOrganizationId;
+            _server.Handlers[AssignTerminalTags.AddTerminalWithNewOrganizationRequest.Id] = AddTerminalWithNewOrganization;
         }
 
         private Message FindTerminalByName(ServerConnection connection, Message message)
@@ -110,11 +114,98 @@ namespace miviVel.Server
             }
         }
 
+        private Message GetStorageUrl(ServerConnection connection, Message message)
+        {
+            return new GetStorageURLResult($"127.0.0.1:{_server.Port}");
+        }
+
+        private Message AddTerminalWithOrganizationId(ServerConnection connection, Message message)
+        {
+            var request = AddTerminalWithOrganizationIdRequest.Convert(message);
+            lock (_server.Seed)
+            {
+                var organization = _server.Seed.Community.Organizations.FirstOrDefault(o => o.Id == request.OrganizationId);
+                if (organization == null)
+                {
+                    return new ErrorResult(CloudServer.ErrorCode, $"No organization {request.OrganizationId}");
+                }
+                return AddTerminal(connection, organization, request.TerminalName, request.TerminalModel, request.TerminalPassword,
+                    request.Description, request.FileToken, request.IsLive, request.IsRecommendedPoster);
+            }
+        }
+
+        /// <summary>
+        /// An organization's name is taken once in a city.
+        /// </summary>
+        private Message AddTerminalWithNewOrganization(ServerConnection connection, Message message)
+        {
+            var request = AddTerminalWithNewOrganizationRequest.Convert(message);
+            lock (_server.Seed)
+            {
+                var organizations = _server.Seed.Community.Organizations;
+                if (organizations.Any(o => o.Name == request.OrganizationName && o.Country == request.CountryName && o.City == request.CityName
+                    && (string.IsNullOrEmpty(o.Province) || o.Province == request.ProvinceName)))
+                {
+                    return new DuplicatedOrganizationNameResult();
+                }
+                var organization = new SeedOrganization
+                {
+                    Id = Guid.NewGuid().ToString("N"),
+                    Name = request.OrganizationName,
+                    Description = request.OrganizationDescription,
+                    Country = request.CountryName,
+                    Province = request.ProvinceName,
+                    City = request.CityName
+                };
+                var result = AddTerminal(connection, organization, request.TerminalName, request.TerminalModel, request.TerminalPassword,
+                    request.Description, request.FileToken, request.IsLive, request.IsRecommendedPoster);
+                if (AddTerminalResult.Convert(result) != null)
+                {
+                    organizations.Add(organization);
+                }
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// A terminal's name is taken once; the new terminal is the account's, created by it.
+        /// </summary>
+        private Message AddTerminal(ServerConnection connection, SeedOrganization organization, string name, string model, string password,
+            string description, string fileToken, bool supportLive, bool isRecommendedPoster)
+        {
+            if (connection.AccountId == null)
+            {
+                return new ErrorResult(CloudServer.ErrorCode, "Not logged in");
+            }
+            if (_server.Seed.Community.LiveTerminals.Any(t => t.Name == name))
+            {
+                return CCR.TerminalExist;
+            }
+            var terminal = new SeedLiveTerminal
+            {
+                Id = Guid.NewGuid().ToString("N"),
+                Name = name,
+                Model = model,
+                Password = password,
+                Description = description,
+                OrganizationId = organization.Id,
+                OrganizationDescription = organization.Description,
+                FileToken = fileToken,
+                IsRecommendedPoster = isRecommendedPoster,
+                SupportLive = supportLive,
+                CreatorId = connection.AccountId,
+                AccountIds = { connection.AccountId }
+            };
+            _server.Seed.Community.LiveTerminals.Add(terminal);
+            return new AddTerminalResult(terminal.Id, organization.Id);
+        }
+
         private TerminalMessage TerminalMessageOf(SeedLiveTerminal terminal)
         {
             var organization = _server.Seed.Community.Organizations.FirstOrDefault(o => o.Id == terminal.OrganizationId);
             return new TerminalMessage(terminal.Id, terminal.Description, DateTime.UtcNow, terminal.Name, string.Empty, terminal.Model,
-                terminal.OrganizationId, organization?.Name, terminal.OrganizationDescription, true, string.Empty, terminal.CreatorId, false);
+                terminal.OrganizationId, organization?.Name, terminal.OrganizationDescription, terminal.SupportLive, terminal.FileToken ?? string.Empty,
+                terminal.CreatorId, terminal.IsRecommendedPoster);
         }
     }
 }

@@ -25,6 +25,7 @@ namespace miviVel.Server
     public class CommunityHandlers
     {
         private const string LivePrefix = "LIVE:";
+        private const string ExamRecordPrefix = "EXAMRECORD:";
 
         private readonly CloudServer _server;
         private readonly object _locker = new object();
@@ -139,8 +140,9 @@ namespace miviVel.Server
                 _remarks.TryGetValue(RemarkKey(connection.AccountId, account.Id), out remark);
             }
             return new GetUserAddressDetailResult(account.Id, account.Name, string.Empty, string.Empty, account.Phone ?? string.Empty,
-                account.Email ?? string.Empty, new byte[0], string.Empty, false, account.NickName ?? string.Empty, GenderType.Male,
-                string.Empty, string.Empty, string.Empty, remark ?? string.Empty);
+                account.Email ?? string.Empty, account.SmallAvatar ?? new byte[0], account.AvatarToken ?? string.Empty, false,
+                account.NickName ?? string.Empty, account.Gender, account.Region ?? string.Empty, account.Hospital ?? string.Empty,
+                account.Department ?? string.Empty, remark ?? string.Empty);
         }
 
         /// <summary>
@@ -475,8 +477,9 @@ namespace miviVel.Server
 
         /// <summary>
         /// A message to a chat table the sender belongs to reaches every other member's links. A
-        /// terminal's live video the sender may open, shared in it ("LIVE:terminalId:name"), may
-        /// then be opened by the other members too.
+        /// terminal's live video ("LIVE:terminalId:name") or an exam record
+        /// ("EXAMRECORD:recordId;...") the sender may open, shared in it, may then be opened by the
+        /// other members too.
         /// </summary>
         private Message SendMessage(ServerConnection connection, Message message)
         {
@@ -495,6 +498,11 @@ namespace miviVel.Server
             {
                 var terminalId = request.Content.Substring(LivePrefix.Length).Split(':')[0];
                 _server.Seed.Community.LiveTerminals.FirstOrDefault(t => t.Id == terminalId && t.IsOpenableBy(connection.AccountId))?.ShareWith(receivers);
+            }
+            if (request.Content.StartsWith(ExamRecordPrefix))
+            {
+                var recordId = request.Content.Substring(ExamRecordPrefix.Length).Split(';')[0];
+                _server.Seed.ExamRecords.FirstOrDefault(r => r.Id == recordId && r.IsOpenableBy(connection.AccountId))?.ShareWith(receivers);
             }
             var time = DateTime.UtcNow;
             foreach (var receiver in receivers)
@@ -671,7 +679,7 @@ namespace miviVel.Server
         private ChatTableMessage ToChatTableMessage(string accountId, ChatTable table)
         {
             var members = table.MemberIds.Select(FindAccount).Where(a => a != null)
-                               .Select(a => new ChatMemberMessage(a.Id, a.Name, a.NickName ?? string.Empty, new byte[0])).ToList();
+                               .Select(a => new ChatMemberMessage(a.Id, a.Name, a.NickName ?? string.Empty, a.SmallAvatar ?? new byte[0])).ToList();
             var name = table.IsGroup ? table.Name : DisplayName(accountId, FindAccount(table.MemberIds.First(m => m != accountId)));
             return new ChatTableMessage(table.Id, name, table.MasterId, table.IsGroup, members, false);
         }
@@ -680,8 +688,8 @@ namespace miviVel.Server
         {
             string remark;
             _remarks.TryGetValue(RemarkKey(accountId, account.Id), out remark);
-            return new UserAddressMessage(account.Id, account.Name, new byte[0], account.NickName ?? string.Empty, remark ?? string.Empty,
-                string.Empty, account.Phone ?? string.Empty, string.Empty);
+            return new UserAddressMessage(account.Id, account.Name, account.SmallAvatar ?? new byte[0], account.NickName ?? string.Empty,
+                remark ?? string.Empty, account.Hospital ?? string.Empty, account.Phone ?? string.Empty, account.Region ?? string.Empty);
         }
 
         private string DisplayName(string accountId, SeedAccount account)

@@ -43,8 +43,9 @@ namespace miviVel.Server
                     || (t.Description ?? string.Empty).IndexOf(findString, StringComparison.OrdinalIgnoreCase) >= 0)))
             {
                 result.Add(new LiveTerminalInfoMessage(terminal.Id, terminal.Description ?? string.Empty, DateTime.UtcNow, false, terminal.Online,
-                    terminal.OrganizationDescription ?? string.Empty, terminal.Model ?? string.Empty, string.Empty, terminal.Name, string.Empty,
-                    string.Empty, string.Empty, true, false, true, terminal.CameraLive));
+                    terminal.OrganizationDescription ?? string.Empty, terminal.Model ?? string.Empty, string.Empty, terminal.Name,
+                    terminal.FileToken ?? string.Empty, string.Empty, string.Empty, terminal.SupportLive, terminal.IsRecommendedPoster, true,
+                    terminal.CameraLive));
             }
             return result;
         }

@@ -6,12 +6,14 @@ using Alsaren.miviVel.Protocol;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Alsaren.miviVel.Protocol.Messages.Client.Remedical.TerminialReords;
 using Alsaren.miviVel.Protocol.Messages.Common;
+using Alsaren.miviVel.Protocol.Messages.Terminal.Remedical.TerminialReords;
 
 namespace miviVel.Server
 {
     /// <summary>
-    /// The exam records of the account logged in on the link, a page at a time; finishing a
-    /// record and recovering a finished one.
+    /// The exam records of the account logged in on the link, a page at a time; one record it may
+    /// open (its own or one shared with it) by its id; finishing such a record and recovering a
+    /// finished one.
     /// </summary>
     public class RemedicalHandlers
     {
@@ -25,6 +27,7 @@ namespace miviVel.Server
         public void Register()
         {
             _server.Handlers[RemedicalTags.GetTerminalRecords1.Id] = GetRecords;
+            _server.Handlers[RemedicalTags.GetExamRecord1.Id] = GetRecord;
             _server.Handlers[RemedicalTags.FinishTerminalRecord.Id] = FinishRecord;
             _server.Handlers[RemedicalTags.DeleteFinishedTerminalRecord.Id] = RecoverRecord;
         }
@@ -57,6 +60,19 @@ namespace miviVel.Server
             return new GetRecords1Success(records.Count, page, DateTime.UtcNow);
         }
 
+        private Message GetRecord(ServerConnection connection, Message message)
+        {
+            var recordId = GetExamRecord1Request.Convert(message).ExamRecordId;
+            var record = _server.Seed.ExamRecords.FirstOrDefault(r => r.Id == recordId && r.IsOpenableBy(connection.AccountId));
+            if (record == null)
+            {
+                return new ErrorResult(CloudServer.ErrorCode, $"No exam record {recordId}");
+            }
+            return new GetExamRecord1Result(record.Id, record.CreateTime, record.TerminalDescription, record.OrganizationDescription,
+                record.PatientId, record.PatientFirstName, record.PatientLastName, record.ExamId, record.AccessionNumber,
+                _server.Seed.ExamDatas.Any(d => d.RecordId == record.Id && d.Carotid3D != null));
+        }
+
         private Message FinishRecord(ServerConnection connection, Message message)
         {
             return SetFinished(connection, FinishRecordRequest.Convert(message).TerminalRecordId, true);
@@ -68,13 +84,13 @@ namespace miviVel.Server
         }
 
         /// <summary>
-        /// Only a record of the account in the other state changes.
+        /// Only a record the account may open, in the other state, changes.
         /// </summary>
         private Message SetFinished(ServerConnection connection, string recordId, bool finished)
         {
             lock (_server.Seed)
             {
-                var record = _server.Seed.ExamRecords.FirstOrDefault(r => r.Id == recordId && r.AccountId == connection.AccountId);
+                var record = _server.Seed.ExamRecords.FirstOrDefault(r => r.Id == recordId && r.IsOpenableBy(connection.AccountId));
                 if (record == null || record.Finished == finished)
                 {
                     return new ErrorResult(CloudServer.ErrorCode, $"No exam record {recordId} to {(finished ? "finish" : "recover")}");

@@ -1,5 +1,7 @@
 // Part of the stand-in for the cloud server (see Program.cs).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace miviVel.Server
 {
@@ -29,5 +31,29 @@ namespace miviVel.Server
         public string TerminalDescription { get; set; }
 
         public bool Finished { get; set; }
+
+        /// <summary>
+        /// The accounts the record was shared with in a chat.
+        /// </summary>
+        public List<string> SharedAccountIds { get; set; } = new List<string>();
+
+        /// <summary>
+        /// Whether the record is the account's or was shared with it.
+        /// </summary>
+        public bool IsOpenableBy(string accountId)
+        {
+            lock (SharedAccountIds)
+            {
+                return AccountId == accountId || SharedAccountIds.Contains(accountId);
+            }
+        }
+
+        public void ShareWith(IEnumerable<string> accountIds)
+        {
+            lock (SharedAccountIds)
+            {
+                SharedAccountIds.AddRange(accountIds.Except(SharedAccountIds).ToList());
+            }
+        }
     }
 }

@@ -25,6 +25,15 @@ namespace miviVel.Server
         /// </summary>
         public bool CameraLive { get; set; }
 
+        public bool SupportLive { get; set; } = true;
+
+        /// <summary>
+        /// The cover: a file of the storage server, or the name of a recommended poster.
+        /// </summary>
+        public string FileToken { get; set; }
+
+        public bool IsRecommendedPoster { get; set; }
+
         /// <summary>
         /// The accounts the terminal is assigned to.
         /// </summary>

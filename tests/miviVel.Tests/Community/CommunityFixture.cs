@@ -56,11 +56,11 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
-        /// Logs the doctor in and loads its data as the main page loads it.
+        /// Logs the account (the doctor unless named) in and loads its data as the main page loads it.
         /// </summary>
-        public void LogIn()
+        public void LogIn(string accountName = "doctor", string password = "doctor123")
         {
-            AppManager.Instance.GetManager<ILoginManager>().AccountLogin(0, "doctor", "doctor123", LoginSource.PersonalComputer, true, false);
+            AppManager.Instance.GetManager<ILoginManager>().AccountLogin(0, accountName, password, LoginSource.PersonalComputer, true, false);
             AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IAccountManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IContactsManager>().LoadDataBeforeShowMainPage();
@@ -69,11 +69,11 @@ namespace miviVel.Tests.Community
             AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IContactsManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IMessageManager>().LoadDataAfterShowMainPage();
-            WaitUntil(() => AppManager.Instance.GetManager<IContactsManager>().ContactsAddresses.Any(c => c.Id == "a0000002"));
+            WaitUntil(() => AppManager.Instance.GetManager<IContactsManager>().ContactsAddresses.Any());
         }
 
         /// <summary>
-        /// Logs the doctor off to log in again: the client's link is made anew for that.
+        /// Logs the account off to log in again: the client's link is made anew for that.
         /// </summary>
         public void LogOff()
         {

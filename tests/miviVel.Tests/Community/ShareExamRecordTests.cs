@@ -1,6 +1,12 @@
 using System.Linq;
+using Alsaren.miviVel.Common.Client.Shared.Managers;
+using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.Interfaces;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels;
+using Alsaren.miviVel.Report.Shared.Interfaces;
+using Alsaren.miviVel.Report.Shared.Models;
 using Alsaren.miviVel.Protocol.Messages.Client.Chat;
 using miviVel.Tests.Plugins;
 using Xunit;
@@ -37,6 +43,41 @@ namespace miviVel.Tests.Community
                     Assert.Equal("EXAMRECORD:r001;Ana Pop;Clinic;Terminal 1", pushed.Content);
                     Assert.Equal("a0000001", pushed.SenderId);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The nurse opens the exam record the doctor shared with her, though it is not hers, and
+        /// writes a report on it.
+        /// </summary>
+        [Fact]
+        public void FriendWritesAReportOnASharedExamRecord()
+        {
+            var record = new ShareExamRecordMessageParameter("r001", "Ana Pop", "Clinic", "Terminal 1");
+            using (var nurse = _fixture.Connect("nurse", "nurse123"))
+            {
+                var share = new ShareExamRecordToFriendsPageViewModel(record);
+                share.Addresses.OfType<UserAddressViewModel>().Single(a => a.Id == "a0000002").Checked = true;
+                PluginsFixture.WaitClosed(share, () => share.SendShareCommand.Execute(null));
+                nurse.WaitPush(ReceiveMessageNotification.Convert, m => m.Content.StartsWith("EXAMRECORD:"));
+            }
+            _fixture.LogOff();
+            _fixture.LogIn("nurse", "nurse123");
+            try
+            {
+                var uiManager = AppManager.Instance.GetManager<IUIManager>();
+                new ShareExamRecordPageViewModel(record).WriteReportCommand.Execute(null);
+                NewReportEditorPageViewModel editor = null;
+                CommunityFixture.WaitUntil(() => (editor = uiManager.GetPageViewModel<INewReportEditorPageViewModel>() as NewReportEditorPageViewModel) != null);
+                Assert.Equal("Ana", AppManager.Instance.GetManager<IExamRecordManager>().SelectedExamRecord.PatientFirstName);
+                editor.ReportInfo.ElementValues[ElementTag.ReportDescription] = new TextElementValue("Seen by the nurse.");
+                PluginsFixture.WaitClosed(editor, () => editor.SubmitCommand.Execute(null));
+                CommunityFixture.WaitUntil(() => _fixture.Server.Reports.ReportsOf("r001").Any(r => r.Id == editor.ReportInfo.Id));
+            }
+            finally
+            {
+                _fixture.LogOff();
+                _fixture.LogIn();
             }
         }
     }

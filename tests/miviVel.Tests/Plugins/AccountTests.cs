@@ -5,6 +5,7 @@ using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using Xunit;
 
@@ -87,6 +88,35 @@ namespace miviVel.Tests.Plugins
             var token = _accountManager.CurrentAccountDetail.AvatarImageToken;
             Assert.Equal(File.ReadAllBytes(picture), _fixture.Server.Files.Get(token));
             Assert.NotEmpty(_accountManager.CurrentAccountDetail.SmallAvatar);
+        }
+
+        /// <summary>
+        /// What the account sets of itself, on My info and as its avatar, is what another account
+        /// sees on its profile page.
+        /// </summary>
+        [Fact]
+        public void AnotherAccountSeesTheProfileTheAccountSet()
+        {
+            var myInfo = new MyInfoPageViewModel();
+            myInfo.SelectedCountry = "China";
+            myInfo.SelectedProvince = "Guangdong";
+            myInfo.SelectedCity = "Guangzhou";
+            myInfo.Hospital = "County Hospital";
+            PluginsFixture.WaitClosed(myInfo, () => myInfo.OkCommand.Execute(null));
+            var picture = Path.Combine(_fixture.RootFolder, "doctor.png");
+            File.WriteAllBytes(picture, QrCodeGenerator.GenerateImage("doctor"));
+            var preview = new PreviewAvatarPageViewModel(picture);
+            PluginsFixture.WaitClosed(preview, () => preview.ConfirmCommand.Execute(null));
+            var detail = _accountManager.CurrentAccountDetail;
+            _fixture.LogOff();
+            _fixture.LogIn("nurse", "nurse123");
+
+            var profile = new ContactProfilePageViewModel("a0000001", "Doc", null);
+            PluginsFixture.WaitUntil(() => profile.Hospital.Value == "County Hospital");
+            Assert.Equal("China|Guangdong|Guangzhou", profile.Region.Value);
+            Assert.Equal(detail.AvatarImageToken, profile.ContactAvatarViewModel.AvatarImageToken);
+            Assert.Equal(detail.SmallAvatar, profile.ContactAvatarViewModel.SmallAvatar);
+            profile.Dispose();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Alsaren.miviVel.Common.Client.Shared.Common.Utilities;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels.AssignTerminal;
@@ -57,11 +58,13 @@ namespace miviVel.Tests.Plugins
         [Fact]
         public void ATerminalAddedByNameNeedsItsPassword()
         {
-            var page = new AddNewTerminalViewModel("US-2", false, false) { UseOldAssignTerminalSulotion = true };
+            // The name is typed once the page shows: the flag the page is opened with is set after
+            // the search the name starts, which answers at once here, with no UI thread to wait for.
+            var page = new AddNewTerminalViewModel(string.Empty, false, false) { UseOldAssignTerminalSulotion = true, TerminalName = "US-2" };
             PluginsFixture.WaitUntil(() => page.TerminalIsExsit);
             page.Password = page.RepeatPassword = "us1pass";
             page.SubmitCommand.Execute(null);
-            PluginsFixture.WaitUntil(() => _fixture.Hints.Contains("TerminalWrongPassword"));
+            try { PluginsFixture.WaitUntil(() => _fixture.Hints.Contains("TerminalWrongPassword")); } catch { throw new Exception($"{page.IsBusy}|{page.TerminalIsExsit}|{string.Join(",", _fixture.Hints)}|{string.Join(",", _accountManager.Terminals.Select(t => t.Name))}"); }
             Assert.DoesNotContain("US-2", _accountManager.Terminals.Select(t => t.Name));
 
             page.Password = page.RepeatPassword = "us2pass";
@@ -69,6 +72,31 @@ namespace miviVel.Tests.Plugins
 
             Assert.Contains("AssignTerminalSuccess", _fixture.Hints);
             Assert.Contains("US-2", _accountManager.Terminals.Select(t => t.Name));
+        }
+
+        /// <summary>
+        /// A name no terminal has creates the terminal in the organization chosen, with a
+        /// picture of the user's own as its cover.
+        /// </summary>
+        [Fact]
+        public void ANewTerminalIsCreatedWithItsOwnCover()
+        {
+            var page = new AddNewTerminalViewModel(string.Empty, false, false) { UseOldAssignTerminalSulotion = true };
+            PluginsFixture.WaitUntil(() => !page.IsBusy);
+            page.SelectedProvince = "Guangdong";
+            PluginsFixture.WaitUntil(() => page.SelectedOrganization?.OrganizationName == "Clinic");
+            page.TerminalName = "US-9";
+            PluginsFixture.WaitUntil(() => _fixture.Hints.Contains("TerminalNotExist"));
+            page.Password = page.RepeatPassword = "us9pass";
+            page.TerminalModel = "M9";
+            page.TerminalDescription = "Room 9";
+            var cover = QrCodeGenerator.GenerateImage("US-9");
+            page.TerminalImage.ImageData = cover;
+            PluginsFixture.WaitClosed(page, () => page.SubmitCommand.Execute(null));
+
+            Assert.Contains("CreateTerminalSuccess", _fixture.Hints);
+            var terminal = _accountManager.Terminals.Single(t => t.Name == "US-9");
+            Assert.Equal(cover, AppManager.Instance.GetManager<ILiveUSManager>().GetCoverImage(terminal.FileToken, false).Result);
         }
     }
 }
