@@ -14,6 +14,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels.Messages.My;
 using Alsaren.miviVel.Protocol.Messages.Client.Chat;
+using miviVel.Tests.Plugins;
 using Xunit;
 
 namespace miviVel.Tests.Community
@@ -44,7 +45,7 @@ namespace miviVel.Tests.Community
                 var pushed = nurse.WaitPush(ReceiveMessageNotification.Convert);
                 Assert.Equal("TEXT:hello nurse", pushed.Content);
                 Assert.Equal("a0000001", pushed.SenderId);
-                CommunityFixture.WaitUntil(() => page.Messages.OfType<MyTextMessageViewModel>().Any(m => m.Text == "hello nurse"));
+                PluginsFixture.WaitUntil(() => page.Messages.OfType<MyTextMessageViewModel>().Any(m => m.Text == "hello nurse"));
                 page.Dispose();
             }
         }
@@ -64,14 +65,14 @@ namespace miviVel.Tests.Community
                 nurse.Send(new SendMessageRequest(IdHelper.Generate<string>(), DateTime.UtcNow, "a0000002", table.TableId, "TEXT:are you there"));
 
                 ChatTabCellViewModel cell = null;
-                CommunityFixture.WaitUntil(() => (cell = chatList.ChatTables.FirstOrDefault(c => c.ChatTable.Id == table.TableId)) != null
+                PluginsFixture.WaitUntil(() => (cell = chatList.ChatTables.FirstOrDefault(c => c.ChatTable.Id == table.TableId)) != null
                     && cell.MessageCount == unreadBefore + 1);
                 Assert.Equal("are you there", cell.Summary);
                 Assert.Same(cell, chatList.ChatTables.First());
 
                 var page = new ChatTablePageViewModel(cell.ChatTable);
-                CommunityFixture.WaitUntil(() => page.Messages.OfType<OtherTextMessageViewModel>().Any(m => m.Text == "are you there" && m.UserName == "Nurse Ana"));
-                CommunityFixture.WaitUntil(() => cell.MessageCount == 0);
+                PluginsFixture.WaitUntil(() => page.Messages.OfType<OtherTextMessageViewModel>().Any(m => m.Text == "are you there" && m.UserName == "Nurse Ana"));
+                PluginsFixture.WaitUntil(() => cell.MessageCount == 0);
                 page.Dispose();
                 chatList.Dispose();
             }
@@ -91,7 +92,7 @@ namespace miviVel.Tests.Community
                 midwife.Send(new SendMessageRequest(IdHelper.Generate<string>(), DateTime.UtcNow, "a0000005", table.TableId, "TEXT:sent while you were away"));
                 _fixture.LogIn();
 
-                CommunityFixture.WaitUntil(() => AppManager.Instance.GetManager<IMessageManager>().GetLastMessages(table.TableId)
+                PluginsFixture.WaitUntil(() => AppManager.Instance.GetManager<IMessageManager>().GetLastMessages(table.TableId)
                     .Any(m => m.Content == "TEXT:sent while you were away"));
             }
         }
@@ -116,12 +117,12 @@ namespace miviVel.Tests.Community
                 var storage = new TcpCreator($"127.0.0.1:{_fixture.Server.Port}");
                 var imageToken = pushed.Content.Split(';')[3];
                 Assert.Equal(File.ReadAllBytes(imagePath), StorageHelper.GetFile(storage, imageToken).GetBytes());
-                CommunityFixture.WaitUntil(() => page.Messages.OfType<MyImageMessageViewModel>().Any(m => m.PreviewImage != null));
+                PluginsFixture.WaitUntil(() => page.Messages.OfType<MyImageMessageViewModel>().Any(m => m.PreviewImage != null));
 
                 var previewToken = StorageHelper.UploadFile(storage, imagePath, "a0000002", null);
                 nurse.Send(new SendMessageRequest(IdHelper.Generate<string>(), DateTime.UtcNow, "a0000002", page.Id,
                     $"IMAGE:p.png;i.png;{previewToken};{previewToken}"));
-                CommunityFixture.WaitUntil(() => page.Messages.OfType<OtherImageMessageViewModel>().Any(m => m.PreviewImage != null
+                PluginsFixture.WaitUntil(() => page.Messages.OfType<OtherImageMessageViewModel>().Any(m => m.PreviewImage != null
                     && m.PreviewImage.SequenceEqual(File.ReadAllBytes(imagePath))));
                 page.Dispose();
             }
@@ -152,8 +153,8 @@ namespace miviVel.Tests.Community
             var page = new ChatTablePageViewModel(table);
             page.EditingText = "anyone?";
             page.SendTextMessageCommand.Execute(null);
-            CommunityFixture.WaitUntil(() => page.Messages.OfType<MyTextMessageViewModel>().Any());
-            CommunityFixture.WaitUntil(() => AppManager.Instance.GetManager<IMessageManager>().GetLastMessages(table.Id).Single().Status == MessageStatus.SendFail);
+            PluginsFixture.WaitUntil(() => page.Messages.OfType<MyTextMessageViewModel>().Any());
+            PluginsFixture.WaitUntil(() => AppManager.Instance.GetManager<IMessageManager>().GetLastMessages(table.Id).Single().Status == MessageStatus.SendFail);
             page.Dispose();
         }
 
@@ -165,7 +166,7 @@ namespace miviVel.Tests.Community
             var profile = new ContactProfilePageViewModel(contactId, "Nurse Ana", null);
             profile.SendMessageCommand.Execute(null);
             ChatTablePageViewModel page = null;
-            CommunityFixture.WaitUntil(() => (page = uiManager.GetPageViewModel<Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces.IChatTablePageViewModel>() as ChatTablePageViewModel) != null);
+            PluginsFixture.WaitUntil(() => (page = uiManager.GetPageViewModel<Alsaren.miviVel.Common.Client.Shared.Plugins.Community.Interfaces.IChatTablePageViewModel>() as ChatTablePageViewModel) != null);
             return page;
         }
     }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using Alsaren.IUS.Common.Client.Enums;
 using Alsaren.IUS.Common.Client.Interfaces;
 using Alsaren.IUS.Common.Client.ViewModels;
@@ -16,6 +14,8 @@ using miviVel.Mac.Helpers;
 using miviVel.Mac.Manager;
 using miviVel.Mac.Utilities;
 using miviVel.Server;
+using miviVel.Tests.Managers;
+using miviVel.Tests.Plugins;
 
 namespace miviVel.Tests.Community
 {
@@ -39,7 +39,7 @@ namespace miviVel.Tests.Community
             Server = new CloudServer(Path.Combine(AppContext.BaseDirectory, "Community", "community-seed.json"));
             Server.Start(0);
             RootFolder = Directory.CreateTempSubdirectory("miviVel").FullName;
-            ResetAppManager();
+            ManagersFixture.ResetAppManager();
 
             var address = $"127.0.0.1:{Server.Port}";
             Directory.CreateDirectory(Path.Combine(RootFolder, "Alsaren.MiviVel"));
@@ -50,7 +50,7 @@ namespace miviVel.Tests.Community
             var platformManager = new PlatformManager(() => { }, RootFolder, new DbHelper(), new ImageHelper(), new QrCodeImageCreator(),
                 action => action(), action => action(), () => { });
             AppManager.Instance.Initialize(platformManager);
-            AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
+            AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new PluginsFixture.HintRecorder(Hints));
             AppManager.Instance.GetManager<IUIManager>().RegisterMessageBoxCreator((title, message, buttons, owner, no, yes) => new YesAnswer());
             LogIn();
         }
@@ -69,7 +69,7 @@ namespace miviVel.Tests.Community
             AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IContactsManager>().LoadDataAfterShowMainPage();
             AppManager.Instance.GetManager<IMessageManager>().LoadDataAfterShowMainPage();
-            WaitUntil(() => AppManager.Instance.GetManager<IContactsManager>().ContactsAddresses.Any());
+            PluginsFixture.WaitUntil(() => AppManager.Instance.GetManager<IContactsManager>().ContactsAddresses.Any());
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace miviVel.Tests.Community
             var profile = new ContactProfilePageViewModel("a0000002", "Nurse Ana", null);
             profile.SendMessageCommand.Execute(null);
             ChatTablePageViewModel page = null;
-            WaitUntil(() => (page = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<IChatTablePageViewModel>() as ChatTablePageViewModel) != null
+            PluginsFixture.WaitUntil(() => (page = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<IChatTablePageViewModel>() as ChatTablePageViewModel) != null
                 && !page.IsDisposed);
             return page;
         }
@@ -98,50 +98,11 @@ namespace miviVel.Tests.Community
             return new OtherAccount(Server.Port, name, password);
         }
 
-        /// <summary>
-        /// Waits until the condition holds (the managers and view models work in the background).
-        /// </summary>
-        public static void WaitUntil(Func<bool> condition)
-        {
-            var end = DateTime.UtcNow.AddSeconds(10);
-            while (!Holds(condition))
-            {
-                if (DateTime.UtcNow > end)
-                {
-                    throw new TimeoutException("Condition not met");
-                }
-                Thread.Sleep(20);
-            }
-        }
-
-        /// <summary>
-        /// The view models change their lists on the threads the server's answers come on (the
-        /// main dispatcher runs inline here), so a read that meets a change is tried again.
-        /// </summary>
-        private static bool Holds(Func<bool> condition)
-        {
-            try
-            {
-                return condition();
-            }
-            catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException || e is ArgumentException)
-            {
-                return false;
-            }
-        }
-
         public void Dispose()
         {
             AppManager.Instance.GetManager<ILoginManager>().LogOffAsync(false, false, false).Wait();
-            ResetAppManager();
+            ManagersFixture.ResetAppManager();
             Server.Dispose();
-        }
-
-        private static void ResetAppManager()
-        {
-            AppManager.Instance.DisposeAllManagers();
-            typeof(AppManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(AppManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         /// <summary>
@@ -152,21 +113,6 @@ namespace miviVel.Tests.Community
             public MessageBoxResult ShowDialog()
             {
                 return MessageBoxResult.Yes;
-            }
-        }
-
-        private class HintRecorder : IHintMessageIndicator
-        {
-            private readonly ConcurrentQueue<string> _hints;
-
-            public HintRecorder(ConcurrentQueue<string> hints)
-            {
-                _hints = hints;
-            }
-
-            public void Show(string message)
-            {
-                _hints.Enqueue(message);
             }
         }
     }

@@ -33,7 +33,7 @@ namespace miviVel.Tests.Community
             {
                 var find = new AddFriendsPageViewModel { Keyword = "radio" };
                 find.SearchCommand.Execute(null);
-                CommunityFixture.WaitUntil(() => find.Users.Count == 1);
+                PluginsFixture.WaitUntil(() => find.Users.Count == 1);
                 var user = find.Users.Single();
                 Assert.Equal("a0000003", user.Id);
 
@@ -47,11 +47,11 @@ namespace miviVel.Tests.Community
                 var contacts = new ContactsTabViewModel();
                 radiologist.Send(new ApplyFriendResult(asked.ApplyId, ApplyResultStatus.Accept, ApplyType.Friend));
 
-                CommunityFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000003"));
+                PluginsFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000003"));
 
                 var remark = new SetRemarkPageViewModel("a0000003", "radiologist", "Radu") { AliasName = "Dr. X-Ray" };
                 PluginsFixture.WaitClosed(remark, () => remark.ApplyAliasNameCommand.Execute(null));
-                CommunityFixture.WaitUntil(() => contacts.Contacts.Single(c => c.Id == "a0000003").DisplayName == "Dr. X-Ray");
+                PluginsFixture.WaitUntil(() => contacts.Contacts.Single(c => c.Id == "a0000003").DisplayName == "Dr. X-Ray");
                 Assert.Empty(contactsManager.GetApplyForms("a0000001", new[] { "a0000003" }).Result);
                 var profile = new ContactProfilePageViewModel("a0000003", "Radu", null);
                 Assert.True(profile.IsFriend);
@@ -73,7 +73,7 @@ namespace miviVel.Tests.Community
                 Assert.Equal(CCR.OK, ResultMessage.Convert(surgeon.Send(new ApplyFriendRequest(ApplyType.Friend, "a0000004", "a0000001", "hello"))));
                 var contacts = new ContactsTabViewModel();
                 LocalApplyFriendInfo request = null;
-                CommunityFixture.WaitUntil(() =>
+                PluginsFixture.WaitUntil(() =>
                 {
                     contacts.ShowFriendAppliesCommand.Execute(null);
                     return (request = contacts.FriendApplies.FirstOrDefault(a => a.SenderId == "a0000004")) != null;
@@ -82,7 +82,7 @@ namespace miviVel.Tests.Community
                 contacts.AcceptFriendApplyCommand.Execute(request);
 
                 Assert.Equal("a0000001", surgeon.WaitPush(BeFriendsNotification.Convert).OtherPartyId);
-                CommunityFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000004") && contacts.FriendApplies.All(a => a.SenderId != "a0000004"));
+                PluginsFixture.WaitUntil(() => contacts.Contacts.Any(c => c.Id == "a0000004") && contacts.FriendApplies.All(a => a.SenderId != "a0000004"));
                 contacts.Dispose();
             }
         }
@@ -101,7 +101,7 @@ namespace miviVel.Tests.Community
                 _fixture.LogIn();
                 var contacts = new ContactsTabViewModel();
                 LocalApplyFriendInfo request = null;
-                CommunityFixture.WaitUntil(() =>
+                PluginsFixture.WaitUntil(() =>
                 {
                     contacts.ShowFriendAppliesCommand.Execute(null);
                     return (request = contacts.FriendApplies.FirstOrDefault(a => a.SenderId == "a0000007")) != null;
@@ -126,7 +126,7 @@ namespace miviVel.Tests.Community
                 PluginsFixture.WaitClosed(profile, () => profile.DeleteCommand.Execute(null));
 
                 Assert.Equal("a0000001", midwife.WaitPush(DeleteFriendNotification.Convert).FriendId);
-                CommunityFixture.WaitUntil(() => contacts.Contacts.All(c => c.Id != "a0000005"));
+                PluginsFixture.WaitUntil(() => contacts.Contacts.All(c => c.Id != "a0000005"));
                 var chat = AppManager.Instance.GetManager<IMessageManager>().CreateOneToOneChatAsync(new LocalUserAddress { Id = "a0000005" }).Result;
                 Assert.Equal(CreateChatTableStatus.NotFriends, chat.CreateChatTableStatus);
                 contacts.Dispose();
@@ -153,7 +153,7 @@ namespace miviVel.Tests.Community
                 var closed = false;
                 apply.ClosedRequest += (sender, e) => closed = true;
                 apply.SendCommand.Execute(null);
-                CommunityFixture.WaitUntil(() => _fixture.Hints.Contains("ApplyFail"));
+                PluginsFixture.WaitUntil(() => _fixture.Hints.Contains("ApplyFail"));
                 Assert.False(closed);
             }
         }

@@ -71,7 +71,7 @@ namespace miviVel.Tests.Community
             {
                 var groupManager = AppManager.Instance.GetManager<IGroupManager>();
                 var groupId = CreateGroupResult.Convert(nurse.Send(new CreateGroupRequest("ward", "a0000002", new[] { "a0000001" }))).GroupId;
-                CommunityFixture.WaitUntil(() => groupManager.Groups.Any(g => g.Id == groupId));
+                PluginsFixture.WaitUntil(() => groupManager.Groups.Any(g => g.Id == groupId));
 
                 var info = new GroupInfoPageViewModel(groupId, "ward");
                 info.InitDatasAsync().Wait();
@@ -98,7 +98,7 @@ namespace miviVel.Tests.Community
                 _fixture.LogIn();
                 var groupManager = AppManager.Instance.GetManager<IGroupManager>();
                 // The group's table comes as a push, which may be handled after the contact list.
-                CommunityFixture.WaitUntil(() => groupManager.Groups.Any(g => g.Id == groupId) && groupManager.GroupMembers.ContainsKey(groupId) && groupManager.GroupMembers[groupId].Count == 2);
+                PluginsFixture.WaitUntil(() => groupManager.Groups.Any(g => g.Id == groupId) && groupManager.GroupMembers.ContainsKey(groupId) && groupManager.GroupMembers[groupId].Count == 2);
 
                 var info = new GroupInfoPageViewModel(groupId, "day ward");
                 info.InitDatasAsync().Wait();
@@ -123,7 +123,7 @@ namespace miviVel.Tests.Community
 
                 PluginsFixture.WaitClosed(info, () => info.DeleteCommand.Execute(null));
                 nurse.WaitPush(GroupDismissedNotification.Convert, n => n.GroupId == groupId);
-                CommunityFixture.WaitUntil(() => groupManager.Groups.All(g => g.Id != groupId));
+                PluginsFixture.WaitUntil(() => groupManager.Groups.All(g => g.Id != groupId));
             }
         }
 
@@ -135,7 +135,7 @@ namespace miviVel.Tests.Community
         {
             var create = new AddGroupMemberPageViewModel();
             create.ConfirmCommand.Execute(null);
-            CommunityFixture.WaitUntil(() => _fixture.Hints.Contains("GroupMemberIsRequired"));
+            PluginsFixture.WaitUntil(() => _fixture.Hints.Contains("GroupMemberIsRequired"));
 
             var outcome = AppManager.Instance.GetManager<IGroupManager>().CreateGroupAsync("strangers",
                 new[] { new Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.LocalUserAddress { Id = "a0000006" } }).Result;

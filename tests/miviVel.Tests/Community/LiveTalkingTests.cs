@@ -40,11 +40,11 @@ namespace miviVel.Tests.Community
                 Assert.Equal(page.Id, started.ChatTableId);
                 Assert.Equal(LiveTalkingMode.Speech, started.LiveTalkingMode);
                 nurse.Send(new AcceptLiveTalkingRequest(started.ChatTableId));
-                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking?.State == LiveTalkingState.Accepted);
+                PluginsFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking?.State == LiveTalkingState.Accepted);
 
                 page.ChatLiveTalkingViewModel.HangUpCommand.Execute(null);
                 Assert.Equal(page.Id, nurse.WaitPush(CancelLiveTalkingNotification.Convert).ChatTableId);
-                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking == null);
+                PluginsFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking == null);
                 page.Dispose();
             }
         }
@@ -61,7 +61,7 @@ namespace miviVel.Tests.Community
                 var liveTalkingManager = AppManager.Instance.GetManager<ILiveTalkingManager>();
                 var table = ChatTableMessage.Convert(nurse.Send(new CreateChatTableRequest(new[] { "a0000002", "a0000001" })));
                 nurse.Send(new StartLiveTalkingRequest(new LiveTalkingMessage(table.TableId, "a0000002", "a0000001", LiveTalkingMode.Video)));
-                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking?.ChatTableId == table.TableId);
+                PluginsFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking?.ChatTableId == table.TableId);
 
                 var receiver = new LiveTalkingReceieverPageViewModel(liveTalkingManager.CurrentLiveTalking);
                 PluginsFixture.WaitClosed(receiver, () => receiver.AcceptCommand.Execute(null));
@@ -69,7 +69,7 @@ namespace miviVel.Tests.Community
                 Assert.Equal(LiveTalkingState.Accepted, liveTalkingManager.CurrentLiveTalking.State);
 
                 nurse.Send(new CancelLiveTalkingRequest(table.TableId, "a0000002"));
-                CommunityFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking == null);
+                PluginsFixture.WaitUntil(() => liveTalkingManager.CurrentLiveTalking == null);
                 receiver.Dispose();
             }
         }

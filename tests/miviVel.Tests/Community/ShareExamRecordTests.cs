@@ -68,11 +68,11 @@ namespace miviVel.Tests.Community
                 var uiManager = AppManager.Instance.GetManager<IUIManager>();
                 new ShareExamRecordPageViewModel(record).WriteReportCommand.Execute(null);
                 NewReportEditorPageViewModel editor = null;
-                CommunityFixture.WaitUntil(() => (editor = uiManager.GetPageViewModel<INewReportEditorPageViewModel>() as NewReportEditorPageViewModel) != null);
+                PluginsFixture.WaitUntil(() => (editor = uiManager.GetPageViewModel<INewReportEditorPageViewModel>() as NewReportEditorPageViewModel) != null);
                 Assert.Equal("Ana", AppManager.Instance.GetManager<IExamRecordManager>().SelectedExamRecord.PatientFirstName);
                 editor.ReportInfo.ElementValues[ElementTag.ReportDescription] = new TextElementValue("Seen by the nurse.");
                 PluginsFixture.WaitClosed(editor, () => editor.SubmitCommand.Execute(null));
-                CommunityFixture.WaitUntil(() => _fixture.Server.Reports.ReportsOf("r001").Any(r => r.Id == editor.ReportInfo.Id));
+                PluginsFixture.WaitUntil(() => _fixture.Server.Reports.ReportsOf("r001").Any(r => r.Id == editor.ReportInfo.Id));
             }
             finally
             {

@@ -40,7 +40,7 @@ namespace miviVel.Tests.LiveUS
             var liveUsManager = AppManager.Instance.GetManager<ILiveUSManager>();
             var terminals = new TerminalsPageViewModel();
             terminals.RefreshTerminalsCommand.Execute(null);
-            CommunityFixture.WaitUntil(() => terminals.Terminals.Count == 2);
+            PluginsFixture.WaitUntil(() => terminals.Terminals.Count == 2);
             Assert.Equal(new[] { "t001", "t002" }, terminals.Terminals.Select(t => t.Id));
             var terminal = terminals.Terminals.First();
             Assert.True(terminal.IsTerminalOnline);
@@ -51,14 +51,14 @@ namespace miviVel.Tests.LiveUS
             terminal.PlayVideoCommand.Execute(null);
             var url = $"rtmp://127.0.0.1:{_fixture.Server.Port}/live/t001";
             LivePageViewModel live = null;
-            CommunityFixture.WaitUntil(() => (live = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ITerminalVideoPageViewModel>() as LivePageViewModel) != null
+            PluginsFixture.WaitUntil(() => (live = AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<ITerminalVideoPageViewModel>() as LivePageViewModel) != null
                 && live.MainVideoViewModel.LiveUrl == url);
             Assert.Equal(url + "/camera", live.DeputyVideoViewModel.LiveUrl);
             Assert.Equal("t001", liveUsManager.PlayingTerminalId);
             Assert.Equal(LiveStatus.ConnectionFail, live.MainVideoViewModel.VideoStatus);
 
             live.CloseCommand.Execute(null);
-            CommunityFixture.WaitUntil(() => string.IsNullOrEmpty(liveUsManager.PlayingTerminalId));
+            PluginsFixture.WaitUntil(() => string.IsNullOrEmpty(liveUsManager.PlayingTerminalId));
             terminals.Dispose();
         }
 
@@ -112,11 +112,11 @@ namespace miviVel.Tests.LiveUS
                 var page = CommunityFixture.OpenChatWithNurse();
                 nurse.Send(new SendMessageRequest(IdHelper.Generate<string>(), DateTime.UtcNow, "a0000002", page.Id, "LIVE:t003:Ward"));
                 OtherLiveMessageViewModel message = null;
-                CommunityFixture.WaitUntil(() => (message = page.Messages.OfType<OtherLiveMessageViewModel>().FirstOrDefault()) != null);
+                PluginsFixture.WaitUntil(() => (message = page.Messages.OfType<OtherLiveMessageViewModel>().FirstOrDefault()) != null);
 
                 message.TouchCommand.Execute(null);
                 var live = page.ChatLiveTalkingViewModel.TerminalLive;
-                CommunityFixture.WaitUntil(() => live.MainVideoViewModel.LiveUrl == $"rtmp://127.0.0.1:{_fixture.Server.Port}/live/t003");
+                PluginsFixture.WaitUntil(() => live.MainVideoViewModel.LiveUrl == $"rtmp://127.0.0.1:{_fixture.Server.Port}/live/t003");
                 Assert.Equal("Ward", live.MainVideoViewModel.Description);
                 Assert.DoesNotContain("TerminalOffLine", _fixture.Hints);
                 page.Dispose();

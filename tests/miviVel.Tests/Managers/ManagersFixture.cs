@@ -59,7 +59,7 @@ namespace miviVel.Tests.Managers
         /// <summary>
         /// Ends the managers registered so far and leaves an app manager as a process starts with.
         /// </summary>
-        private static void ResetAppManager()
+        internal static void ResetAppManager()
         {
             AppManager.Instance.DisposeAllManagers();
             typeof(AppManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

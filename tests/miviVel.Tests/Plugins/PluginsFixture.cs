@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Alsaren.IUS.Common.Client.Enums;
@@ -16,6 +15,7 @@ using miviVel.Mac.Helpers;
 using miviVel.Mac.Manager;
 using miviVel.Mac.Utilities;
 using miviVel.Server;
+using miviVel.Tests.Managers;
 
 namespace miviVel.Tests.Plugins
 {
@@ -56,7 +56,7 @@ namespace miviVel.Tests.Plugins
         /// </summary>
         public void Restart()
         {
-            ResetAppManager();
+            ManagersFixture.ResetAppManager();
             var platformManager = new PlatformManager(() => { }, RootFolder, new DbHelper(), new ImageHelper(), new QrCodeImageCreator(),
                 action => action(), action => action(), () => { });
             AppManager.Instance.Initialize(platformManager);
@@ -121,12 +121,12 @@ namespace miviVel.Tests.Plugins
         }
 
         /// <summary>
-        /// Waits until the condition holds (the view models work in the background).
+        /// Waits until the condition holds (the managers and view models work in the background).
         /// </summary>
         public static void WaitUntil(Func<bool> condition)
         {
             var end = DateTime.UtcNow.AddSeconds(10);
-            while (!condition())
+            while (!Holds(condition))
             {
                 if (DateTime.UtcNow > end)
                 {
@@ -136,17 +136,26 @@ namespace miviVel.Tests.Plugins
             }
         }
 
-        public void Dispose()
+        /// <summary>
+        /// The view models change their lists on the threads the server's answers come on (the
+        /// main dispatcher runs inline here), so a read that meets a change is tried again.
+        /// </summary>
+        private static bool Holds(Func<bool> condition)
         {
-            ResetAppManager();
-            Server.Dispose();
+            try
+            {
+                return condition();
+            }
+            catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException || e is ArgumentException)
+            {
+                return false;
+            }
         }
 
-        private static void ResetAppManager()
+        public void Dispose()
         {
-            AppManager.Instance.DisposeAllManagers();
-            typeof(AppManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(AppManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            ManagersFixture.ResetAppManager();
+            Server.Dispose();
         }
 
         private class MessageRecorder : IMessageBox
@@ -167,7 +176,7 @@ namespace miviVel.Tests.Plugins
             }
         }
 
-        private class HintRecorder : IHintMessageIndicator
+        internal class HintRecorder : IHintMessageIndicator
         {
             private readonly ConcurrentQueue<string> _hints;
 

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
-using Alsaren.IUS.Common.Client.Interfaces;
 using Alsaren.miviVel.Common.Client.Shared.Managers;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces;
 using Alsaren.miviVel.Protocol.Infrastructures;
 using miviVel.Tests.Managers;
+using miviVel.Tests.Plugins;
 
 namespace miviVel.Tests.Training
 {
@@ -29,7 +29,7 @@ namespace miviVel.Tests.Training
             AppManager.Instance.GetManager<ILocalDataManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<ITrainingManager>().LoadDataBeforeShowMainPage();
             AppManager.Instance.GetManager<IAccountManager>().LoadDataAfterShowMainPage();
-            AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new HintRecorder(Hints));
+            AppManager.Instance.GetManager<IUIManager>().RegisterHintMessageIndicatorCreator(() => new PluginsFixture.HintRecorder(Hints));
         }
 
         public new void Dispose()
@@ -53,21 +53,6 @@ namespace miviVel.Tests.Training
                 Thread.Sleep(20);
             }
             return true;
-        }
-
-        private class HintRecorder : IHintMessageIndicator
-        {
-            private readonly ConcurrentQueue<string> _hints;
-
-            public HintRecorder(ConcurrentQueue<string> hints)
-            {
-                _hints = hints;
-            }
-
-            public void Show(string message)
-            {
-                _hints.Enqueue(message);
-            }
         }
     }
 }
