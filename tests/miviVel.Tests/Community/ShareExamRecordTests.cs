@@ -80,5 +80,29 @@ namespace miviVel.Tests.Community
                 _fixture.LogIn();
             }
         }
+
+        /// <summary>
+        /// A colleague the record was never shared with presses AddReport on it: the server gives
+        /// no record, so no editor opens and the program goes on.
+        /// </summary>
+        [Fact]
+        public void AnExamRecordTheServerDoesNotGiveOpensNoEditor()
+        {
+            _fixture.LogOff();
+            _fixture.LogIn("radiologist", "radio123");
+            try
+            {
+                var page = new ShareExamRecordPageViewModel(new ShareExamRecordMessageParameter("r001", "Ana Pop", "Clinic", "Terminal 1"));
+                PluginsFixture.WaitUntil(() => !page.IsBusy);
+                page.WriteReportCommand.Execute(null);
+                PluginsFixture.WaitUntil(() => !page.IsBusy);
+                Assert.Null(AppManager.Instance.GetManager<IUIManager>().GetPageViewModel<INewReportEditorPageViewModel>());
+            }
+            finally
+            {
+                _fixture.LogOff();
+                _fixture.LogIn();
+            }
+        }
     }
 }

@@ -100,7 +100,20 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical
 
         public async Task<ExamRecord> GetExamRecordByIdAsync(string examRecordId)
         {
-            return FindHeld(examRecordId) ?? await _cloudClientManager.Remedical.GetExamRecordAsync(examRecordId);
+            var held = FindHeld(examRecordId);
+            if (held != null)
+            {
+                return held;
+            }
+            try
+            {
+                return await _cloudClientManager.Remedical.GetExamRecordAsync(examRecordId);
+            }
+            catch (InvalidOperationException e)
+            {
+                Logger.WriteLineError($"The server gives no exam record {examRecordId}: {e.Message}");
+                return null;
+            }
         }
 
         public void FinishRecord(string examRecordId)

@@ -8,8 +8,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
     /// </summary>
     public class HeadImagePreviewViewModel : BasePageViewModel, IHeadImagePreviewViewModel
     {
+        public string AvatarImageToken { get; }
+
         public HeadImagePreviewViewModel(string avatarImageToken)
         {
+            AvatarImageToken = avatarImageToken;
         }
     }
 }
