@@ -39,7 +39,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Common.ViewModels
 
         private async void OnLoadedAsync()
         {
-            await DoActionAsync();
+            try
+            {
+                await DoActionAsync();
+            }
+            catch (Exception)
+            {
+                // The dialog stays open and busy when the action fails.
+            }
         }
 
         #endregion
