@@ -14,10 +14,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Carotid.CarotidMeasure
                 return false;
             }
             
-            // A press while waiting first drops any previous feature, so the start block below
+            // A press after a finished range first drops any previous feature, so the start block below
             // builds a new one for each range.
             switch (DrawingStatus) {
-                case Data.MeasureDrawingStatus.Waiting: {
+                case Data.MeasureDrawingStatus.Finished: {
                 switch (args.MouseActionEnum) {
                     case Data.MouseActionEnum.MouseDown: {
                         Feature = null;
