@@ -519,12 +519,17 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
                                                                  .ToList();
                 var newTableMemberList = localTableMembers.Where(x => oldLocalTableMembers.All(t => t.MemberId != x.MemberId))
                                                           .ToList();
+                var revivedTableMemberList = oldLocalTableMembers.Where(
+                    m => m.IsRemoved && localTableMembers.Any(t => t.MemberId == m.MemberId))
+                                                                 .ToList();
+                revivedTableMemberList.ForEach(m => m.IsRemoved = false);
                 foreach (var item in deletedTableMemberList)
                 {
                     item.IsRemoved = true;
                 }
                 LocalDataManager.StoreMany(deletedTableMemberList);
                 LocalDataManager.StoreMany(newTableMemberList);
+                LocalDataManager.StoreMany(revivedTableMemberList);
 
 
                 // Keeps only active rows whose member appears in the incoming list under a
