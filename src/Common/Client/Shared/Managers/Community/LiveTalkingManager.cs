@@ -287,16 +287,16 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
 
         private void OnCancelLiveTalkingReceived(object sender, CancelLiveTalkingEventArgs e)
         {
-            // The heartbeat is stopped before the chat table check, even when the cancel is for
-            // another chat table.
-            StopLiveTalkingHeartrateKeeper();
-
+            // The heartbeat is stopped only when the cancel is for the current chat table.
             lock (_currentLiveTalkingLocker)
             {
+                var isCurrent = false;
                 try
                 {
-                    if (CurrentLiveTalking != null && CurrentLiveTalking.ChatTableId == e.ChatTableId)
+                    isCurrent = CurrentLiveTalking != null && CurrentLiveTalking.ChatTableId == e.ChatTableId;
+                    if (isCurrent)
                     {
+                        StopLiveTalkingHeartrateKeeper();
                         StopLives();
                         CurrentLiveTalking = null;
                         CancelLiveTalkingReceived?.Invoke(this, e.ChatTableId);
@@ -308,9 +308,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Community
                 }
                 finally
                 {
-                    // The current call is cleared whatever chat table the cancel named, including
-                    // calls on other tables.
-                    CurrentLiveTalking = null;
+                    // The current call is cleared only when the cancel named its chat table.
+                    if (isCurrent)
+                    {
+                        CurrentLiveTalking = null;
+                    }
                 }
             }
         }
