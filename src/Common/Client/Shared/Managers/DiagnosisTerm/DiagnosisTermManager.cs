@@ -464,10 +464,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.DiagnosisTerm {
             XDocument xdoc;
             // DTDs are ignored and no resolver is set, so external entities in the legacy file are
             // never fetched.
+            try{
             using (var reader = XmlReader.Create(filePath, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null })) {
                 xdoc = XDocument.Load(reader);
             }
-            try{
                 var  xElement = xdoc.Element("TermType");
                 if (xElement != null){
                     var  xmlTerms = xElement.Elements("DiagnoseTerm");
@@ -506,13 +506,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.DiagnosisTerm {
         }
 
         /// <summary>
-        /// The setter does nothing while no template is selected or when the same template is set
+        /// The setter does nothing when the value is null or when the same template is set
         /// again. It loads the new template by name and makes it the default.
         /// </summary>
         public TermTemplate SelectedTemplate {
             get { return _selectedTemplate; }
             set {
-                if (_selectedTemplate != null && _selectedTemplate != value) {
+                if (value != null && _selectedTemplate != value) {
                     _selectedTemplate = value;
                     Load(_selectedTemplate.Name);
                     DefaultTemplateName = _selectedTemplate.Name;
