@@ -39,7 +39,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSal
 
         static RmControlMessage()
         {
-            Formatter = new BinaryFormatter();
+            Formatter = new BinaryFormatter { Binder = new MessageTypeBinder() };
         }
 
         protected RmControlMessage()
@@ -124,6 +124,22 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSal
         {
             SenderAccount = info.GetString("SenderAccount");
             SenderMessageId = info.GetString("SenderMessageId");
+        }
+
+        /// <summary>
+        /// 仅允许远控消息类型及简单值类型参与反序列化
+        /// </summary>
+        private sealed class MessageTypeBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type != null && (typeof(RmControlMessage).IsAssignableFrom(type) || type.IsEnum || type.IsPrimitive || type == typeof(string)))
+                {
+                    return type;
+                }
+                throw new SerializationException("Unexpected type: " + typeName);
+            }
         }
     }
 }
