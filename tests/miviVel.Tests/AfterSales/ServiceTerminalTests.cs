@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -85,27 +86,37 @@ namespace miviVel.Tests.AfterSales
 
         /// <summary>
         /// The terminal packs the logs from the first day up to the end of the last one; the
-        /// archive is downloaded into the terminal's folder. t002 takes the task as a script.
+        /// archive is downloaded into the terminal's folder. t002 takes the task as a script, here
+        /// from a computer whose culture writes dates and times with dots.
         /// </summary>
         [Theory]
-        [InlineData("t001", "US-01(Ward 1)")]
-        [InlineData("t002", "US-02(Ward 2)")]
-        public void GetLogDownloadsTheLogsOfTheDateRange(string terminalId, string folder)
+        [InlineData("t001", "US-01(Ward 1)", "")]
+        [InlineData("t002", "US-02(Ward 2)", "fi-FI")]
+        public void GetLogDownloadsTheLogsOfTheDateRange(string terminalId, string folder, string culture)
         {
-            var row = Connected(terminalId);
-
-            row.GetLogCommand.Execute(null);
-            var range = (SelectDateRangePageViewModel)_uiManager.GetPageViewModel<ISelectDateRangePageViewModel>();
-            range.SelectDateType = DateType.CustomTimeRange.ToString();
-            range.DateTimeFrom = new DateTime(2025, 6, 1, 0, 0, 0, DateTimeKind.Utc);
-            range.DateTimeTo = new DateTime(2025, 6, 3, 0, 0, 0, DateTimeKind.Utc);
-            range.ConfirmCommand.Execute(null);
-
-            Assert.True(WaitUntil(() => row.TaskDetailType == DetailType.GetLogSuccess && !row.Working));
-            Assert.True(row.OpenFolderCommand.IsVisible);
-            using (var zip = ZipFile.OpenRead(Path.Combine(_downloadFolder, folder, "2025-06-01~2025-06-03.zip")))
+            var previous = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try
             {
-                Assert.Equal(new[] { "scanner-0601.log", "scanner-0603.log" }, zip.Entries.Select(e => e.Name).OrderBy(n => n));
+                var row = Connected(terminalId);
+
+                row.GetLogCommand.Execute(null);
+                var range = (SelectDateRangePageViewModel)_uiManager.GetPageViewModel<ISelectDateRangePageViewModel>();
+                range.SelectDateType = DateType.CustomTimeRange.ToString();
+                range.DateTimeFrom = new DateTime(2025, 6, 1, 0, 0, 0, DateTimeKind.Utc);
+                range.DateTimeTo = new DateTime(2025, 6, 3, 0, 0, 0, DateTimeKind.Utc);
+                range.ConfirmCommand.Execute(null);
+
+                Assert.True(WaitUntil(() => row.TaskDetailType == DetailType.GetLogSuccess && !row.Working));
+                Assert.True(row.OpenFolderCommand.IsVisible);
+                using (var zip = ZipFile.OpenRead(Path.Combine(_downloadFolder, folder, "2025-06-01~2025-06-03.zip")))
+                {
+                    Assert.Equal(new[] { "scanner-0601.log", "scanner-0603.log" }, zip.Entries.Select(e => e.Name).OrderBy(n => n));
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = previous;
             }
         }
 

@@ -63,8 +63,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSal
                 {
                     var parameters = new List<AdditionParameterMessage>
                     {
-                        new AdditionParameterMessage("BeginTime", "string", _from.ToString("yyyy/MM/dd HH:mm:ss")),
-                        new AdditionParameterMessage("EndTime", "string", _to.ToString("yyyy/MM/dd HH:mm:ss")),
+                        new AdditionParameterMessage("BeginTime", "string", _from.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)),
+                        new AdditionParameterMessage("EndTime", "string", _to.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)),
                     };
                     return await RemoteManager.RunScriptAsync(Terminal.Id, Terminal.MainVersion, parameters, RemoteMaintenanceType.GetLog);
                 }
