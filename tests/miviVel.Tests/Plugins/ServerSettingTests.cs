@@ -50,13 +50,15 @@ namespace miviVel.Tests.Plugins
 
         /// <summary>
         /// An address with a space, only digits, a numeric host of fewer than four parts, more
-        /// than one colon, or one already listed is refused with a hint, and nothing is added.
+        /// than one colon, a port that is not a number, or one already listed is refused with a hint,
+        /// and nothing is added.
         /// </summary>
         [Theory]
         [InlineData("my server", "InvalidServer")]
         [InlineData("12345", "CheckServerAddress")]
         [InlineData("10.1:80", "CheckServerAddress")]
         [InlineData("a:1:2", "CheckServerAddress")]
+        [InlineData("localhost:abc", "CheckServerAddress")]
         [InlineData("", "CheckServerAddress")]
         [InlineData(null, "ServerExist")]
         public void AWrongAddressIsRefused(string address, string hint)

@@ -128,6 +128,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
             {
                 return AddServerResult.WrongFormat;
             }
+            int port;
+            if (arr.Length == 2 && !int.TryParse(arr[1], out port))
+            {
+                return AddServerResult.WrongFormat;
+            }
             var parts = arr[0].Split('.');
             // A host with fewer than four dot parts made entirely of digits, such as "10.1", is
             // rejected. Four numeric parts, as in an IPv4 address, pass on to resolution.
@@ -148,7 +153,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
             if (ipAddress == null)
             {
                 //域名转IP失败
-                var url = DedaultServerUrl.ServerAddress;
+                var url = DedaultServerUrl?.ServerAddress;
                 if (!string.IsNullOrEmpty(url))
                 {
                     var portIndex = url.IndexOf(':');
@@ -182,7 +187,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
                         ServerUrls.Add(item);
                         // The parameter source is rewritten from the current list while keeping
                         // the current default selection, and the result is then persisted.
-                        _parameter.ChangeSource(ServerUrls.Select(x=>x.ServerName).ToList(),DedaultServerUrl.ServerName);
+                        _parameter.ChangeSource(ServerUrls.Select(x=>x.ServerName).ToList(),DedaultServerUrl?.ServerName ?? _parameter.Value);
                         _systemManager.AddServerItemParameter(new StringParameter()
                         {
                             Name = item.ServerName,
@@ -268,7 +273,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data
             {
                 ServerUrls.Remove(deletedItem);
                 // The default server name is kept even if the deleted item was the default.
-                _parameter.ChangeSource(ServerUrls.Select(x=>x.ServerName).ToList(),DedaultServerUrl.ServerName);
+                _parameter.ChangeSource(ServerUrls.Select(x=>x.ServerName).ToList(),DedaultServerUrl?.ServerName ?? _parameter.Value);
                 _systemManager.SaveUserCommonSetting();
                 return true;
             }
