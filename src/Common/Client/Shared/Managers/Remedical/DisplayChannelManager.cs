@@ -111,10 +111,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical
             }
 
             _currentDisplayChannel.DownloadProgressChanged -= OnCurrentDownloadImagesProgressChanged;
-            // 关闭显示通道
-            _currentDisplayChannel?.Dispose();
 
-            // ImageCount is read after Dispose, and the thread is stopped only for multi-image
+            // ImageCount is read before Dispose, and the thread is stopped only for multi-image
             // channels, matching where CreateDisplayChannel started one.
             if (_currentDisplayChannel?.ImageCount > 1)
             {
@@ -138,6 +136,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical
                     _downloadThread = null;
                 }
             }
+
+            // A download that ended during the wait may have queued the remaining images again.
+            CancelDownloadLeftImages();
+
+            // 关闭显示通道
+            _currentDisplayChannel?.Dispose();
         }
 
         private void CloseThirdDisplayChannel()
@@ -245,8 +249,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical
 
                     // The previous channel is closed before the cache is synced and the new one is
                     // created.
-                    CurrentDisplayChannel = null;
-                    _currentChannelArgs = new ChannelArgs(examData, imageQuality);
+                    lock (_channelLocker)
+                    {
+                        CurrentDisplayChannel = null;
+                        _currentChannelArgs = new ChannelArgs(examData, imageQuality);
+                    }
 
                     var localDataManager = AppManager.Instance.GetManager<ILocalDataManager>();
                     // The cache is kept per account: MiviVelFolder/AccountId/DisplayCache.
@@ -265,11 +272,15 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical
 
                     lock (_channelLocker)
                     {
-                        // A channel that is not connected is never made current, but its args stay
-                        // and later identical requests are treated as duplicates.
+                        // A channel that is not connected is never made current, and its args are
+                        // cleared so the same request can be retried.
                         if (display != null && display.IsConnected)
                         {
                             CurrentDisplayChannel = display;
+                        }
+                        else
+                        {
+                            _currentChannelArgs = null;
                         }
                     }
 
