@@ -48,8 +48,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
         {
             try
             {
-                // With no file on disk, the mapping in memory is kept as it was, including the
-                // previous user's entries.
+                // With no file on disk, the mapping starts empty for this user.
+                ImageMapping = new FileMapping { ImageTokenMapping = new List<ImageTokenMapping>() };
                 if (File.Exists(_mappingFile))
                 {
                     ImageMapping = JsonHelper.GetModelFromJsonFile<FileMapping>(_mappingFile);
