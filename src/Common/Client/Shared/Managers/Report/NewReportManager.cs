@@ -153,11 +153,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report {
                         if(ageValue != null) {
                             var patientInfo = examDatas.FirstOrDefault()?.PatientInfo;
                             if(patientInfo!=null) {
-                                // The age is the difference in calendar years, not the completed
-                                // years. For example, born in December 2000 and viewed in January
-                                // 2024 gives "24", even though the patient is 23. A null birthday
+                                // The age is counted in completed years. A null birthday
                                 // clears the age.
-                                ageValue.Value = patientInfo.Birthday == null ? string.Empty : (DateTime.Now.Year - patientInfo.Birthday.Value.Year).ToString();
+                                ageValue.Value = patientInfo.Birthday == null ? string.Empty : GetAgeText(patientInfo.Birthday.Value);
                             }
                         }
                     }
@@ -489,6 +487,15 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report {
 
         #region 私有方法
 
+        private static string GetAgeText(DateTime birthday) {
+            var now = DateTime.Now;
+            var age = now.Year - birthday.Year;
+            if (birthday.Date > now.Date.AddYears(-age)) {
+                age--;
+            }
+            return age.ToString();
+        }
+
         private void ChangePatientAgeToTextElementValue(ReportInfo reportInfo) {
             IElementValue patientAgeElementValue;
             if (reportInfo.ElementValues.TryGetValue(ElementTag.PatientAge, out patientAgeElementValue)) {
@@ -604,7 +611,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report {
         /// <param name="patientInfo"></param>
         private void InitializeDefaultElementValues(ReportInfo reportInfo, ExamRecord examRecord, PatientInfo patientInfo) {
             //病人年龄
-            var patientAge = patientInfo == null || patientInfo.Birthday == null ? string.Empty : (DateTime.Now.Year - patientInfo.Birthday.Value.Year).ToString();
+            var patientAge = patientInfo == null || patientInfo.Birthday == null ? string.Empty : GetAgeText(patientInfo.Birthday.Value);
             //病人性别
             var patientGender = string.Empty;
             if (patientInfo != null) {

@@ -268,11 +268,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
             if (patientInfo.Birthday != null)
             {
                 list.Add(new PatienInfoProperty("Birthday", patientInfo.Birthday.Value.ToLocalTime().ToString("yyyy/MM/dd")));
-                // Age is the difference in calendar years only, so it reads one year high until
-                // the birthday has passed this year.
-                list.Add(new PatienInfoProperty("Age",
-                    (DateTime.Now.Year - patientInfo.Birthday.Value.ToLocalTime().Year).ToString(CultureInfo
-                        .InvariantCulture)));
+                // Age counts full years, so a birthday still ahead this year is not yet counted.
+                var birthday = patientInfo.Birthday.Value.ToLocalTime().Date;
+                var age = DateTime.Now.Year - birthday.Year;
+                if (birthday > DateTime.Now.Date.AddYears(-age))
+                {
+                    age--;
+                }
+                list.Add(new PatienInfoProperty("Age", age.ToString(CultureInfo.InvariantCulture)));
             }
 
             if (patientInfo.Weight != null)
