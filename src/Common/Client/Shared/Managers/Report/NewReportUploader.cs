@@ -85,13 +85,16 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
                 Task.Factory.StartNew(() =>
                                           {
                                               // Entities is a plain List that is also modified
-                                              // from the upload queue and retries, so these calls
-                                              // can interleave with other writers.
+                                              // from the upload queue and retries, so all access
+                                              // to it is done under a lock on the list.
+                                              lock (Entities)
+                                              {
                                               Entities.Clear();
                                               foreach (UploadInfo item in _localDataManager.GetAll<UploadInfo>().ToList()
                                                   )
                                               {
                                                   Entities.Add(item);
+                                              }
                                               }
 
                                               // The image mapping is scoped to the current account
@@ -117,7 +120,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
 
         public UploadInfo GetUploadInfoByRecordId(string recordId)
         {
-            return Entities.FirstOrDefault(e => e.GetExamRecordId() == recordId);
+            lock (Entities)
+            {
+                return Entities.FirstOrDefault(e => e.GetExamRecordId() == recordId);
+            }
         }
 
         #endregion
@@ -378,11 +384,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
         {
             // Matches on exam record id, so a new upload for the same record replaces the earlier
             // entry in the list.
-            UploadInfo oldInfo = Entities.FirstOrDefault(e => e.GetExamRecordId() == uploadInfo.GetExamRecordId());
-            if (oldInfo != null)
-                Entities.Remove(oldInfo);
+            lock (Entities)
+            {
+                UploadInfo oldInfo = Entities.FirstOrDefault(e => e.GetExamRecordId() == uploadInfo.GetExamRecordId());
+                if (oldInfo != null)
+                    Entities.Remove(oldInfo);
 
-            Entities.Add(uploadInfo);
+                Entities.Add(uploadInfo);
+            }
         }
 
         private void Finish(IEnumerable<UploadInfo> uploadInfoes)
