@@ -111,7 +111,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.ReportTemplate
             else
             {
                 reportTemplateDocument.Id = item.Id;
-                item = reportTemplateDocument;
+                var index = _reportTemplates.IndexOf(item);
+                _reportTemplates.Remove(item);
+                _reportTemplates.Insert(index, reportTemplateDocument);
+                if (_defaultReportTemplate == item)
+                {
+                    _defaultReportTemplate = reportTemplateDocument;
+                }
             }
             _localDataManager.Store(reportTemplateDocument);
         }
