@@ -581,7 +581,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers
             {
                 var server = this.GetParameter<EnumStringParameter>("Server");
                 commonSetting.Add("Server", server);
-                SaveUserCommonSetting();
+                versionChanged = true;
             }
             else
             {
