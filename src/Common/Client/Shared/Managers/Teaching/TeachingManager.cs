@@ -112,11 +112,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Teaching
         }
 
         /// <summary>
-        /// The distribution record list is not cleared here, so its entries survive a cache clear.
+        /// The distribution record list is cleared here as well.
         /// </summary>
         public void ClearCache()
         {
             _examPapers?.Clear();
+
+            _distributionRecords?.Clear();
 
             _classes?.Clear();
 
@@ -175,7 +177,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Teaching
         /// </summary>
         public async void GetAllClasses()
         {
-            await GetClasses(0);
+            try
+            {
+                await GetClasses(0);
+            }
+            catch (Exception e)
+            {
+                Logger.WriteLineError($"Get all classes async Failed: {e}");
+            }
         }
 
         /// <summary>
