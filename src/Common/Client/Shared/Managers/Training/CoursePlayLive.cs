@@ -107,9 +107,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
             {
                 var liveusManager = AppManager.Instance.GetManager<ILiveUSManager>();
                 var playTerminalVideoRet = liveusManager.PlayTerminalVideo(TerminalId);
-                // Unlike the student path, only a null reply is rejected here; the Status flag is
-                // not checked.
-                if (playTerminalVideoRet == null)
+                // As on the student path, a null or failed reply is rejected here.
+                if (playTerminalVideoRet == null || playTerminalVideoRet.Status == false)
                 {
                     RaiseOnIsLiveChanged();
                     return;

@@ -30,7 +30,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         {
             var result = AppManager.Instance.GetManager<ILiveUSManager>().PlayTerminalVideo(DeviceId);
 
-            if (result == null)
+            if (result == null || result.Status == false)
                 return string.Empty;
 
             var nofication = result.ChannelDatass.UrlNotifications.FirstOrDefault(x => x.Description == ChannelDescription.TerminalChannel);

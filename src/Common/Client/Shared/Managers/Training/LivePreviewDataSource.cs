@@ -27,7 +27,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         protected override string SendTerminalPlayRequest()
         {
             var result = AppManager.Instance.GetManager<ILiveUSManager>().PlayTerminalVideo(DeviceId);
-            if (result == null)
+            if (result == null || result.Status == false)
                 return string.Empty;
 
             // Only the terminal-channel URL is used. If there is no result or no such
