@@ -95,6 +95,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         {
             // Throws if _pushConfiguration is null. Set it with SetPushConfiguration before going
             // live.
+            Stop();
             _livePusher = PlatformManager.PushHelper.CreatePusher(_pushConfiguration, LiveUrl);
             _livePusher.StatusChanged += OnStatusChanged;
             try
@@ -118,13 +119,16 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         /// </summary>
         private void OnEnablePrevieChanging()
         {
-            // Turning preview off disposes the pusher, so no old preview object is left to affect
-            // the next playback.
+            // Turning preview off while not live disposes the pusher, so no old preview object is
+            // left to affect the next playback.
             if ((EnablePreview) && _livePusher != null)
             {
                 _livePusher.PreviewImageReceived -= OnPreviewImageReceived;
-                _livePusher.Dispose();
-                _livePusher = null;
+                if (!IsLive)
+                {
+                    _livePusher.Dispose();
+                    _livePusher = null;
+                }
             }
 
             BeforeEnablePreview?.Invoke(this, EventArgs.Empty);
