@@ -300,8 +300,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         }
 
         /// <summary>
-        /// When a source stops, its policy picks a muted live source to take over the audio, then
-        /// the stopped source itself is muted so no stopped source holds the audio.
+        /// When a source carrying audio stops, its policy picks a muted live source to take over
+        /// the audio, then the stopped source itself is muted so no stopped source holds the audio.
         /// </summary>
         private void OnAfterLiveStopped(object sender, EventArgs e)
         {
@@ -327,7 +327,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
                 mutePolicy = _mutePolicies[LiveMode.Terminal];
             }
             //设置外音
-            var deivce = mutePolicy.NeedAtachAudio(sendMode.IsLive == false);
+            var deivce = mutePolicy.NeedAtachAudio(sendMode.IsMute == false);
             switch (deivce)
             {
                 case LiveDeivce.Screen:
