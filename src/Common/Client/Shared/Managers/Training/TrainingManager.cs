@@ -327,9 +327,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
                 var oldCourse = _appliedCourses.FirstOrDefault(m => m.Id == localCourse.Id);
                 if (oldCourse != null)
                 {
-                    // A poster is only re-uploaded when the stored course already had one. The
+                    // A poster is only checked for upload when the updated course has one. The
                     // server update itself runs whether or not a poster exists.
-                    if (!string.IsNullOrEmpty(oldCourse.Poster))
+                    if (!string.IsNullOrEmpty(localCourse.Poster))
                     {
                         string url = _miviVelClientManager.Training.GetStorageUrl();
                         if (string.IsNullOrWhiteSpace(url))
@@ -408,6 +408,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         public bool RefreshAppliedCourses(string keyWord, IEnumerable<CourseFilter> filters)
         {
             Logger.WriteLineInfo("Start Refresh Applied course");
+            _localDataManager.DeleteMany(_appliedCourses);
             _appliedCourses.Clear();
             _pageIndex = 0;
             // The first page is loaded synchronously, after the list has been cleared and the page
@@ -583,13 +584,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
         public async Task GetMoreCourseMembersByTeacherAsync(string courseId, string keyWord)
         {
             // A short page leaves the index where it is, so the next call asks for the same page
-            // again and appends whatever it returns.
+            // again and appends only the members of it that are not already loaded.
             var members = (await _miviVelClientManager.Training.GetCourseMembersByTeacherAsync(courseId, _memberPageIndex, MemberPageSize, keyWord)).ToList();
+            var alreadyLoaded = _members.Count - _memberPageIndex * MemberPageSize;
             if (members.Count >= MemberPageSize)
             {
                 _memberPageIndex++;
             }
-            _members.AddRange(members);
+            _members.AddRange(members.Skip(alreadyLoaded).ToList());
         }
         /// <summary>
         /// 重新开启直播
