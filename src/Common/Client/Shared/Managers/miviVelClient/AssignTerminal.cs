@@ -38,8 +38,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
         {
             _accountId = accountId;
             _clientLeaf = clientLeaf;
-            // Subscribes without a matching unsubscribe, so Dispose leaves this handler attached
-            // to the leaf's MessageArrived event.
+            // Dispose detaches this handler from the leaf's MessageArrived event.
             _clientLeaf.MessageArrived += OnMessageArrived;
         }
 
@@ -473,6 +472,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
         public void Dispose()
         {
             _accountId = string.Empty;
+            if (_clientLeaf != null)
+            {
+                _clientLeaf.MessageArrived -= OnMessageArrived;
+            }
             _clientLeaf = null;
         }
     }
