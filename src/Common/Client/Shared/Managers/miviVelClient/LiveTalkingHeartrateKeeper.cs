@@ -40,12 +40,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
         }
 
         /// <summary>
-        /// Calling Start twice without a Stop starts a second loop. After a Stop, the event stays
-        /// signalled, so a restarted loop runs without waiting.
+        /// Calling Start twice without a Stop starts a second loop. Start clears the event left
+        /// signalled by a Stop, so a restarted loop waits the interval again.
         /// </summary>
         public void Start()
         {
             _stopped = false;
+            _waitEvent.Reset();
             DoHeartRate();
         }
 
