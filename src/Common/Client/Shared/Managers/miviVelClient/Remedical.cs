@@ -773,9 +773,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
 		{
 			var request = new DeleteRecordDataCommentRequest(examDataCommentId);
 			var response = await _clientLeaf.SendAsync(request);
-			// Only a missing response counts as failure; any reply, error results included, is
-			// accepted.
-			if (response == null)
+			// Only an OK result counts as success; a missing response or any other result fails.
+			if (ResultMessage.Convert(response) != CCR.OK)
 			{
 				throw new InvalidOperationException("DeleteExamDataComment");
 			}
