@@ -227,9 +227,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
 
         public string StoreFile(byte[] imageBytes)
         {
+            ClientLeaf clientLeaf = null;
             try
             {
-                var clientLeaf = LeafCreator(_recportUrlsCache.GetServerInfo(ReportServerType.DefaultStorageServer));
+                clientLeaf = LeafCreator(_recportUrlsCache.GetServerInfo(ReportServerType.DefaultStorageServer));
 
                 using (MemoryStream stream = new MemoryStream(imageBytes))
                 {
@@ -256,15 +257,20 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
                 // return, so callers must check for null.
                 Logger.WriteLineError($"Store file failed: error:{ex}");
             }
+            finally
+            {
+                clientLeaf?.Close();
+            }
             return null;
         }
 
         public async Task<string> StoreFileAsync(byte[] imageBytes)
         {
+            ClientLeaf clientLeaf = null;
             try
             {
                 var recportUrlsCache = _recportUrlsCache.GetServerInfo(ReportServerType.DefaultStorageServer);
-                var clientLeaf = LeafCreator(recportUrlsCache);
+                clientLeaf = LeafCreator(recportUrlsCache);
 
                 using (MemoryStream stream = new MemoryStream(imageBytes))
                 {
@@ -287,6 +293,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
                 // StoreFile.
                 Logger.WriteLineError($"Store file failed: error:{ex}");
             }             
+            finally
+            {
+                clientLeaf?.Close();
+            }
             return null;
         }
 
