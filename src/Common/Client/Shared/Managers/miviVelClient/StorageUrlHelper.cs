@@ -119,6 +119,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
             // emptiness is the refetch test.
             _chatStorageServerUrl = string.Empty;
             _courseStorageServerUrl = string.Empty;
+            _carotidStorageServerUrl = string.Empty;
             _defaultStorageServerUrl = string.Empty;
         }
     }
