@@ -423,6 +423,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
 
                 using (var stream = File.Exists(downloadingFilePath) ? File.Open(downloadingFilePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite) : File.Create(downloadingFilePath))
                 {
+                    stream.Seek(0, SeekOrigin.End);
                     while (!filecomplete)
                     {
                         int alreadyDowload = (int)stream.Length;
@@ -439,11 +440,19 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
                             {
                                 filecomplete = true;
                             }
+                            else if (stream.Length <= alreadyDowload)
+                            {
+                                throw new Exception("no file data received for download client package file");
+                            }
 
                             if (progress != null)
                             {
                                 progress((double)stream.Length / (double)getdataresult.FileSize);
                             }
+                        }
+                        else
+                        {
+                            throw new Exception("no result received for download client package file");
                         }
                     }
                 }
