@@ -571,6 +571,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
                 this.LiveTalking.Initialize(_accountId, Leaf);
                 this.AfterSales.Initialize(_accountId, Leaf);
                 this.Share.Initialize(_accountId, Leaf);
+                this.Carotid.Initialize(_accountId, Leaf);
                 this.Teaching.Initialize(_accountId, Leaf);
                 this.ScanLoginState?.Invoke(this, true);
                 Logger.WriteLineInfo("[ScanLogin] End to initialzie different modules");
