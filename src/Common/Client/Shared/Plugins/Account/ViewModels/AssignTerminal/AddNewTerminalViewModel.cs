@@ -567,10 +567,22 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels.Assign
                 // on PC _organizations stays unloaded here.
                 if (_isRegionChanged)
                 {
-                    IsBusy = true;
-                    _organizations = (await _accountManager.GetOrganizationInfosAsync(_selectedCountry, _selectedProvince, _selectedCity)).ToList<OrganizationInfo>();
-                    _isRegionChanged = false;
-                    IsBusy = false;
+                    try
+                    {
+                        IsBusy = true;
+                        _organizations = (await _accountManager.GetOrganizationInfosAsync(_selectedCountry, _selectedProvince, _selectedCity)).ToList<OrganizationInfo>();
+                        _isRegionChanged = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        _uiManager.ShowHintMessage("CanNotGetOrganiztionList");
+                        Logger.WriteLineError($"CanNotGetOrganiztionList ex:{ex}");
+                        return;
+                    }
+                    finally
+                    {
+                        IsBusy = false;
+                    }
                 }
                 // Unhook the previous picker so an old page cannot still change the selection.
                 if (_selectOrganizationViewModel != null)
@@ -867,8 +879,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels.Assign
 
         /// <summary>
         /// Runs on every name change; a name already in the account is reported locally without a
-        /// server call. A thrown error is only logged, so busy may stay set if the call throws
-        /// before it is cleared.
+        /// server call. A thrown error is logged and the device is treated as not existing; busy
+        /// is cleared on every path.
         /// </summary>
         private async void OnSearch(object obj)
         {
@@ -903,7 +915,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels.Assign
             }
             catch (Exception e)
             {
+                TerminalIsExsit = false;
                 Logger.WriteLineError($"Search terminal exist Failed, ex:{e}");
+            }
+            finally
+            {
+                IsBusy = false;
             }
         }
 
@@ -925,10 +942,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels.Assign
                 }
                 else
                 {
+                    _selectedProvince = string.Empty;
                     Cities = RegionHelper.GetOtherCountryCities(_selectedCountry).ToList<string>();
                     this.OnPropertyChanged(() => Cities);
                     SelectedCity = Cities.FirstOrDefault<string>();
-                    _selectedProvince = string.Empty;
                     IsForeign = true;
                 }
             }
