@@ -69,9 +69,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Account.ViewModels
 
         protected override void DoDispose()
         {
-            // This throws if the page is disposed before the background load has assigned
-            // ServerSetting.
-            ServerSetting.ServerChanged -= OnServerChanged;
+            // ServerSetting may still be null if the page is disposed before the background
+            // load has assigned it.
+            var serverSetting = ServerSetting;
+            if (serverSetting != null)
+            {
+                serverSetting.ServerChanged -= OnServerChanged;
+            }
             base.DoDispose();
         }
     }
