@@ -131,26 +131,27 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
             try
             {
                 IsBusy = true;
-                await Task.Run(() =>
+                // The keyword is lower-cased in the same way as in OnSearch and OnRefresh, so
+                // paging continues the same search.
+                var keyword = (PrimarySearchBar.SearchBarText ?? string.Empty).ToLower();
+                var offset = _terminalDetails.Count;
+                var terminals = await Task.Run(() =>
+                    _remoteManagementManager.GetMoreTerminalsByKeyword(offset,
+                        DefaultTerminalCount, keyword));
+
+                if (terminals.Any() && offset == _terminalDetails.Count)
                 {
-                    // The keyword is lower-cased in the same way as in OnSearch and OnRefresh, so
-                    // paging continues the same search.
-                    var keyword = (PrimarySearchBar.SearchBarText ?? string.Empty).ToLower();
-                    var terminals =
-                        _remoteManagementManager.GetMoreTerminalsByKeyword(_terminalDetails.Count,
-                            DefaultTerminalCount, keyword);
+                    _terminalDetails.AddRange(terminals);
 
-                    if (terminals.Any())
-                    {
-                        _terminalDetails.AddRange(terminals);
+                     //顯示搜尋更多按鈕
+                    ShowMoreCommand();
+                    RefreshView(_terminalDetails);
 
-                         //顯示搜尋更多按鈕
-                        ShowMoreCommand();
-                        RefreshView(_terminalDetails);
-
-                    }
-
-                });
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.WriteLineError($"AfterSalesPageViewModel OnSearchMore error: {e}");
             }
             finally
             {
