@@ -33,8 +33,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
                 if (this._appVersion != value)
                 {
                     this._appVersion = value;
-                    // AppVersion is stored in MinVersion, and when nothing is set this receives
-                    // the translated "NotLimited" text instead of an empty value.
+                    // AppVersion is stored in MinVersion.
                     this.Patch.MinVersion = value;
                     this.OnPropertyChanged(() => this.AppVersion);
                 }
@@ -90,8 +89,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
                 if (this._osVersion != value)
                 {
                     this._osVersion = value;
-                    // OsVersion is stored in MaxVersion and gets the same "NotLimited"
-                    // substitution as AppVersion.
+                    // OsVersion is stored in MaxVersion.
                     this.Patch.MaxVersion = value;
                     this.OnPropertyChanged(() => this.OsVersion);
                 }
@@ -114,14 +112,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
         public PatchInfoViewModel(PatchInfo patch)
         {
             this.Patch = patch;
-            // An empty MinVersion is shown as "NotLimited". Because the setter writes back, the
-            // wrapped PatchInfo's MinVersion then holds that text too.
-            this.AppVersion = string.IsNullOrEmpty(this.Patch.MinVersion) ? TranslateHelper.Translate("NotLimited") : this.Patch.MinVersion;
+            // An empty MinVersion is shown as "NotLimited". The field is set directly, so the
+            // wrapped PatchInfo's MinVersion keeps its own value.
+            this._appVersion = string.IsNullOrEmpty(this.Patch.MinVersion) ? TranslateHelper.Translate("NotLimited") : this.Patch.MinVersion;
             // CreateTime is converted to local time for display.
             this.CreateTime = this.Patch.CreateTime.ToLocalTime();
             this.PatchDescription = this.Patch.Description;
             this.Name = this.Patch.PatchName;
-            this.OsVersion = string.IsNullOrEmpty(this.Patch.MaxVersion) ? TranslateHelper.Translate("NotLimited") : this.Patch.MaxVersion;
+            this._osVersion = string.IsNullOrEmpty(this.Patch.MaxVersion) ? TranslateHelper.Translate("NotLimited") : this.Patch.MaxVersion;
             // Size in bytes shown in megabytes with two decimals; for example, 1572864 bytes gives
             // "1.50MB".
             this.Size = $"{(this.Patch.Size / 1024d / 1024d):F2}MB";
