@@ -345,6 +345,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
         {
             if (string.IsNullOrEmpty(LocateContent))
             {
+                RefreshApiVisible();
                 OnPropertyChanged(() => RootApiInfos);
                 return;
             }
