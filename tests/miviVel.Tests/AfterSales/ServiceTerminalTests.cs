@@ -85,6 +85,26 @@ namespace miviVel.Tests.AfterSales
         }
 
         /// <summary>
+        /// A connect cancelled while it runs leaves the terminal unconnected on the server too.
+        /// </summary>
+        [Fact]
+        public void ACancelledConnectLeavesTheTerminalUnconnected()
+        {
+            var row = Row("t001");
+            var finished = false;
+
+            row.ConnectCommand.Execute(null);
+            row.ConnectCommand.Execute(null);
+            AppManager.Instance.GetManager<IRemoteManagementManager>().ProcessChanged += (sender, e) => finished |= e.RunTaskStatus == TaskStatus.Finished;
+
+            Assert.True(WaitUntil(() => finished));
+            Assert.Equal("Connect", row.ConnectCommand.Description);
+            row.GetLogCommand.Execute(null);
+            ((SelectDateRangePageViewModel)_uiManager.GetPageViewModel<ISelectDateRangePageViewModel>()).ConfirmCommand.Execute(null);
+            Assert.True(WaitUntil(() => row.TaskDetailType == DetailType.GetLogDeny));
+        }
+
+        /// <summary>
         /// The terminal packs the logs from the first day up to the end of the last one; the
         /// archive is downloaded into the terminal's folder. t002 takes the task as a script, here
         /// from a computer whose culture writes dates and times with dots.

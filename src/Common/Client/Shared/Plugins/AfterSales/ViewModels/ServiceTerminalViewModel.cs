@@ -379,6 +379,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
                 return;
             }
 
+            _isTaskCancelled = false;
             OnSelectedPatch(this, info);
         }
 
@@ -741,11 +742,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
         }
 
         /// <summary>
-        /// Only unsubscribes and forgets the connect task. The task itself is not cancelled here.
+        /// Unsubscribes, cancels and forgets the connect task.
         /// </summary>
         private void CancelConnect()
         {
             _task.StateChanged -= OnStateChanged;
+            _task.Cancel();
             ConnectCommand.Description = "Connect";
             ConnectMsg = ConnectMessage;
             _task = null;

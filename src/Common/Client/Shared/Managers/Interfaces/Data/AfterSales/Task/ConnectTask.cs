@@ -24,6 +24,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSal
         /// same instance starts from whatever is left.
         /// </summary>
         private int _connectTimeOut = 10;
+        /// <summary>
+        /// Set by Cancel; a connect the terminal still completes afterwards is disconnected again.
+        /// </summary>
+        private volatile bool _isCancelled;
 
         public ConnectTask(TerminalDetail terminal) : base(terminal)
         {
@@ -60,11 +64,31 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.AfterSal
             return status;
         }
 
+        public override System.Threading.Tasks.Task Cancel()
+        {
+            _isCancelled = true;
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
         private void OnProcessChanged(object sender, ProcessChangedArgs e)
         {
             // The event is shared by every task, so only this terminal's connect events are used.
             if (e.TerminalId != Terminal.Id || e.RunTaskType != TaskType)
             {
+                return;
+            }
+
+            if (_isCancelled)
+            {
+                if (e.RunTaskStatus != Protocol.Infrastructures.TaskStatus.Progressing)
+                {
+                    RemoteManager.ProcessChanged -= OnProcessChanged;
+                    _waitEvent.Set();
+                    if (e.RunTaskStatus == Protocol.Infrastructures.TaskStatus.Finished)
+                    {
+                        RemoteManager.SendDisconnectRequestAsync(Terminal.Id);
+                    }
+                }
                 return;
             }
 
