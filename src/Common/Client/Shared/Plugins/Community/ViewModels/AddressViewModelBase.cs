@@ -166,10 +166,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             get { return _checked; }
             set
             {
-                // A veto from the gate returns without raising PropertyChanged, so a bound toggle
-                // that already flipped itself is not told to revert.
+                // A veto from the gate still raises PropertyChanged, so a bound toggle
+                // that already flipped itself is told to revert.
                 if (value && _checkFunc != null && !_checkFunc.Invoke())
                 {
+                    OnPropertyChanged(() => Checked);
                     return;
                 }
                 _checked = value;
