@@ -300,9 +300,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             InitializeAvatarsAsync();
             Logger.WriteLineDebug("ChatLiveTalkingViewModel InitializeAvatarsAsync   end");
 
-            // Initial mute state comes from the other party's live, while OnMute later reads the
-            // self live.
-            IsMute = _liveTalkingManager.OtherCameraLive.IsMute;
+            // Initial mute state comes from the self live, which OnMute also reads later.
+            IsMute = _liveTalkingManager.SelfCameraLive.IsMute;
 
             Logger.WriteLineDebug("ChatLiveTalkingViewModel    end");
         }
