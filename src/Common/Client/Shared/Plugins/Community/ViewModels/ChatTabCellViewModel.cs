@@ -171,13 +171,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             // one in the past.
             var span = messageTime.Subtract(nowTime).Duration();
 
-            // Over 7 whole days shows the date, for example "2024/01/05"; 2 to 7 days shows the
-            // translated weekday name.
+            // Over 7 whole days shows the date, for example "2024/01/05"; 2 to 7 days, or a day
+            // before yesterday, shows the translated weekday name.
             if (span.Days > 7)
             {
                 LatestTime = dateTime.ToString("yyyy/MM/dd");
             }
-            else if (span.Days <= 7 && span.Days > 1)
+            else if (span.Days <= 7 && (span.Days > 1 || dateTime.Date < DateTime.Now.Date.AddDays(-1)))
             {
                 var day = dateTime.DayOfWeek.ToString();
                 LatestTime = TranslateHelper.Translate(day);
