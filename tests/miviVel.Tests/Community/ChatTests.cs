@@ -51,6 +51,28 @@ namespace miviVel.Tests.Community
         }
 
         /// <summary>
+        /// A chat reopened with a full page of messages offers its older ones.
+        /// </summary>
+        [Fact]
+        public void AChatWithAFullPageOffersOlderMessages()
+        {
+            var pageSize = AppManager.Instance.GetManager<IMessageManager>().DefaultMessageCount;
+            var page = CommunityFixture.OpenChatWithNurse();
+            for (var i = 0; i < pageSize; i++)
+            {
+                page.EditingText = "note " + i;
+                page.SendTextMessageCommand.Execute(null);
+            }
+            PluginsFixture.WaitUntil(() => page.Messages.Count >= pageSize);
+            page.Dispose();
+
+            page = CommunityFixture.OpenChatWithNurse();
+            PluginsFixture.WaitUntil(() => page.Messages.Count == pageSize);
+            Assert.True(page.IsShowMoreMessage);
+            page.Dispose();
+        }
+
+        /// <summary>
         /// A message the nurse sends reaches the doctor's client as a push: its table shows in
         /// the chat list with one more unread message, and opening the chat shows it and reads it.
         /// </summary>

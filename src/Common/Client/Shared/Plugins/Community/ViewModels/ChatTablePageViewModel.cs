@@ -198,8 +198,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
         }
 
         /// <summary>
-        /// A display-name change also renames the chat table and the page title, not only that
-        /// user's message bubbles. An avatar change updates only the bubbles.
+        /// A display-name change of the other member of a one-to-one chat also renames the chat table
+        /// and the page title, not only that user's message bubbles. An avatar change updates only the bubbles.
         /// </summary>
         private void OnContactInfoUpdated(object sender, IEnumerable<IChangedContactInfo> e)
         {
@@ -211,8 +211,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                 switch (changedContactInfo)
                 {
                     case ChangedContactDisplayName changedContactDisplayName:
-                        this._localChatTable.Name = changedContactDisplayName.DisplayName;
-                        Title = changedContactDisplayName.DisplayName;
+                        if (!this._localChatTable.IsGroup &&
+                            this._messageManager.GetMemebersById(this._localChatTable.Id).Any(m => m.MemberId == changedContactInfo.ContactId))
+                        {
+                            this._localChatTable.Name = changedContactDisplayName.DisplayName;
+                            Title = changedContactDisplayName.DisplayName;
+                        }
 
                         foreach (var message in messagesSameUser)
                         {
@@ -278,9 +282,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
         }
 
         /// <summary>
-        /// ChangeChatTable calls this again, and each call adds another
-        /// ChatMessageCollectionChanged handler, and on PC also ChatTableRemoved and
-        /// DeleteFriendReceived handlers, so DoDispose removes only one of each. Messages is
+        /// ChangeChatTable calls this again, so each handler is removed before it is added,
+        /// leaving a single subscription for DoDispose to remove. Messages is
         /// replaced rather than cleared, and bindings see the new collection only through the
         /// property notifications the callers raise.
         /// </summary>
@@ -289,13 +292,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             Logger.WriteLineDebug("ChatTablePageViewModel async  Initialize begin");
             this.Messages = new ObservableCollection<ChatMessageBaseViewModel>();
 
+            this._messageManager.ChatMessageCollectionChanged -= OnChatMessageCollectionChanged;
             this._messageManager.ChatMessageCollectionChanged += OnChatMessageCollectionChanged;
 
             if (this._platformManager.LoginSource == LoginSource.PersonalComputer)
             {
                 // Initialize has just replaced Messages with an empty collection, so the count is
                 // 0 here and the "show more" button starts visible only when DefaultMessageCount
-                // is also 0. The background load below never recomputes it.
+                // is also 0. The background load below recomputes it once the messages are added.
                 this.RefreshMessagesCommand.IsVisible = this.IsShowMoreMessage = 
                                                             (this.Messages.Count == _messageManager.DefaultMessageCount);
 
@@ -309,14 +313,18 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                 
                 this.OnPropertyChanged(()=>this.ShowChatDetailCommand);
 
+                this._messageManager.ChatTableRemoved -= OnMessageManagerChatTableRemoved;
                 this._messageManager.ChatTableRemoved += OnMessageManagerChatTableRemoved;
 
+                this._contactsManager.DeleteFriendReceived -= OnContactsManagerDeleteFriendReceived;
                 this._contactsManager.DeleteFriendReceived += OnContactsManagerDeleteFriendReceived;
             }
 
             // Loading and the read-status update run off the UI thread. IsBusy and Messages are
             // touched only through MainDispatcher, and the finally block always clears IsBusy,
             // even after a failed load.
+            var loadingTable = this._localChatTable;
+            var loadingMessages = this.Messages;
             Task.Run(async () =>
             {
                 Logger.WriteLineDebug("ChatTablePageViewModel LoadLocalData begin");
@@ -329,7 +337,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
 
                     // A null cutoff asks for the newest page. Messages whose sender is no longer a
                     // table member come back as null from CreateMessage and are dropped here.
-                    var messages = this._messageManager.GetLastMessages(this._localChatTable.Id, null)
+                    var messages = this._messageManager.GetLastMessages(loadingTable.Id, null)
                                                 .Select(CreateMessage)
                                                 .Where(m => m != null)
                                                 .ToList();
@@ -337,7 +345,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                     // Marking the table as read returns how many messages were unread, and the
                     // shared unread counter is lowered by that amount. A result of 0 leaves the
                     // counter untouched.
-                    var unreadMessageCount = this._messageManager.UpdateMessageToReadStatus(_localChatTable.Id);
+                    var unreadMessageCount = this._messageManager.UpdateMessageToReadStatus(loadingTable.Id);
 
                     watch.Stop();
                     // The load is padded to at least 300 ms. For example, a load that takes 120 ms
@@ -353,16 +361,29 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                     {
                         this._platformManager.MainDispatcher.Invoke(() =>
                         {
+                            if (!ReferenceEquals(loadingMessages, this.Messages))
+                            {
+                                foreach (var message in messages)
+                                {
+                                    message.Dispose();
+                                }
+                                return;
+                            }
                             foreach (var message in messages)
                             {
                                 this.Messages.Add(message);
+                            }
+                            if (this._platformManager.LoginSource == LoginSource.PersonalComputer)
+                            {
+                                this.RefreshMessagesCommand.IsVisible = this.IsShowMoreMessage =
+                                    (this.Messages.Count == _messageManager.DefaultMessageCount);
                             }
                         });
                     }
 
                     if (unreadMessageCount > 0)
                     {
-                        MessageCountCenter.Instance.Decrease(this._localChatTable.Id, unreadMessageCount);
+                        MessageCountCenter.Instance.Decrease(loadingTable.Id, unreadMessageCount);
                     }
                 }
                 catch (Exception ex)
@@ -483,7 +504,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                     if (!this.Messages.Any(m => m.MessageId == item.Id))
                     {
                         var newChatMessage = this.CreateMessage(item);
-                        this.AddMessage(newChatMessage);
+                        if (newChatMessage != null)
+                        {
+                            this.AddMessage(newChatMessage);
+                        }
                     }
                 }
             }
@@ -663,13 +687,18 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                     // DefaultMessageCount of 20, 20 older messages keep it shown, while 7 hide it
                     // because there is nothing older left. An empty result hides it as well.
                     IsShowMoreMessage = this.RefreshMessagesCommand.IsVisible = addedItems.Count > 0 && (addedItems.Count % this._messageManager.DefaultMessageCount) == 0;
+                    var insertIndex = 0;
                     for (int i = 0; i < addedItems.Count; i++)
                     {
                         // Older messages go in at the top in the order returned, so
                         // GetLastMessages must return them oldest first for Messages to stay in
-                        // time order. CreateMessage can return null here, unlike the initial load,
-                        // which filters nulls out.
-                        this.Messages.Insert(i, CreateMessage(addedItems.ElementAt(i)));
+                        // time order. Null results from CreateMessage are skipped, as in the
+                        // initial load.
+                        var olderMessage = CreateMessage(addedItems.ElementAt(i));
+                        if (olderMessage != null)
+                        {
+                            this.Messages.Insert(insertIndex++, olderMessage);
+                        }
                     }
                 }
             }
