@@ -105,6 +105,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                 DeputyVideoViewModel.CloseVideoPlayer();
             }
 
+            var closingTerminalId = _currentTerminalId;
             await Task.Run(() =>
             {
                 if (_platformManager.LoginSource == LoginSource.MobileDevice)
@@ -114,10 +115,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                 }
                 // This blocking manager call runs off the UI thread. The id is reset only after it
                 // finishes, so the call still sees the terminal being closed.
-                _liveUsManager.CloseTerminalVideo(_currentTerminalId);
+                _liveUsManager.CloseTerminalVideo(closingTerminalId);
             });
 
-            _currentTerminalId = string.Empty;
+            if (_currentTerminalId == closingTerminalId)
+                _currentTerminalId = string.Empty;
         }
 
         private void SetChannelActived(LiveChannelDatas channelDatas)
