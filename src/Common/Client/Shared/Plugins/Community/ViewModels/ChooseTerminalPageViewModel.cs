@@ -31,6 +31,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
 
         private TerminalItemViewModel _selectedTerminal;
 
+        private readonly object _reloadLock = new object();
+
         public TerminalItemViewModel SelectedTerminal
         {
             get
@@ -114,30 +116,33 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             // through MainDispatcher.
             Task.Run(() =>
             {
-                var terminals = this._liveManager.Terminals.Select(m =>
-                    {
-                        return new TerminalItemViewModel(m);
-                    })
-                    .ToList();
-
-                // An empty result leaves the previous list on screen instead of clearing it.
-                if (terminals.Any())
+                lock (this._reloadLock)
                 {
-                    this._platformManager.MainDispatcher.Invoke(() =>
-                    {
-                        this.Terminals.Clear();
-                    });
+                    var terminals = this._liveManager.Terminals.Select(m =>
+                        {
+                            return new TerminalItemViewModel(m);
+                        })
+                        .ToList();
 
-                    foreach (var item in terminals)
+                    // An empty result leaves the previous list on screen instead of clearing it.
+                    if (terminals.Any())
                     {
                         this._platformManager.MainDispatcher.Invoke(() =>
                         {
-                            this.Terminals.Add(item);
+                            this.Terminals.Clear();
                         });
 
-                        // Items are added one at a time with a short pause, so the list fills in
-                        // gradually; 20 devices take about 200 ms.
-                        Thread.Sleep(10);
+                        foreach (var item in terminals)
+                        {
+                            this._platformManager.MainDispatcher.Invoke(() =>
+                            {
+                                this.Terminals.Add(item);
+                            });
+
+                            // Items are added one at a time with a short pause, so the list fills in
+                            // gradually; 20 devices take about 200 ms.
+                            Thread.Sleep(10);
+                        }
                     }
                 }
             });
