@@ -225,9 +225,13 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
 
         private void OnSetRemarkCommandExecute(object obj)
         {
-            // Re-read so the remark page starts from the latest remark name; throws if the contact
-            // is no longer in the list.
+            // Re-read so the remark page starts from the latest remark name; does nothing if the
+            // contact is no longer in the list.
             _contact = _contactsManager.ContactsAddresses.FirstOrDefault(m => m.Id == _contactId);
+            if (_contact == null)
+            {
+                return;
+            }
             _uiManager.ShowPageAsync<ISetRemarkPageViewModel>(new SetRemarkPageViewModel(_contact.Id, _contact.RemarkName, GetNickOrUserName()));
           
         }
