@@ -60,7 +60,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
             _uiManager = AppManager.Instance.GetManager<IUIManager>();
             ImageGradeCommand = new ButtonCommand(OnExecuteGrade, "Grade");
             ChannelManager = AppManager.Instance.GetManager<IDisplayChannelManager>();
-            // This subscription is removed only in the finalizer, so the channel manager keeps
+            // This subscription is removed when the page is disposed, so the channel manager keeps
             // this view model alive until it detaches.
             ChannelManager.IsLoagingStateChanged += OnIsLoagingStateChanged;
 
@@ -152,6 +152,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
 
         protected override void DoDispose()
         {
+            ChannelManager.IsLoagingStateChanged -= OnIsLoagingStateChanged;
             base.DoDispose();
             // The exam data view model given to the constructor is owned and disposed by this
             // page.
