@@ -110,9 +110,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Report.JsonConverters
 			{
 				var tags = template.GetAllTags();
 				var patientInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<PatientInfo>(jToken["PatientInfo"].ToString());
-				// Age counts calendar years only. A birthday of Dec 2000 read in Jan 2024 gives
-				// 24, although the patient is 23.
-				var age = (patientInfo == null || patientInfo.Birthday == null) ? 0 : DateTime.Now.Year - patientInfo.Birthday.Value.Year;
+				// Age counts full years, so a birthday still ahead this year is not yet counted.
+				var age = (patientInfo == null || patientInfo.Birthday == null) ? 0 : DateTime.Now.Year - patientInfo.Birthday.Value.Year
+				          - (DateTime.Now.Month < patientInfo.Birthday.Value.Month
+				             || (DateTime.Now.Month == patientInfo.Birthday.Value.Month && DateTime.Now.Day < patientInfo.Birthday.Value.Day) ? 1 : 0);
 
 				// Gender stays empty when IsMale is unknown.
 				var gender = string.Empty;
