@@ -9,6 +9,7 @@ using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Page;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Remedical;
 using Alsaren.miviVel.Common.Client.Shared.Managers.Remedical.Measure;
+using Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels;
 using Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels.Measure;
 using Alsaren.miviVel.Common.Vid2;
@@ -87,6 +88,19 @@ namespace miviVel.Tests.Plugins
             Assert.Equal(new[] { false, true }, images.Select(d => d.IsCine));
             Assert.Equal(_fixture.Server.Files.Get("png-d002"), images[1].PreviewImageBytes);
             Assert.Contains(images[0].PatienInfoProperties, p => p.Name == "PatientID" && p.Value.StartsWith("P"));
+        }
+
+        /// <summary>
+        /// The patient section of a record's page, as a shared record opens it, shows the record's
+        /// images.
+        /// </summary>
+        [Fact]
+        public void ThePatientSectionOfARecordShowsItsImages()
+        {
+            var patient = new ShareExamRecordPageViewModel(new ShareExamRecordMessageParameter("r001", "Ana Pop", "Clinic", "Terminal 1")).PatientPageViewModel;
+
+            PluginsFixture.WaitUntil(() => patient.DatasViewModel.Any());
+            Assert.True(patient.IsVisible);
         }
 
         /// <summary>

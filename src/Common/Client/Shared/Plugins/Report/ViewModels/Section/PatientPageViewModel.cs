@@ -98,7 +98,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Report.ViewModels.Section
                 return;
             }
 
-            IsVisible = false;
+            IsVisible = true;
             IsNoPatientInfo = false;
 
             // Patient details come from the first exam record only.
