@@ -161,19 +161,19 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.ViewModels
         }
 
         /// <summary>
-        /// Classes is replaced rather than filled, and no property change is raised for it, so this
-        /// must run before the page is shown.
+        /// Classes is replaced rather than filled once the manager has loaded, and a property change
+        /// is raised for it.
         /// </summary>
         public async void InitClassData()
         {
             try
             {
-                // Not awaited; Classes is built from whatever the manager already holds at this
-                // moment.
-                _teachingManager.GetAllClasses();
+                // Awaited; Classes is built from the manager's freshly loaded data.
+                await _teachingManager.GetClasses(0);
                 Classes =
                     new ObservableCollection<ClassViewModel>(
                         _teachingManager.Classes.Select(r => new ClassViewModel(r)));
+                OnPropertyChanged(() => Classes);
             }
             catch (Exception ex)
             {
