@@ -15,6 +15,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.ViewModels
     {
         private StudentClassViewModel _selectedClass;
         private bool _isSubmitted;
+        private int _examInfosRequest;
 
         public ButtonCommand ShowMoreCommand { get; set; }
 
@@ -96,12 +97,17 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.ViewModels
 
             // Cleared before the await, so the list stays empty while the request runs and is
             // refilled from offset 0.
+            int request = ++_examInfosRequest;
             ExamInfos.Clear();
             if (SelectedClass != null)
             {
                 // Offset 0 loads the first page; the empty string is passed as the last argument
                 // on every call here.
                 var examInfos = await TeachingManager.FindStudentExamInfo(SelectedClass.Id, IsSubmitted, 0, string.Empty);
+                if (request != _examInfosRequest)
+                {
+                    return;
+                }
                 foreach (var item in examInfos)
                 {
                     // Skips ids already listed, so a duplicate in the response never appears
@@ -125,7 +131,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Teaching.ViewModels
                 // The current count is used as the offset, e.g. 20 items shown asks for items
                 // starting at 20; skipped duplicates lower the count and the next page may
                 // overlap.
+                int request = _examInfosRequest;
                 var examInfos = await TeachingManager.FindStudentExamInfo(SelectedClass.Id, IsSubmitted, ExamInfos.Count, string.Empty);
+                if (request != _examInfosRequest)
+                {
+                    return;
+                }
                 foreach (var item in examInfos)
                 {
                     if (ExamInfos.FirstOrDefault(x => x.Id == item.Id) == null)
