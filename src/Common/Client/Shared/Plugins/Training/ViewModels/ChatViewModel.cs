@@ -178,8 +178,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels {
 		/// </summary>
 		/// <param name="chatTable">Chat table.</param>
 		public ChatViewModel(LocalChatTable chatTable) {
-			// Course chats get no detail view model, so ShowChatDetailCommand would set IsVisible
-			// on null for them.
+			// Course chats get no detail view model, so ShowChatDetailCommand does nothing for them.
 			if (!chatTable.IsCourse) {
 				ChatDetailViewModel = new miviVel.Common.Client.Shared.Plugins.Community.ViewModels.ChatDetailViewModel(chatTable) { IsVisible = false };
 			}
@@ -190,7 +189,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels {
 			_chatTableId = chatTable.Id;
 			SendTextMessageCommand = new ButtonCommand(OnSendTextMessageCommandExecute, "Send");
 			RefreshMessagesCommand = new ButtonCommand(OnRefreshMessageCommandExecute, "ShowMoreMessage");
-			ShowChatDetailCommand = new RelayCommand(() => ChatDetailViewModel.IsVisible = true);
+			ShowChatDetailCommand = new RelayCommand(() => {
+				if (ChatDetailViewModel != null) {
+					ChatDetailViewModel.IsVisible = true;
+				}
+			});
 			Messages = new ObservableCollection<ChatMessageBaseViewModel>();
 			// The manager is told which table is open; DoDispose clears this, so each instance
 			// must be disposed to release it.
