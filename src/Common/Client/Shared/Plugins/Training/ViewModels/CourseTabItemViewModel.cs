@@ -66,8 +66,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
                         // Offline state updates are not applied to listed courses.
                         if (courseState != CourseState.Offline)
                         {
-                            var existCourse =
-                                (AbstractCourseViewModel)Courses.FirstOrDefault(c => c.Id == courseId);
+                            AbstractCourseViewModel existCourse = null;
+                            PlatformManager.MainDispatcher.Invoke(() =>
+                            {
+                                existCourse =
+                                    (AbstractCourseViewModel)Courses.FirstOrDefault(c => c.Id == courseId);
+                            });
                             
                             if (existCourse != null)
                             {
@@ -88,8 +92,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
                     {
                         var teacherState = courseDetailItem.GetValue<TeacherState>();
 
-                        var existCourse =
+                        AbstractCourseViewModel existCourse = null;
+                        PlatformManager.MainDispatcher.Invoke(() =>
+                        {
+                            existCourse =
                                 (AbstractCourseViewModel)Courses.FirstOrDefault(c => c.Id == courseId);
+                        });
 
                         if (existCourse != null)
                         {
