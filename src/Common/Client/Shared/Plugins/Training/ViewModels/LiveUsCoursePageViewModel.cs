@@ -416,6 +416,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
     {
       try
       {
+        StopCountDown();
+        TrainingManager.TeacherLive.DeviceConfigFinished -= OnDeviceConfigFinished;
+        TrainingManager.OnMembersCollectionChanged -= OnMembersCollectionChanged;
         foreach (var live in Lives)
         {
           live.Dispose();
