@@ -234,8 +234,9 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
                 Logger.WriteLineInfo($@"OnLiveUrlChanging,{GetType()},{ChannelDescription.ToString()}");
                 if (!string.IsNullOrEmpty(newUrl))
                 {
-                    // No player is closed first. A second non-empty URL replaces _player, and the
-                    // old player stays subscribed and undisposed.
+                    // Any current player is closed first, so a second non-empty URL does not leave
+                    // the old player subscribed and undisposed.
+                    ClosePlayer();
                     PlayVideo(newUrl);
                 }
                 else
