@@ -134,21 +134,28 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Training.ViewModels
         }
 
         /// <summary>
-        /// Async void command handler with no try/catch, unlike GotoVideoDetailInfoPage, so a
-        /// failure in ShowPageAsync is not logged here.
+        /// Async void command handler; like GotoVideoDetailInfoPage, a failure in ShowPageAsync is
+        /// logged here.
         /// </summary>
         private async void PlayVideo(object obj)
         {
-            // The player page gets a copy of the current values; later detail updates do not reach
-            // an already open player.
-            var page = new VideoPlayerPageViewModel
+            try
             {
-                Url = Video.Url,
-                Description = Video.Description,
-                Title = Video.Title,
-                PosterBytes = PosterBytes
-            };
-            await _uiManager.ShowPageAsync<IVideoPlayerPageViewModel>(page);
+                // The player page gets a copy of the current values; later detail updates do not reach
+                // an already open player.
+                var page = new VideoPlayerPageViewModel
+                {
+                    Url = Video.Url,
+                    Description = Video.Description,
+                    Title = Video.Title,
+                    PosterBytes = PosterBytes
+                };
+                await _uiManager.ShowPageAsync<IVideoPlayerPageViewModel>(page);
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteLineError($"Play video ex :{ex}");
+            }
         }
 
         private async void GotoVideoDetailInfoPage(object obj)
