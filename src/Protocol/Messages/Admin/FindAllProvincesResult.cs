@@ -43,11 +43,15 @@ namespace Alsaren.miviVel.Protocol.Messages.Admin
         }
 
         /// <summary>
-        /// Returns null when the tag is not FindProvinces.
+        /// Returns null when the tag is not FindProvinces or the message has no Provinces list.
         /// </summary>
         public static FindAllProvincesResult Convert(Message message)
         {
-            return message.Tag != AdminTags.FindProvinces ? null : new FindAllProvincesResult(message);
+            if (message.Tag != AdminTags.FindProvinces)
+            {
+                return null;
+            }
+            return new DictionaryMessage(message).HasTag(AdminTags.Provinces) ? new FindAllProvincesResult(message) : null;
         }
     }
 }
