@@ -39,6 +39,7 @@ namespace Alsaren.miviVel.Protocol.Messages.Admin.Remedical
 			AddMessage(AdminTags.CreateTime, new DateTimeElement(createTime));
 			// Each input sequence is enumerated once into a list before its entries are written.
 			var orgaMsgs = organizationInfoMessages.ToList();
+			ShareOrganizations = orgaMsgs;
 			var tempOrgaMsgs = new ListElement();
 			foreach (var orgaMsg in orgaMsgs)
 			{
@@ -47,6 +48,7 @@ namespace Alsaren.miviVel.Protocol.Messages.Admin.Remedical
 			AddMessage(AdminTags.Organizations, tempOrgaMsgs);
 
 			var terminalMsgs = terminalInfoMessages.ToList();
+			ShareTerminals = terminalMsgs;
 			var tempTerminalMsgs = new ListElement();
 			foreach (var terminalMsg in terminalMsgs)
 			{
