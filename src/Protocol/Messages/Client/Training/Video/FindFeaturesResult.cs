@@ -16,7 +16,7 @@ namespace Alsaren.miviVel.Protocol.Messages.Client.Training.Video
         /// Builds a new list on every access; entries whose tag is not Feature come out as null.
         /// </summary>
         public IReadOnlyList<FeatureMessage> Features
-            => _features.Value.Select(FeatureMessage.Convert).ToList();
+            => _features?.Value.Select(FeatureMessage.Convert).ToList() ?? new List<FeatureMessage>();
 
         public FindFeaturesResult(IEnumerable<FeatureMessage> features) : base(VideoTags.FindFeaturesResult)
         {
