@@ -156,7 +156,7 @@ namespace Alsaren.miviVel.Protocol.Messages.Report
             }
             if (HasTag(ReportTags.DigitalSignature))
             {
-                DigitalSignature = ReportImageInfoMessage.Convert(GetMessage(ReportTags.DigitalSignature));
+                DigitalSignature = ReportImageInfoMessage.Convert(new Message(ReportTags.ReportImageInfo, GetMessage(ReportTags.DigitalSignature).Element));
             }
         }
 
