@@ -19,6 +19,8 @@ namespace Alsaren.miviVel.Report.Shared.JsonConverters
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             var content = serializer.Deserialize<KeyValuePair<TKey, TValue>[]>(reader);
+            if (content == null)
+                return null;
 
             // Duplicate keys in the array make ToDictionary throw.
             var result= content.ToDictionary(x => x.Key, x => x.Value);
