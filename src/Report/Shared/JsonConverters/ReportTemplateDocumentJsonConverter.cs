@@ -9,7 +9,7 @@ if(string.IsNullOrEmpty(jObject.ToString())){return null;}
 ReportTemplateDocument doc=new ReportTemplateDocument();doc.Id=jObject["Id"].ToString();
 // IsCustom and UpdateTime are optional; when they are missing or do not parse, the defaults of the
 // new document stay.
-bool isC;if(bool.TryParse(jObject["IsCustom"].ToString(),out isC)){doc.IsCustom=isC;}DateTime ut;if(DateTime.TryParse(jObject["UpdateTime"]?.ToString(),out ut)){doc.UpdateTime=ut;}
+bool isC;if(bool.TryParse(jObject["IsCustom"]?.ToString(),out isC)){doc.IsCustom=isC;}DateTime ut;if(DateTime.TryParse(jObject["UpdateTime"]?.ToString(),out ut)){doc.UpdateTime=ut;}
 doc.Name=jObject["Name"].ToString();doc.Author=jObject["Author"].ToString();
 doc.PagePadding=JsonConvert.DeserializeObject<RTThickness>(jObject["PagePadding"].ToString());
 doc.PageSize=JsonConvert.DeserializeObject<RTPageSize>(jObject["PageSize"].ToString());
