@@ -440,10 +440,9 @@ namespace miviVel.ReportGenerator
             else if (textElement.MeasureTag != null)
             {
                 var fetusTag = textElement.GetFetusTag();
-                // Indexing throws if the fetus tag has no measure values; only the measure tag is
-                // checked.
-                var fetusMeasureElementValues = reportInfo.MeasureElementValues[fetusTag];
-                if (fetusMeasureElementValues.ContainsKey(textElement.MeasureTag))
+                // A fetus tag without measure values leaves the text empty.
+                if (reportInfo.MeasureElementValues.TryGetValue(fetusTag, out var fetusMeasureElementValues) &&
+                    fetusMeasureElementValues.ContainsKey(textElement.MeasureTag))
                     sourceTextElementValue = fetusMeasureElementValues[textElement.MeasureTag]?.GetValue()?.ToString() ?? "";
             }
 

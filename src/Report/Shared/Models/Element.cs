@@ -160,9 +160,9 @@ namespace Alsaren.miviVel.Report.Shared.Models
             if (MeasureTag == null)
                 return false;
             var fetusTag = GetFetusTag();
-            // The indexer requires an entry for the fetus tag in MeasureElementValues; a missing
-            // key throws rather than returning false.
-            return reportInfo.MeasureElementValues[fetusTag].ContainsKey(MeasureTag);
+            // A missing entry for the fetus tag in MeasureElementValues yields false.
+            return reportInfo.MeasureElementValues.ContainsKey(fetusTag) &&
+                   reportInfo.MeasureElementValues[fetusTag].ContainsKey(MeasureTag);
         }
 
         #region 抽象方法
