@@ -20,7 +20,7 @@ namespace Alsaren.miviVel.Report.Shared.Models
 
         public FloatElementValue(float? value) : base(value)
         {
-            ValueType = ValueType.Integer;
+            ValueType = ValueType.Float;
         }
 
         #endregion
