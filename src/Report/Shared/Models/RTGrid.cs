@@ -156,9 +156,20 @@ namespace Alsaren.miviVel.Report.Shared.Models {
         }
 
         /// <summary>
-        /// Row split runs first. Column split then works on the same position object.
+        /// Row split runs first. Column split then works on the same position object, or on each
+        /// row piece when the cell spans several rows and columns.
         /// </summary>
         public void SplitCell(CellPostion position, int rowCount, int columnCount) {
+            if (rowCount > 0 && columnCount > 0 && position.RowSpan > 1 && position.ColumnSpan > 1) {
+                var rowEnd = position.Row + position.RowSpan;
+                SplitRow(position, rowCount);
+                var pieces = _cells.Keys.Where(k => k.Column == position.Column && k.ColumnSpan == position.ColumnSpan
+                    && k.Row >= position.Row && k.Row < rowEnd).ToList();
+                foreach (var piece in pieces) {
+                    SplitColumn(piece, columnCount);
+                }
+                return;
+            }
             if (rowCount > 0) {
                 SplitRow(position, rowCount);
             }
@@ -258,10 +269,15 @@ namespace Alsaren.miviVel.Report.Shared.Models {
                 // Integer division. A RowSpan of 4 with rowCount 1 gives two cells of span 2, at
                 // Row and Row+2.
                 var rowSpan = position.RowSpan / (rowCount + 1);
+                var extraRows = position.RowSpan % (rowCount + 1);
                 for (var i = 0; i < rowCount + 1; i++) {
-                    var row = position.Row + i * rowSpan;
+                    var pieceSpan = rowSpan + (i < extraRows ? 1 : 0);
+                    if (pieceSpan == 0) {
+                        break;
+                    }
+                    var row = position.Row + i * rowSpan + Math.Min(i, extraRows);
                     var newCell = CreateCell();
-                    var cellPosition = new CellPostion(row, position.Column, rowSpan, position.ColumnSpan);
+                    var cellPosition = new CellPostion(row, position.Column, pieceSpan, position.ColumnSpan);
                     addedCells.Add(new KeyValuePair<CellPostion, ICell>(cellPosition, newCell));
                     newAddedCells.Add(new KeyValuePair<CellPostion, ICell>(cellPosition, newCell));
                     _cells.Add(cellPosition, newCell);
@@ -339,10 +355,15 @@ namespace Alsaren.miviVel.Report.Shared.Models {
                 // Integer division. A ColumnSpan of 6 with columnCount 2 gives three cells of span
                 // 2, at Column, Column+2 and Column+4.
                 var columnSpan = position.ColumnSpan / (columnCount + 1);
+                var extraColumns = position.ColumnSpan % (columnCount + 1);
                 for (var i = 0; i < columnCount + 1; i++) {
-                    var column = position.Column + i * columnSpan;
+                    var pieceSpan = columnSpan + (i < extraColumns ? 1 : 0);
+                    if (pieceSpan == 0) {
+                        break;
+                    }
+                    var column = position.Column + i * columnSpan + Math.Min(i, extraColumns);
                     var newCell = CreateCell();
-                    var cellPosition = new CellPostion(position.Row, column, position.RowSpan, columnSpan);
+                    var cellPosition = new CellPostion(position.Row, column, position.RowSpan, pieceSpan);
                     addedCells.Add(new KeyValuePair<CellPostion, ICell>(cellPosition, newCell));
                     newAddedCells.Add(new KeyValuePair<CellPostion, ICell>(cellPosition, newCell));
                     _cells.Add(cellPosition, newCell);
