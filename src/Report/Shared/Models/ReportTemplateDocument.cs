@@ -375,8 +375,7 @@ namespace Alsaren.miviVel.Report.Shared.Models
         private static string _fontName;
 
         /// <summary>
-        /// Deep copy except tags, which share the same ElementTag instances, and header/footer
-        /// distances, which keep their constructor defaults of 34.
+        /// Deep copy except tags, which share the same ElementTag instances.
         /// </summary>
         public ReportTemplateDocument Clone()
         {
@@ -391,6 +390,8 @@ namespace Alsaren.miviVel.Report.Shared.Models
             result.BaseFontSize = BaseFontSize;
             result.HeaderHeight = HeaderHeight;
             result.FooterHeight = FooterHeight;
+            result.HeaderDistance = HeaderDistance;
+            result.FooterDistance = FooterDistance;
             result.InvertColor = InvertColor;
 
             foreach (var tag in Tags)
