@@ -65,31 +65,31 @@ namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.Utilities
         {
             // 初号, 小一 and 小三 are always returned in Chinese whatever the language; the other sizes
             // switch by language through GetFontSizeByCulture.
-            if (42.Equals(fontSize))
+            if (42d.Equals(fontSize))
                 return "初号";
-            if (36.Equals(fontSize))
+            if (36d.Equals(fontSize))
                 return GetFontSizeByCulture("小初", "36");
-            if (26.Equals(fontSize))
+            if (26d.Equals(fontSize))
                 return GetFontSizeByCulture("一号", "26");
-            if (24.Equals(fontSize))
+            if (24d.Equals(fontSize))
                 return "小一";
-            if (22.Equals(fontSize))
+            if (22d.Equals(fontSize))
                 return GetFontSizeByCulture("二号", "22");
-            if (18.Equals(fontSize))
+            if (18d.Equals(fontSize))
                 return GetFontSizeByCulture("小二", "18");
-            if (16.Equals(fontSize))
+            if (16d.Equals(fontSize))
                 return GetFontSizeByCulture("三号", "16");
-            if (15.Equals(fontSize))
+            if (15d.Equals(fontSize))
                 return "小三";
-            if (14.Equals(fontSize))
+            if (14d.Equals(fontSize))
                 return GetFontSizeByCulture("四号", "14");
-            if (12.Equals(fontSize))
+            if (12d.Equals(fontSize))
                 return GetFontSizeByCulture("小四", "12");
             // Exact double comparison; 10.5, 7.5, 6.5 and 5.5 match because they are exactly
             // representable, but a computed 10.499999 falls through to the numeric string.
             if (10.5.Equals(fontSize))
                 return GetFontSizeByCulture("五号", "10.5");
-            if (9.Equals(fontSize))
+            if (9d.Equals(fontSize))
                 return GetFontSizeByCulture("小五", "9");
             if (7.5.Equals(fontSize))
                 return GetFontSizeByCulture("六号", "7.5");
@@ -97,7 +97,7 @@ namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.Utilities
                 return GetFontSizeByCulture("小六", "6.5");
             if (5.5.Equals(fontSize))
                 return GetFontSizeByCulture("七号", "5.5");
-            if (5.Equals(fontSize))
+            if (5d.Equals(fontSize))
                 return GetFontSizeByCulture("八号", "5");
 
             return fontSize.ToString(CultureInfo.InvariantCulture);
