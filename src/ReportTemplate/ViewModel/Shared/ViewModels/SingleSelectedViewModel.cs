@@ -68,7 +68,13 @@ namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels
 				{
 					IsChanged = true;
 					Element.Items = value;
+					ItemViewModels = (value ?? new List<string>()).Select(i => new ItemViewModel(i)).ToList();
+					_selectedItemViewModel = _selectedItemViewModel == null
+						? null
+						: ItemViewModels.FirstOrDefault(i => i.Name == _selectedItemViewModel.Name);
 					OnPropertyChanged(() => Items);
+					OnPropertyChanged(() => ItemViewModels);
+					OnPropertyChanged(() => SelectedItemViewModel);
 				}
 			}
 		}
