@@ -91,10 +91,10 @@ namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels
         {
             try
             {
-                // Searching from one past the end of the current selection skips the blank just
-                // selected. Example: "a __ b __" with 2/2 selected starts at 5 and finds 7. A
+                // Searching from the end of the current selection skips the blank just
+                // selected. Example: "a __ b __" with 2/2 selected starts at 4 and finds 7. A
                 // caret at the end restarts from 0.
-                var startIndex = SelectionStart < Value.Length ? SelectionStart + SelectionLength + 1 : 0;
+                var startIndex = SelectionStart < Value.Length ? SelectionStart + SelectionLength : 0;
                 // String.IndexOf throws when the start is past the length, so the search restarts
                 // from 0 instead.
                 if (startIndex > Value.Length)
