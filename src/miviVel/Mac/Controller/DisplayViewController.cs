@@ -33,6 +33,7 @@ namespace miviVel.Mac.Controller
         private bool _playState;
         private ImageQuality _imageQuality;
         private object _imgLock = new object();
+        private int _playRun;
 
         public DisplayViewController(IntPtr handle) : base(handle)
         {
@@ -247,6 +248,8 @@ namespace miviVel.Mac.Controller
         {
             await Task.Run(() =>
             {
+                try
+                {
                 var displayCachePath = Path.Combine(_platformManager.MiviVelFolder, _localDataManager.AccountId, "DisplayCache");
                 // This reuses the current exam and the quality just chosen by the button; the
                 // system setting is not consulted here.
@@ -254,13 +257,15 @@ namespace miviVel.Mac.Controller
                 {
                     if (displayChannel != null && displayChannel.ImageCount > 0)
                     {
-                        _images.Clear();
+                        var images = new List<AlsarenImage>();
                         for (var i = 0; i < displayChannel.ImageCount; i++)
                         {
                             displayChannel.DownloadImageData(i, true);
                             var image = AlsarenImage.FromBytes(displayChannel.GetImageData(i));
-                            _images.Add(image);
+                            images.Add(image);
                         }
+                        lock (_imgLock)
+                            _images = images;
 
                         // The current frame index is kept only if the new image set is long enough
                         // to contain it.
@@ -273,6 +278,11 @@ namespace miviVel.Mac.Controller
                             });
                         }
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    Logger.WriteLineError($"ChangeImageQuality failed examData:{_examData?.Id} failed: {ex}");
                 }
             });
         }
@@ -289,6 +299,7 @@ namespace miviVel.Mac.Controller
             QHButton.Enabled = false;
             QLButton.Enabled = false;
 
+            var run = ++_playRun;
             Task.Run(() =>
             {
                 // This is the per-frame delay in whole milliseconds. The division is integer, so
@@ -317,8 +328,14 @@ namespace miviVel.Mac.Controller
 
                     Thread.Sleep(invokeTime);
 
+                    if (!_playState || run != _playRun)
+                        break;
+
                     _imageIndex++;
                 }
+
+                if (run != _playRun)
+                    return;
 
                 _platformManager.MainDispatcher.Invoke(() =>
                 {
@@ -455,6 +472,8 @@ namespace miviVel.Mac.Controller
             QLButton.Enabled = true;
             // The slider's 0..1 value maps onto frame positions, and truncation picks the frame.
             // For example, 0.5 with 11 frames gives index 5.
+            if (_images.Count < 1)
+                return;
             var percent = sender.DoubleValue * (_images.Count - 1);
             _imageIndex = (int)percent;
             ImageView.Image = new miviVel.Mac.MacControls.AlsarenNSImage(_images[_imageIndex]);
