@@ -1,5 +1,5 @@
 // Stands in for AppKit.NSEvent (Xamarin.Mac): a key event. Local monitors see every key-down event the
-// terminal driver's "key" line sends, in the order they were added; one returning null stops it.
+// terminal driver's "key" line sends, in the order they were added, until removed; one returning null stops it.
 using System;
 using System.Collections.Generic;
 using Foundation;
@@ -8,8 +8,8 @@ namespace AppKit
 {
     public class NSEvent : NSObject
     {
-        private static readonly List<(NSEventMask Mask, Func<NSEvent, NSEvent> Handler)> _monitors =
-            new List<(NSEventMask, Func<NSEvent, NSEvent>)>();
+        private static readonly List<(NSObject Token, NSEventMask Mask, Func<NSEvent, NSEvent> Handler)> _monitors =
+            new List<(NSObject, NSEventMask, Func<NSEvent, NSEvent>)>();
 
         private NSEvent(ushort keyCode)
         {
@@ -20,8 +20,14 @@ namespace AppKit
 
         public static NSObject AddLocalMonitorForEventsMatchingMask(NSEventMask mask, Func<NSEvent, NSEvent> handler)
         {
-            _monitors.Add((mask, handler));
-            return new NSObject();
+            var token = new NSObject();
+            _monitors.Add((token, mask, handler));
+            return token;
+        }
+
+        public static void RemoveMonitor(NSObject eventMonitor)
+        {
+            _monitors.RemoveAll(monitor => monitor.Token == eventMonitor);
         }
 
         internal static void KeyDown(ushort keyCode)

@@ -31,6 +31,7 @@ namespace miviVel.Mac.Controller
 		private LoginProccessStatus _loginProccessStatus;
 
 		string _leafId;
+		NSObject _keyMonitor;
 		public LoginController (IntPtr handle) : base (handle)
 		{
 		}
@@ -41,6 +42,21 @@ namespace miviVel.Mac.Controller
 			MacHelper.SetLoginWindow(View.Window);
 			InitStyle();
 			InitData();
+		}
+
+		public override void ViewDidDisappear()
+		{
+			base.ViewDidDisappear();
+			RemoveKeyMonitor();
+		}
+
+		private void RemoveKeyMonitor()
+		{
+			if (_keyMonitor != null)
+			{
+				NSEvent.RemoveMonitor(_keyMonitor);
+				_keyMonitor = null;
+			}
 		}
 
 		void InitStyle()
@@ -57,7 +73,8 @@ namespace miviVel.Mac.Controller
 			CB_RemeberPassword.Title = TranslateHelper.Translate("RememberPassword");
 			ServerButton.Title = TranslateHelper.Translate("Server");
 			//註冊鍵盤事件監聽
-			NSEvent.AddLocalMonitorForEventsMatchingMask(NSEventMask.KeyDown, KeyboardEventHandler);
+			if (_keyMonitor == null)
+				_keyMonitor = NSEvent.AddLocalMonitorForEventsMatchingMask(NSEventMask.KeyDown, KeyboardEventHandler);
 		}
 
 		NSEvent KeyboardEventHandler(NSEvent keyEvent)
@@ -183,10 +200,10 @@ namespace miviVel.Mac.Controller
 			if (loginArgs.IsOffLine || loginArgs.LoginStatus == Alsaren.miviVel.Protocol.Infrastructures.LoginStatus.Success) {
 				_platformManager.MainDispatcher.Invoke(() => {
 					MacHelper.OpenWindow(WindowEnum.MainWindow,this); 
+					View.Window.IsVisible = !_miviVelClientManager.IsConnected;
 					// Dispose unsubscribes from both manager events, so later Login or
 					// AccountRelogin events no longer reach this controller.
 					Dispose(true);
-					View.Window.IsVisible = !_miviVelClientManager.IsConnected;
 				});
 			}else {
 				_platformManager.MainDispatcher.Invoke(() => {
@@ -345,6 +362,7 @@ namespace miviVel.Mac.Controller
 
 		protected override void Dispose(bool disposing)
 		{
+			RemoveKeyMonitor();
 			_miviVelClientManager.AccountRelogin -= OnAccountRelogin;
 			_loginManager.Login -= OnLogin;
 			base.Dispose(disposing);
