@@ -152,6 +152,11 @@ namespace miviVel.Tests.Mac
 
                 program.Send("set MainViewController.TODOCheckBox on", "act MainViewController OnTODOChecked: TODOCheckBox");
                 program.WaitFor("RemedicalTable (NSTableView) 2 rows", l => l.Contains("Maria Stan") && l.Contains("Ion Ionescu"));
+
+                program.Send("set MainViewController.FinishedCheckBox on", "act MainViewController OnFinishedChecked: FinishedCheckBox");
+                program.WaitFor("RemedicalTable (NSTableView) 1 rows", l => l.Contains("Ana Pop"));
+                program.Send("set MainViewController.FinishedCheckBox off", "act MainViewController OnFinishedChecked: FinishedCheckBox");
+                program.WaitFor("RemedicalTab (NSTabView) tabs [Exam images], Reports", l => l.Contains("Ion Ionescu"));
             }
         }
 

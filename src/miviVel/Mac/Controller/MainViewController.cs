@@ -482,7 +482,7 @@ namespace miviVel.Mac.Controller
                     }
                 }
 
-                if (report.ReportType == Report.ReportType.RemoteReport.ToString())
+                if (report != null && report.ReportType == Report.ReportType.RemoteReport.ToString())
                 {
                     if (_reportPreviewWindowController == null)
                     {
@@ -556,6 +556,7 @@ namespace miviVel.Mac.Controller
                 }
                 catch (Exception ex)
                 {
+                    LoadingImage.Hidden = true;
                     Logger.WriteLineError($"OnOpenRemoteExamButtonClick error:{ex}");
                 }
             }
@@ -791,6 +792,11 @@ namespace miviVel.Mac.Controller
             else
             {
                 TODOCheckBox.State = NSCellStateValue.On;
+                if (RemedicalTab.Count < 2)
+                {
+                    RemedicalTab.Insert(_remoteImagesTab, 0);
+                    RemedicalTab.Select(_remoteImagesTab);
+                }
             }
 
             CompleteButton.Hidden = true;
@@ -844,7 +850,16 @@ namespace miviVel.Mac.Controller
             _examRecordManager.ExamRecordFilter.ExamRecordState =
             TODOCheckBox.State == NSCellStateValue.On ? RecordFilterType.ToDo : RecordFilterType.Finished;
 
-            await _examRecordManager.GetLatestExamRecordsAsync(true);
+            try
+            {
+                await _examRecordManager.GetLatestExamRecordsAsync(true);
+            }
+            catch (Exception e)
+            {
+                Logger.WriteLineError($"GetLatestExamRecords failed, ex:{e}");
+                _platformManager.MainDispatcher.Invoke(() => { LoadingImage.Hidden = true; });
+                return;
+            }
             // A null or empty result becomes an empty list, so later lookups by Id never run on
             // null.
             _examRecords = _examRecordManager.ExamRecords?.Any() ?? false
@@ -904,6 +919,7 @@ namespace miviVel.Mac.Controller
             {
                 _penetrating = false;
                 Logger.WriteLineError($"GetMoreExamReocords failed, ex:{e}");
+                _platformManager.MainDispatcher.Invoke(() => { LoadingImage.Hidden = true; });
             }
         }
 
