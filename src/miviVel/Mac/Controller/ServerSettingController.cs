@@ -163,9 +163,8 @@ namespace miviVel.Mac.Controller
 				// The combo box shows translated names for built-in servers and raw names for
 				// custom ones, so both forms are compared.
 				var selectedServer = _serverConfig.ServerUrls?.FirstOrDefault(t => t.ServerName == selectedValue || TranslateHelper.Translate(t.ServerName) == selectedValue);
-				// This is a reference comparison, and a selection that matches nothing gives null,
-				// which differs from any set default.
-				if (selectedServer == _serverConfig.DedaultServerUrl)
+				// This is a reference comparison; a selection that matches nothing is no change either.
+				if (selectedServer == null || selectedServer == _serverConfig.DedaultServerUrl)
 				{
 					MacHelper.AlertWithTranslate("ServerHasNoChange");
 					this.OnServerChanged();
