@@ -65,6 +65,7 @@ namespace miviVel.Mac.Helpers
                 return new byte[0];
             }
 
+            using (image)
             using (var ms = new MemoryStream())
             {
                 image.Save(ms, System.DrawingCore.Imaging.ImageFormat.Png);
@@ -80,7 +81,10 @@ namespace miviVel.Mac.Helpers
             var image = GetThumbnailImage(imagePath, width, height, keepAspectRatio);
             if(image != null)
             {            
-                image.Save(previewImagePath, System.DrawingCore.Imaging.ImageFormat.Png);
+                using (image)
+                {
+                    image.Save(previewImagePath, System.DrawingCore.Imaging.ImageFormat.Png);
+                }
             }
         }
 
