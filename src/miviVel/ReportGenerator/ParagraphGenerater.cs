@@ -236,11 +236,13 @@ namespace miviVel.ReportGenerator
                     var parent = wordparagraph.Owner as WTextBody;
                     if (parent == null)
                         return;
-                    // The paragraph is removed and a table put in its place; other elements of the
-                    // same paragraph still append to the detached paragraph.
-                    parent.ChildEntities.Remove(wordparagraph);
+                    // When the image is the paragraph's only element, the paragraph is removed and
+                    // a table put in its place; otherwise the paragraph is kept and the table follows it.
+                    var templateParagraph = inputImage.Parent as Paragraph;
+                    if (templateParagraph == null || templateParagraph.Elements.All(a => ReferenceEquals(a, inputImage)))
+                        parent.ChildEntities.Remove(wordparagraph);
 
-                    // The removed paragraph's alignment is copied onto the element so the image
+                    // The paragraph's alignment is copied onto the element so the image
                     // table lines up the same way.
                     SetImageTableAlignment(wordparagraph.ParagraphFormat.HorizontalAlignment, inputImage);
 

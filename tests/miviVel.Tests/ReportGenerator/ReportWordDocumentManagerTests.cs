@@ -68,6 +68,28 @@ namespace miviVel.Tests.ReportGenerator
             }
         }
 
+        /// <summary>
+        /// An image typed into a line of text follows that line, which stays in the report.
+        /// </summary>
+        [Fact]
+        public void TextBeforeAnInputImageStaysInTheReport()
+        {
+            var reportInfo = LoadFilledReport();
+            var source = ((StaticImage)((Paragraph)reportInfo.Template.Blocks[2]).Elements[0]).Source;
+            var paragraph = ReportTemplateDocument.CreateElement<Paragraph>(reportInfo.Template);
+            paragraph.AddElement(new StaticText(paragraph) { Text = "Liver:" });
+            paragraph.AddElement(new InputImage(paragraph) { Tag = new ElementTag("LiverImage", "LiverImage", false, ElementTagType.General), Width = 80, Height = 60 });
+            reportInfo.Template.AddBlock(paragraph);
+            reportInfo.ElementValues[((InputImage)paragraph.Elements[1]).Tag] = new BufferImageValue(source);
+
+            using (var word = GenerateAndReopen(reportInfo))
+            {
+                var body = word.MainDocumentPart.Document.Body;
+                Assert.Contains(body.Elements<DocumentFormat.OpenXml.Wordprocessing.Paragraph>(), p => p.InnerText.StartsWith("Liver:"));
+                Assert.Equal(2, body.Descendants<Drawing>().Count());
+            }
+        }
+
         [Fact]
         public void InvertedColourTemplateGivesBlackBackgroundAndWhiteText()
         {
