@@ -15,6 +15,6 @@ new ElementValueJsonConverter(),
 new DictionaryJsonConverter<MeasureTag,TextElementValue>(),
 new DictionaryJsonConverter<ElementTag,Dictionary<MeasureTag,TextElementValue>>()
 } };
-ReportInfo reportTem=JsonConvert.DeserializeObject<ReportInfo>(jObject.ToString(),set);return reportTem;}
+return JsonConvert.DeserializeObject<ReportInfo>(jObject.ToString(),set);}
 public override bool CanConvert(Type objectType){
 return typeof(ReportInfo).IsAssignableFrom(objectType);}}}

@@ -54,8 +54,7 @@ namespace Alsaren.miviVel.Report.Shared.Models
         /// <returns></returns>
         public IElementValue GetDefaultValue()
         {
-            var doubleDateTime = IsRealTime ? new DateTimeElementValue(System.DateTime.Now) : new DateTimeElementValue(null);
-            return doubleDateTime;
+            return IsRealTime ? new DateTimeElementValue(System.DateTime.Now) : new DateTimeElementValue(null);
         }
         #endregion
 

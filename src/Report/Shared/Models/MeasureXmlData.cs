@@ -198,7 +198,7 @@ namespace Alsaren.miviVel.Report.Shared.Models
             // Narrows categories from all modes to this mode's items; a mode missing from the
             // category file throws.
             categories                        = MeasureXmlDataHelper.GetElementsItem(categories[modeId]).ToDictionary(MeasureXmlDataHelper.GetAttributeIdValue);
-            return ((XContainer)mode).Elements("Folder").SelectMany(MeasureXmlDataHelper.GetElementsItem).SelectMany(x => FromItem(x, template, categories)).ToArray();
+            return mode.Elements("Folder").SelectMany(MeasureXmlDataHelper.GetElementsItem).SelectMany(x => FromItem(x, template, categories)).ToArray();
         }
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace Alsaren.miviVel.Report.Shared.Models
         private static bool HasGaEdd(XElement element)
         {
             // Only a Processor with id exactly "GAEDD" under a Calculator element counts.
-            return ((XContainer)element).Elements(CalculatorKey).Elements("Processor").Select(MeasureXmlDataHelper.GetAttributeIdValue).Any(x => x == "GAEDD");
+            return element.Elements(CalculatorKey).Elements("Processor").Select(MeasureXmlDataHelper.GetAttributeIdValue).Any(x => x == "GAEDD");
         }
         private static void SetOutputUnit(XElement typeItem)
         {

@@ -103,8 +103,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Training
                 }
                 foreach (var video in servervideos)
                 {
-                    var video1 = video;
-                    var currentVideo = _videos.FirstOrDefault(m => m.Id == video1.Id);
+                    var currentVideo = _videos.FirstOrDefault(m => m.Id == video.Id);
                     //已经存在更新
                     if (currentVideo != null)
                     {

@@ -48,7 +48,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
             // Converts the item offset to a page number by rounding up. For example, StartIndex 20
             // with Count 10 gives page 2, and StartIndex 25 gives page 3. Count must be non-zero,
             // or the modulo throws DivideByZeroException.
-            int pageIndex = (startindex % count == 0) ? ((int)startindex / count) : ((int)startindex / count + 1);
+            int pageIndex = (startindex % count == 0) ? (startindex / count) : (startindex / count + 1);
             LoadWorkOrdersRequest loadWorkOrdersRequest = new LoadWorkOrdersRequest(workOrderFilterMessage,
                                                                                      pageIndex, count,
                                                                                     "",
