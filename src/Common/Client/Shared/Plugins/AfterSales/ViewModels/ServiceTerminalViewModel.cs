@@ -1106,7 +1106,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.AfterSales.ViewModels
         private void OnPercentChanged()
         {
             OpenFolderCommand.IsVisible = false;
-            if (Percent >= 1.0)
+            if (Percent >= FinishProcess)
             {
                 if (_task is GetFileTask)
                 {
