@@ -88,14 +88,14 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.AfterSales
         /// </summary>
         public int MatchTerminalCount()
         {
-            var connectedTerminals = new List<TerminalDetail>();
+            var matchedTerminals = new List<TerminalDetail>();
             var connects = _terminals.Where(x => x.IsConnected).ToList();
-            connectedTerminals.AddRange(connects);
+            matchedTerminals.AddRange(connects);
 
             var disconnects = _terminals.Where(x => x.IsConnected == false && ContainKeyWord(x, _keyword)).ToList();
-            connectedTerminals.AddRange(disconnects);
+            matchedTerminals.AddRange(disconnects);
 
-            return connectedTerminals.Count;
+            return matchedTerminals.Count;
         }
 
         private void OnTerminalDisconnect(object sender, DisconnectArgs arg)

@@ -42,7 +42,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.DiagnosisTerm {
         private string _defaultTemplateName;
         private string _summary;
         private string _keyword;
-        private bool _description;
+        private bool _isDescription;
         private readonly Func<string, string, string> _getSystemTermFolderAction;
         private bool _isEditing;
         private readonly ISystemManager _systemManager;
@@ -574,10 +574,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.DiagnosisTerm {
             }
         }
         public bool IsDescription {
-            get=> _description;
+            get=> _isDescription;
             set {
-                if (_description != value) {
-                    _description = value;
+                if (_isDescription != value) {
+                    _isDescription = value;
                 }
             }
         }

@@ -88,11 +88,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Local
                 var defaultReportList = defaultFileInfo.Select(LoadReportTemplateDocument<T>)
                                                        .Where(reportTemplateInfo => reportTemplateInfo != null).ToList();
 
-                var tt = TranslateHelper.CurrentLanguage;
+                var currentLanguage = TranslateHelper.CurrentLanguage;
                 // Under Chinese the English-only defaults are hidden, and under any other language
                 // the Chinese-only ones are hidden. Defaults listed in neither set are always
                 // kept.
-                if (string.Compare("Chinese", tt, StringComparison.OrdinalIgnoreCase) == 0)
+                if (string.Compare("Chinese", currentLanguage, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     defaultReportList = defaultReportList.Where(a => !CommonConst.lstEnglishIds.Contains(a.Id)).ToList();
                 }

@@ -238,8 +238,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Report
                         var image = remoteImages.FirstOrDefault(v => v.Name == fileImageValue.Value);
                         if (image != null)
                         {
-                            var ex = examDatas.FirstOrDefault(v => v.Id == image.Name);
-                            if (ex != null)
+                            var examData = examDatas.FirstOrDefault(v => v.Id == image.Name);
+                            if (examData != null)
                             {
                                 fileImageValue.ImageBuffer = image.ImageBuffer;
                             }

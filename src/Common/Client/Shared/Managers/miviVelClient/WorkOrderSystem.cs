@@ -248,12 +248,12 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.miviVelClient
                     foreach (var item in pkg.DiagnosisItems)
                     {
                         // Unlike items built in GetWorkOrdersAsync, these items get no PackageId.
-                        Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.ExamItem eis = new Interfaces.Data.ExamItem()
+                        Alsaren.miviVel.Common.Client.Shared.Managers.Interfaces.Data.ExamItem examItem = new Interfaces.Data.ExamItem()
                         {
                             Id = item.Id,
                             Description = (string.IsNullOrEmpty(item.Description)) ? item.Name : item.Description
                         };
-                        package.AddExamItem(eis);
+                        package.AddExamItem(examItem);
                     }
                     packages.Add(package);
                 }

@@ -367,11 +367,11 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                 case CreateChatTableStatus.Fail:
                     // A failed create can still open an existing chat with this friend; the hint
                     // tells a lost connection apart from other failures.
-                    var csd = _contactsManager.GetChatTablebyfriendId(contact.Id);
+                    var chatTable = _contactsManager.GetChatTablebyfriendId(contact.Id);
 
-                    if (csd != null)
+                    if (chatTable != null)
                     {
-                        await ChatTablePageCreator.ShowChatTablePage(csd);
+                        await ChatTablePageCreator.ShowChatTablePage(chatTable);
                     }
                     else
                     {

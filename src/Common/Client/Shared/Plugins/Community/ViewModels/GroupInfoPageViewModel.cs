@@ -243,8 +243,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
             if (result == MessageBoxResult.Yes)
             {
                 // History is cleared only for groups the user currently belongs to.
-                var means = this._groupManager.Groups.FirstOrDefault(m => m.Id == this._groupId);
-                if (means != null)
+                var group = this._groupManager.Groups.FirstOrDefault(m => m.Id == this._groupId);
+                if (group != null)
                 {
                     var messageManager = AppManager.Instance.GetManager<IMessageManager>();
                     messageManager.RemoveChatTable(this._groupId);

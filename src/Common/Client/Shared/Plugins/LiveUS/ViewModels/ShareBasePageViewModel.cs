@@ -239,8 +239,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels
 
             if (this.CheckedAddresses.Count >= 5)
             {
-                var hintWarn = AppManager.Instance.GetManager<IUIManager>();
-                hintWarn.ShowHintMessage(TranslateHelper.Translate("LimitSharedCount"));
+                var uiManager = AppManager.Instance.GetManager<IUIManager>();
+                uiManager.ShowHintMessage(TranslateHelper.Translate("LimitSharedCount"));
                 return false;
             }
 

@@ -229,8 +229,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels
             }
             else
             {
-                var ms = AppManager.Instance.GetManager<ILiveUSManager>();
-                TerminalAvatar = await ms.GetCoverImage(terminalInfo.FileToken, true);
+                var liveUsManager = AppManager.Instance.GetManager<ILiveUSManager>();
+                TerminalAvatar = await liveUsManager.GetCoverImage(terminalInfo.FileToken, true);
             }
         }
 
@@ -246,8 +246,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.LiveUS.ViewModels
             }
             else
             {
-                var ms = AppManager.Instance.GetManager<ILiveUSManager>();
-                TerminalAvatar = await ms.GetCoverImage(terminalInfo.FileToken, true);
+                var liveUsManager = AppManager.Instance.GetManager<ILiveUSManager>();
+                TerminalAvatar = await liveUsManager.GetCoverImage(terminalInfo.FileToken, true);
             }
         }
 
