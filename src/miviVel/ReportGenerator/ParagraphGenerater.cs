@@ -159,24 +159,24 @@ namespace miviVel.ReportGenerator
                 wText.CharacterFormat.FontSize = 10.5f;
                 return;
             }
-            var line1 = element as Line;
-            if (line1 != null)
+            var line = element as Line;
+            if (line != null)
             {
-                var lineShape = wordparagraph.AppendShape(Syncfusion.DocIO.DLS.AutoShapeType.Line, (float)line1.Width, 0);
+                var lineShape = wordparagraph.AppendShape(Syncfusion.DocIO.DLS.AutoShapeType.Line, (float)line.Width, 0);
                 // With InvertColor each RGB channel is flipped, e.g. (0,0,0) becomes
                 // (255,255,255); alpha is dropped.
-                lineShape.LineFormat.Color = line1.GetReportTemplateDocument().InvertColor == true ? Color.FromArgb(255 - line1.Stroke.R, 255 - line1.Stroke.G, 255 - line1.Stroke.B) : Color.FromArgb(line1.Stroke.R, line1.Stroke.G, line1.Stroke.B);
-                lineShape.LineFormat.Weight = (float)line1.Thickness;
-                SetLineDashStyle(line1, lineShape);
+                lineShape.LineFormat.Color = line.GetReportTemplateDocument().InvertColor == true ? Color.FromArgb(255 - line.Stroke.R, 255 - line.Stroke.G, 255 - line.Stroke.B) : Color.FromArgb(line.Stroke.R, line.Stroke.G, line.Stroke.B);
+                lineShape.LineFormat.Weight = (float)line.Thickness;
+                SetLineDashStyle(line, lineShape);
 
-                var temp = line1.Parent as Paragraph;
+                var parentParagraph = line.Parent as Paragraph;
 
                 // Only a paragraph made wholly of lines gets the tighter spacing; lines mixed with
                 // text keep the default spacing.
-                if (temp.Elements.All(a => a is Line))
+                if (parentParagraph.Elements.All(a => a is Line))
                 {
                     //word默认高度为16.5，但一条线可能会有5的高度，为了上下都能显示因此要设置上下距离 一般多条线的更改会造成多条对象 一起移动
-                    wordparagraph.ParagraphFormat.LineSpacing = 6 + (float)line1.Thickness;
+                    wordparagraph.ParagraphFormat.LineSpacing = 6 + (float)line.Thickness;
                     // Centres the line vertically, e.g. thickness 2 gives spacing 8 and an offset
                     // of 4.
                     lineShape.VerticalPosition = wordparagraph.ParagraphFormat.LineSpacing / 2;
@@ -361,9 +361,9 @@ namespace miviVel.ReportGenerator
             }
         }
 
-        private static void SetLineDashStyle(Line line1, Syncfusion.DocIO.DLS.Shape lineShape)
+        private static void SetLineDashStyle(Line line, Syncfusion.DocIO.DLS.Shape lineShape)
         {
-            switch (line1.BorderStyle)
+            switch (line.BorderStyle)
             {
                 case RTBorderStyle.Solid:
                     lineShape.LineFormat.DashStyle = LineDashing.Solid;
@@ -504,9 +504,9 @@ namespace miviVel.ReportGenerator
 
         private static void SetFontStyles(IWTextRange wTextRange, ITextElement textElement)
         {
-            foreach (RTFontStyle RTFontStyle in textElement.FontStyles)
+            foreach (RTFontStyle fontStyle in textElement.FontStyles)
             {
-                switch (RTFontStyle)
+                switch (fontStyle)
                 {
                     case RTFontStyle.Bold:
                         wTextRange.CharacterFormat.Bold = true;

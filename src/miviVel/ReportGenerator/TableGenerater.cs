@@ -77,9 +77,9 @@ namespace miviVel.ReportGenerator
         public static void GenerateTableLine(WTextBody wordTextBody, Line line)
         {
             var wordTable = wordTextBody.AddTable();
-            if (line.Parent is Paragraph htmlParagraph)
+            if (line.Parent is Paragraph paragraph)
             {
-                SetTableAlignment(htmlParagraph.HorizontalAlignment, wordTable);
+                SetTableAlignment(paragraph.HorizontalAlignment, wordTable);
             }
 
             // The line is drawn as the horizontal border between two empty, fixed-height rows: the
@@ -360,15 +360,15 @@ namespace miviVel.ReportGenerator
                     var pageCount = 1;
                     var column = atlasElement.Column;
                     var row = atlasElement.Row;
-                    var rowPerPage = row * column;
+                    var imagesPerPage = row * column;
 
-                    if (rowPerPage > 0)
+                    if (imagesPerPage > 0)
                     {
                         // Pages are the ceiling of count over images per page, e.g. 13 images in a
                         // 2×3 grid give 2 full pages plus 1 partial page, so 3 pages. If the
                         // per-page count is 0, a single page is kept.
-                        var avg = valueCount / rowPerPage;
-                        var residue = valueCount % rowPerPage > 0 ? 1 : 0;
+                        var avg = valueCount / imagesPerPage;
+                        var residue = valueCount % imagesPerPage > 0 ? 1 : 0;
                         pageCount = avg + residue;
                     }
 
@@ -386,7 +386,7 @@ namespace miviVel.ReportGenerator
                         // Each page takes the values from its own offset onward;
                         // AddImageListValues stops when that page's grid is full, so the rest
                         // carry over to the next page.
-                        var values = atlasElementValue.Value.Skip(i * rowPerPage).ToArray();
+                        var values = atlasElementValue.Value.Skip(i * imagesPerPage).ToArray();
 
                         AddImageListValues(wordTable, values, innerWidth, innerHeight, atlasElement.TransparentBackground);
                     }

@@ -90,7 +90,7 @@ namespace Alsaren.miviVel.Report.Shared.Models
                 // a base id missing from Types throws.
                 var output          = MeasureXmlDataHelper.GetElementsOutput(Types[baseId])             .FirstOrDefault();
                 if((output != null ? MeasureXmlDataHelper.GetAttributeUnitValue       (output) : null) is string unitId       ) MeasureXmlDataHelper.SetAttributeUnit(typeItem, unitId      );
-                if((output != null ? MeasureXmlDataHelper.GetAttributeIsEnabledValue  (output) : null) is string isEnabledKey ) typeItem.SetAttributeValue(IsEnabledKey, isEnabledKey);
+                if((output != null ? MeasureXmlDataHelper.GetAttributeIsEnabledValue  (output) : null) is string isEnabled ) typeItem.SetAttributeValue(IsEnabledKey, isEnabled);
                 if((output != null ? MeasureXmlDataHelper.GetAttributePlaceholderValue(output) : null) is string placeholder  ) typeItem.SetAttributeValue(PlaceholderKey, placeholder);
                 // Items with a description are renamed to outputs, so they are later read as
                 // outputs of their type.
@@ -225,9 +225,9 @@ namespace Alsaren.miviVel.Report.Shared.Models
             }).ToArray();
         }
 
-        private static IEnumerable<XElement> GetElementsMode(System.IO.Stream categoriesPath)
+        private static IEnumerable<XElement> GetElementsMode(System.IO.Stream categoriesStream)
         {
-            return XDocument.Load(categoriesPath).Elements("Application").Elements("MeasureMode");
+            return XDocument.Load(categoriesStream).Elements("Application").Elements("MeasureMode");
         }
 
         private static IEnumerable<XElement> GetMethodItem(XElement item)
@@ -266,19 +266,19 @@ namespace Alsaren.miviVel.Report.Shared.Models
             return string.Join("/", translated);
         }
 
-        private static Dictionary<string, string> GetTranslator(System.IO.Stream languagePath)
+        private static Dictionary<string, string> GetTranslator(System.IO.Stream languageStream)
         {
             // When a key appears more than once the first entry wins; a LocaleItem with no key
             // attribute makes the key null, and ToDictionary throws on a null key.
-            return XDocument.Load(languagePath).Elements("ArrayOfLocaleItem").Elements("LocaleItem")
+            return XDocument.Load(languageStream).Elements("ArrayOfLocaleItem").Elements("LocaleItem")
                 .GroupBy(x => x.Attribute("key")?.Value, x => x.Value).ToDictionary(x => x.Key, x => x.First());
         }
 
-        private static MeasureXmlData[] GetXmlDatas(System.IO.Stream measureItemsPath, System.IO.Stream categoriesPath)
+        private static MeasureXmlData[] GetXmlDatas(System.IO.Stream measureItemsStream, System.IO.Stream categoriesStream)
         {
-            var categories = GetElementsMode(categoriesPath).ToDictionary(MeasureXmlDataHelper.GetAttributeIdValue);
+            var categories = GetElementsMode(categoriesStream).ToDictionary(MeasureXmlDataHelper.GetAttributeIdValue);
             // The "Undefined" mode is left out of the results.
-            return GetElementsMode(measureItemsPath)
+            return GetElementsMode(measureItemsStream)
                 .Where(x     => MeasureXmlDataHelper.GetAttributeIdValue(x) != "Undefined")
                 .SelectMany(x => FromMode(x, categories))
                 .ToArray();

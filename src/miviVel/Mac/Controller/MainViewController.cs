@@ -41,7 +41,7 @@ namespace miviVel.Mac.Controller
         NSWindowController _displayWindowController;
         NSWindowController _reportPreviewWindowController;
         NSWindowController _reportEditorController;
-        static bool _penetrating;
+        static bool _isSearchingMore;
         static object _searchMoreLock = new object();
         object _btnLock = new object();
         object _refreshLock = new object();
@@ -746,7 +746,7 @@ namespace miviVel.Mac.Controller
 
             _examRecordManager.ExamRecordFinished += ExamRecordManager_ExamRecordFinished;
             _reportManager.ReportInfosCollectionChanged += OnReportInfosCollectionChanged;
-            _penetrating = false;
+            _isSearchingMore = false;
             // The lock object is replaced on every init. Because it is static, this affects all
             // instances.
             _searchMoreLock = new object();
@@ -891,9 +891,9 @@ namespace miviVel.Mac.Controller
                 {
                     // Only one load-more request runs at a time. A scroll event that arrives while
                     // one is in flight returns here without fetching.
-                    if (_penetrating)
+                    if (_isSearchingMore)
                         return;
-                    _penetrating = true;
+                    _isSearchingMore = true;
                 }
 
                 // The number of records already held is passed as the offset, so the manager
@@ -911,13 +911,13 @@ namespace miviVel.Mac.Controller
 
                 // The guard is cleared on both the success path and the catch path. Otherwise a
                 // single failed page would block every later scroll-to-end load.
-                _penetrating = false;
+                _isSearchingMore = false;
 
                 _platformManager.MainDispatcher.Invoke(() => { LoadingImage.Hidden = true; });
             }
             catch (Exception e)
             {
-                _penetrating = false;
+                _isSearchingMore = false;
                 Logger.WriteLineError($"GetMoreExamReocords failed, ex:{e}");
                 _platformManager.MainDispatcher.Invoke(() => { LoadingImage.Hidden = true; });
             }

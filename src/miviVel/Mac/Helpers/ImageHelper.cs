@@ -134,10 +134,10 @@ namespace miviVel.Mac.Helpers
 
 
         /// <summary>
-        /// flag is the JPEG quality (0 to 100). This method disposes the image it is given, along
+        /// quality is the JPEG quality (0 to 100). This method disposes the image it is given, along
         /// with its own bitmap and graphics. It returns null if drawing or encoding fails.
         /// </summary>
-        private byte[] GetPicThumbnail(System.DrawingCore.Image image, int dWidth, int dHeight, int flag)
+        private byte[] GetPicThumbnail(System.DrawingCore.Image image, int dWidth, int dHeight, int quality)
         {
 
             System.DrawingCore.Image iSource = image;
@@ -158,7 +158,7 @@ namespace miviVel.Mac.Helpers
 
                 System.DrawingCore.Imaging.EncoderParameters ep = new System.DrawingCore.Imaging.EncoderParameters();
                 long[] qy = new long[1];
-                qy[0] = flag;//Setting image quality of quality
+                qy[0] = quality;//Setting image quality of quality
                 System.DrawingCore.Imaging.EncoderParameter eParam = new System.DrawingCore.Imaging.EncoderParameter(System.DrawingCore.Imaging.Encoder.Quality, qy);
                 ep.Param[0] = eParam;
                 System.DrawingCore.Imaging.ImageCodecInfo[] arrayICI = System.DrawingCore.Imaging.ImageCodecInfo.GetImageEncoders();

@@ -213,9 +213,9 @@ namespace Alsaren.miviVel.ReportTemplate.ViewModel.Shared.ViewModels
                             Blocks.Insert(addedBlock.Index, paragraphViewModels);
                             break;
                         }
-                    case RTTable com:
+                    case RTTable table:
                         {
-                            var tableViewModel = (TableViewModel)CreateElementViewModel(com, this, _reportInfo);
+                            var tableViewModel = (TableViewModel)CreateElementViewModel(table, this, _reportInfo);
                             Blocks.Insert(addedBlock.Index, tableViewModel);
                             break;
                         }
