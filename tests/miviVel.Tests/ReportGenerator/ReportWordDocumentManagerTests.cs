@@ -77,10 +77,11 @@ namespace miviVel.Tests.ReportGenerator
             var reportInfo = LoadFilledReport();
             var source = ((StaticImage)((Paragraph)reportInfo.Template.Blocks[2]).Elements[0]).Source;
             var paragraph = ReportTemplateDocument.CreateElement<Paragraph>(reportInfo.Template);
+            var image = new InputImage(paragraph) { Tag = new ElementTag("LiverImage", "LiverImage", false, ElementTagType.General), Width = 80, Height = 60 };
             paragraph.AddElement(new StaticText(paragraph) { Text = "Liver:" });
-            paragraph.AddElement(new InputImage(paragraph) { Tag = new ElementTag("LiverImage", "LiverImage", false, ElementTagType.General), Width = 80, Height = 60 });
+            paragraph.AddElement(image);
             reportInfo.Template.AddBlock(paragraph);
-            reportInfo.ElementValues[((InputImage)paragraph.Elements[1]).Tag] = new BufferImageValue(source);
+            reportInfo.ElementValues[image.Tag] = new BufferImageValue(source);
 
             using (var word = GenerateAndReopen(reportInfo))
             {
