@@ -104,6 +104,26 @@ namespace miviVel.Tests.Plugins
         }
 
         /// <summary>
+        /// A record's page hides its actions only when its own record is finished, and a closed
+        /// shared-record page no longer follows the records.
+        /// </summary>
+        [Fact]
+        public void ARecordPageFollowsTheFinishingOfItsOwnRecordWhileOpen()
+        {
+            _examRecordManager.RecoverFinishedRecordAsync("r002").Wait();
+            var open = new ExamRecordInfoViewModel(new ShareExamRecordMessageParameter("r001", "Ana Pop", "Clinic", "Terminal 1"));
+            var closed = new ShareExamRecordPageViewModel(new ShareExamRecordMessageParameter("r002", "Ion Rusu", "Clinic", "Terminal 1"));
+            PluginsFixture.WaitUntil(() => !open.IsBusy && !closed.IsBusy);
+            closed.CloseCommand.Execute(null);
+
+            _examRecordManager.FinishRecordAsync("r002").Wait();
+
+            Assert.True(open.FinishCommand.IsVisible && open.WriteReportCommand.IsVisible);
+            Assert.True(closed.FinishCommand.IsVisible);
+            open.CloseCommand.Execute(null);
+        }
+
+        /// <summary>
         /// Opening an image shows the display page, which opens the image's VID on the display
         /// server and has its frames.
         /// </summary>

@@ -447,11 +447,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Managers.Remedical
             }
             var strLength = patientValue.Length;
             // With no length limit the shown prefix is a third of the name, at least one
-            // character: "Alexander" (9) shows "Ale" and six stars, "Li" (2) shows "L*". With any
-            // non-negative limit the prefix is fixed at 3 characters unless the name is shorter
-            // than 3, then 1. Names of 3 to 5 characters therefore keep three visible; the limit's
-            // own value is never read.
-            var showStrLength = setonlydisplayInfoLength < 0 ? strLength / 3 == 0 ? 1 : strLength / 3 : strLength / 3 == 0 ? 1 : 3;
+            // character: "Alexander" (9) shows "Ale" and six stars, "Li" (2) shows "L*". With a
+            // non-negative limit the prefix is the limit, leaving at least one star, unless the
+            // name is shorter than 3, then 1.
+            var showStrLength = setonlydisplayInfoLength < 0 ? strLength / 3 == 0 ? 1 : strLength / 3 : strLength / 3 == 0 ? 1 : Math.Min(setonlydisplayInfoLength, strLength - 1);
             string hidestr = new string('*', strLength - showStrLength);
             return $"{patientValue.Substring(0, showStrLength)}{hidestr}";
         }

@@ -263,7 +263,7 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
                 {
                     this.IsBusy = true;
                     // The creator dismisses the whole group; any other member only leaves it.
-                    if (this._groupDetail.Creator.Id == localDataManager.AccountId)
+                    if (this._groupDetail.Creator?.Id == localDataManager.AccountId)
                     {
                         await this._groupManager.DismissGroupAsync(this._groupId);
                     }

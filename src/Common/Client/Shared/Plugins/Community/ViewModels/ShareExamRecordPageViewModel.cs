@@ -53,8 +53,8 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
 
             PatientPageViewModel = new PatientPageViewModel(_examRecordId);
 
-            // Keeps the buttons in step when the record is finished elsewhere. There is no
-            // matching unsubscribe here, so the manager holds a reference to this view model.
+            // Keeps the buttons in step when the record is finished elsewhere, until the page
+            // closes.
             _recordManager.ExamRecordFinished += OnExamRecordFinished;
             // Runs asynchronously. The buttons keep their defaults until the server answers
             // whether the record is finished.
@@ -172,10 +172,20 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Community.ViewModels
         /// </summary>
         private void OnExamRecordFinished(object sender, ExamRecordFinishedArgs eventArg)
         {
+            if (eventArg.ExamRecordId != _examRecordId)
+            {
+                return;
+            }
             WriteReportCommand.IsVisible = false;
             ShareExamRecordCommand.IsVisible = false;
             FinishCommand.IsVisible = false;
             ReviewReportCommand.IsVisible = true;
+        }
+
+        protected override void OnClosedRequest()
+        {
+            _recordManager.ExamRecordFinished -= OnExamRecordFinished;
+            base.OnClosedRequest();
         }
 
         #endregion

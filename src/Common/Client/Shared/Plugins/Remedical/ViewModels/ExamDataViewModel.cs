@@ -406,15 +406,15 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
             }
 
             // With no length given, the shown prefix is a third of the length, at least 1:
-            // "Johnson" (7) keeps "Jo" and five stars. With any non-negative length it keeps 3
-            // characters once the length is 3 or more, so the value passed only acts as a switch.
+            // "Johnson" (7) keeps "Jo" and five stars. A non-negative length is the prefix kept
+            // once the value has 3 or more characters, always leaving at least one star.
             var hideLength = setonlydisplayInfoLength < 0
                     ? patientNameLength / 3 == 0
                         ? 1
                         : patientNameLength / 3
                     : patientNameLength / 3 == 0
                         ? 1
-                        : 3;
+                        : Math.Min(setonlydisplayInfoLength, patientNameLength - 1);
             var starstring = new string('*', patientNameLength - hideLength);
 
             return $"{patientValue.Substring(0, hideLength)}{starstring}";

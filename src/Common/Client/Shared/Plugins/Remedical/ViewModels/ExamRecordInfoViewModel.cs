@@ -182,6 +182,10 @@ namespace Alsaren.miviVel.Common.Client.Shared.Plugins.Remedical.ViewModels
 
         private void OnExamRecordFinished(object sender, ExamRecordFinishedArgs eventArg)
         {
+            if (eventArg.ExamRecordId != _examRecordId)
+            {
+                return;
+            }
             // Mirrors the finished branch of Initialize so the buttons match without reloading.
             WriteReportCommand.IsVisible = false;
             ShareExamRecordCommand.IsVisible = false;
