@@ -5,6 +5,8 @@ using System.Linq;
 using System.Threading;
 using Alsaren.miviVel.Common.Vid2;
 using Alsaren.miviVel.Protocol;
+using Alsaren.miviVel.Report.Shared.Interfaces;
+using Alsaren.miviVel.Report.Shared.Models;
 using miviVel.Server;
 using Xunit;
 
@@ -238,6 +240,36 @@ namespace miviVel.Tests.Mac
             }
         }
 
+        /// <summary>
+        /// On a template of one image, the well takes the focused exam image alone and is emptied when
+        /// none is picked; the report goes out on the template picked in the editor.
+        /// </summary>
+        [Fact]
+        public void ReportEditor_SubmitsOnThePickedTemplateWithOneImageInItsWell()
+        {
+            var template = new ReportTemplateDocument { Id = "Liver", Name = "Liver" };
+            var paragraph = ReportTemplateDocument.CreateElement<Paragraph>(template);
+            paragraph.AddElement(new InputImage(paragraph) { Tag = new ElementTag("LiverImage", "LiverImage", false, ElementTagType.General) });
+            template.AddBlock(paragraph);
+            using (var program = OpenReportEditor(template))
+            {
+                program.Send("set ReportEditorViewController.ReportTemplateSelect Liver",
+                    "act ReportEditorViewController OnReportTemplateSelected: ReportTemplateSelect",
+                    "act ReportEditorViewController mouseDown: LiverImage", "select ReportEditorViewController.ReportImageTable 0,1");
+                program.WaitFor("LiverImage (InputImageView)\n      d002 (NSImageView)", l => !l.Contains("d001 (NSImageView)"));
+                program.Send("select ReportEditorViewController.ReportImageTable none");
+                program.WaitFor("ReportImageTable (NSTableView) 2 rows, selected []", l => !l.Contains("d002 (NSImageView)"));
+                program.Send("select ReportEditorViewController.ReportImageTable 1", "act ReportEditorViewController OnSubmitButtonClick: SubmitButton");
+                program.WaitFor("alert: The report has no image. Submit it anyway?");
+                program.Send("answer 1");
+                program.WaitFor("MainViewController", l => !l.Contains("ReportEditorViewController") && _server.Reports.ReportsOf("r001").Count == 1);
+
+                var report = _server.Reports.ReportsOf("r001").Single();
+                Assert.Equal("Liver", new ReportTemplateJsonSerializer().DeSerializeJson(report.Template).Name);
+                Assert.Equal("ReportFileElementValueMessage", report.ReportElementValues.Single(e => e.ElementTag.Id == "LiverImage").ElementValue.Tag.Name);
+            }
+        }
+
         [Fact]
         public void Quit_LogsOff()
         {
@@ -278,11 +310,16 @@ namespace miviVel.Tests.Mac
 
         /// <summary>
         /// Logged in, the first record's report editor open, filled from the template: findings typed,
-        /// two diagnosis terms picked.
+        /// two diagnosis terms picked. A template given is among the account's own.
         /// </summary>
-        private MacProgram OpenReportEditor()
+        private MacProgram OpenReportEditor(ReportTemplateDocument template = null)
         {
             var program = MacProgram.StartWithServer(_server.Port);
+            if (template != null)
+            {
+                Directory.CreateDirectory(Path.Combine(ReportFolder, "ReportTemplates"));
+                template.Save(Path.Combine(ReportFolder, "ReportTemplates", template.Name + ".json"), new ReportTemplateJsonSerializer());
+            }
             program.Login("doctor", "doctor123");
             program.WaitFor("Ana Pop");
             program.Send("select MainViewController.RemedicalTable 1", "act MainViewController OnRemedicalTableSelected: RemedicalTable");

@@ -326,7 +326,7 @@ namespace miviVel.Mac.Controller
                 if (InputImageView.SelectedView.IsSingleImage)
                 {
                     contentView         = new NSView(new CGRect(0, 0, 300, InputImageView.SelectedView.Frame.Height - 10));
-                    selectedRows        = new nuint[] { (nuint)ReportImageTable.SelectedRow };
+                    selectedRows        = ReportImageTable.SelectedRow < 0 ? new nuint[0] : new nuint[] { (nuint)ReportImageTable.SelectedRow };
                 }
                 else
                 {
@@ -338,7 +338,7 @@ namespace miviVel.Mac.Controller
                     InputImageView.SelectedView.HintText.Hidden = true;
                     for (var index = 0; index < selectedRows.Length; index++)
                     {
-                        var view        = ReportImageTable.GetView(0, (int)selectedRows[index], false);
+                        var view        = ReportImageTable.GetView(0, (int)selectedRows[index], true);
                         if (view.Subviews[0] is NSImageView imageView)
                         {
                             var newImageView    = new NSImageView(new CGRect(index * 300, 5, 295, InputImageView.SelectedView.Frame.Height - 15));
@@ -382,7 +382,7 @@ namespace miviVel.Mac.Controller
             if (element is InputImage inputImage)
             {
                 _offset                += 160.0;
-                var inputImageView      = new InputImageView(20, ReportEditorView.Frame.Height - _offset, 560, 150, false);
+                var inputImageView      = new InputImageView(20, ReportEditorView.Frame.Height - _offset, 560, 150, true);
                 inputImageView.Identifier = inputImage.Tag.Id;
                 if (value is FileImageValue fileImage)
                 {
@@ -536,19 +536,19 @@ namespace miviVel.Mac.Controller
                         // SaveValues stores.
                         if (_examFileToken.ContainsKey(image.ExamDataId))
                         {
-                            _examFileToken[image.ExamDataId] = image.ExamDataId;
+                            _examFileToken[image.ExamDataId] = image.Value;
                         }
                         else
                         {
-                            _examFileToken.TryAdd(image.ExamDataId, image.ExamDataId);
+                            _examFileToken.TryAdd(image.ExamDataId, image.Value);
                         }
                     }
                     else
                     {
                         for (var innerIndex = 0; innerIndex < ReportImageTable.RowCount; innerIndex++)
                         {
-                            var key     = ReportImageTable.GetView(0, innerIndex, false)?.Identifier;
-                            if (ReportImageTable.GetView(0, innerIndex, false)?.Subviews[0] is NSImageView innerImageView && key == image.ExamDataId)
+                            var key     = ReportImageTable.GetView(0, innerIndex, true)?.Identifier;
+                            if (ReportImageTable.GetView(0, innerIndex, true)?.Subviews[0] is NSImageView innerImageView && key == image.ExamDataId)
                             {
                                 var imageView   = new NSImageView(new CGRect(index * 300, 5, 295, viewHeight - 15));
                                 imageView.Identifier                = key;
@@ -559,12 +559,12 @@ namespace miviVel.Mac.Controller
                                 view.AddSubview(imageView);
                                 if (_examFileToken.ContainsKey(key))
                                 {
-                                    _examFileToken[key] = image.ExamDataId;
+                                    _examFileToken[key] = image.Value;
                                     break;
                                 }
                                 else 
                                 {
-                                    _examFileToken.TryAdd(key, image.ExamDataId);
+                                    _examFileToken.TryAdd(key, image.Value);
                                     break;
                                 }
                             }
@@ -614,7 +614,7 @@ namespace miviVel.Mac.Controller
                                 // The first image inside the well's document view is taken as the
                                 // single image. The identifier falls back to itself as the token
                                 // when no mapping is recorded.
-                                var key         = inputImageView.ContentView.Subviews[0].Subviews[0]?.Identifier;
+                                var key         = inputImageView.ContentView.Subviews[0].Subviews.FirstOrDefault()?.Identifier;
                                 var fileToken   = string.Empty;
                                 if (!string.IsNullOrWhiteSpace(key) && _examFileToken.ContainsKey(key))
                                 {
@@ -648,7 +648,7 @@ namespace miviVel.Mac.Controller
                             // The selected row's view identifier is stored as the text.
                             foreach (var index in innerSelectTextField.SelectedRows)
                             {
-                                strings.Add(new TextElementValue(innerSelectTextField.GetView(0, (int)index, false)?.Identifier));
+                                strings.Add(new TextElementValue(innerSelectTextField.GetView(0, (int)index, true)?.Identifier));
                             }
                             elementValue        = new StringListElementValue(strings);
                         }
@@ -707,6 +707,7 @@ namespace miviVel.Mac.Controller
             // templates carry over to the newly built controls.
             SaveValues();
             _selectedReportTemplate = ReportTemplates.FirstOrDefault(f => f.Name == sender.StringValue);
+            _reportInfo.Template = _selectedReportTemplate;
             InitData();
         }
 
@@ -714,8 +715,6 @@ namespace miviVel.Mac.Controller
         private void OnSaveButtonClick(NSButton sender)
         {
             SaveValues();
-            // The template is set only on save, so preview and submit use whatever template the
-            // report already holds.
             _reportInfo.Template = _selectedReportTemplate;
             _reportManager.SaveReport(_reportInfo);
             MacHelper.AlertWithTranslate("SaveSuccess");
